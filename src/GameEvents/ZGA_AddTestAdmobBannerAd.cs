@@ -1,0 +1,9 @@
+namespace GameEvents
+{
+  /// <summary>
+  /// Carries no fields; the event type alone is the message.
+  /// </summary>
+  public class ZGA_AddTestAdmobBannerAd : FennoDorEventBase<ZGA_AddTestAdmobBannerAd>
+  {
+  }
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+namespace TaldaVel
+{
+	/// <summary>
+	/// Empty component; Start and Update do nothing.
+	/// </summary>
+	public class ZTimelineSegmentTest : MonoBehaviour
+	{
+		// Use this for initialization
+		void Start () {
+		
+		}
+		
+		// Update is called once per frame
+		void Update () {
+		
+		}
+	}
+}

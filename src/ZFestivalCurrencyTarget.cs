@@ -1,0 +1,6 @@
+/// <summary>
+/// Festival currency target; all behaviour comes from the base class.
+/// </summary>
+public class ZFestivalCurrencyTarget : ZUserResourceTarget
+{
+}

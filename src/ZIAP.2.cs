@@ -1,0 +1,20 @@
+using System;
+
+using LitJson;
+
+using UnityEngine;
+using UnityEngine.Events;
+
+using UnityEngine.Audio;
+using UnityEngine.Purchasing;
+using UnityEngine.Purchasing.Security;
+
+public class ZIAPException : System.Exception 
+{
+	public ZIAPException(string message) : base(message) { }
+}
+
+public class ZIAPPackageNameNotMatch : ZIAPException
+{
+	public ZIAPPackageNameNotMatch(string message) : base(message) { }
+}

@@ -1,0 +1,79 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Dialog shown when the player lacks coins; it re-sends the blocked request once a coin top-up
+/// covers the amount needed.
+/// </summary>
+public class ZMainNoCoinDialog : FennoDorDialogBase
+{
+    public Text txtCoin;
+    public Text txtGem;
+    public Color clrCurrent = Color.red;
+
+    private FennoDorEvent _requestEvent;
+    private long _costGem;
+    private ZEventListener _elistener;
+    private long _need;
+
+    public void Init(long current, long need, FennoDorEvent request)
+    {
+        // The listener handle is kept so OnClose can remove it; without that, coin events would
+        // keep reaching a closed dialog.
+        _elistener = GetEventComp().Listen<GameEvents.UserAddItem>(UserAddItem);
+        _need = need;
+        _requestEvent = request;
+        Refresh(current, need);
+    }
+
+    public void BtnBuy_OnClick()
+    {
+        var userData = FennoDorRuntime.Instance.userData;
+        // Only when gems fall short of _costGem does it open the shop on the "no_gem" slot;
+        // otherwise this handler does nothing.
+        if (userData.GetGems() < _costGem)
+        {
+            var dlg = ZUIManager.Instance.PushDialog("Main_Shop_Dialog") as ZMainShopDialog;
+            dlg.SetSlot("no_gem");
+        }
+    }
+    private void UserAddItem(GameEvents.UserAddItem e)
+    {
+        if (e.itemType == ZUserData.ItemType.COIN)
+        {
+            long current = FennoDorRuntime.Instance.userData.GetCoins();
+            long remain = Refresh(current, _need);
+            // Only a stored request is re-sent here, so a dialog opened without one stays open
+            // after a coin top-up.
+            if (remain <= 0 && _requestEvent != null)
+            {
+                Trigger();
+            }
+        }
+    }
+    private long Refresh(long current, long need)
+    {
+        return 0;
+    }
+    public override void OnClose()
+    {
+        base.OnClose();
+        GetEventComp().RemoveListener(_elistener);
+    }
+    /// <summary>
+    /// Sends the stored request if there is one, else a Gem2Coin event built from the current coin
+    /// and gem totals.
+    /// </summary>
+    private void Trigger()
+    {
+        var userData = FennoDorRuntime.Instance.userData;
+        if (_requestEvent != null)
+        {
+            GetEventComp().Send(_requestEvent);
+        }
+        else
+        {
+            GetEventComp().Send(GameEvents.Gem2Coin.Create(userData.GetCoins(), userData.GetGems()));
+        }
+    }
+}

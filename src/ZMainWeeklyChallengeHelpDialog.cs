@@ -1,0 +1,12 @@
+using GameEvents;
+using UnityEngine;
+using UnityEngine.UI;
+using TableTool;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// Help dialog with no code; behavior comes from the base class.
+/// </summary>
+public class ZMainWeeklyChallengeHelpDialog : FennoDorDialogBase
+{
+}

@@ -1,0 +1,5 @@
+namespace ZSocial
+{
+    //enum
+    public enum ActionResult { Success, Fail, Cancel }
+}
