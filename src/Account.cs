@@ -1,4 +1,3 @@
-using BestHTTP.JSON;
 using System.Collections.Generic;
 
 /// <summary>

@@ -29,7 +29,7 @@ public class EnergyData : IJsonUserData
     {
         get
         {
-            return true;
+            return _unlimitedTimeStamp > ZTimeUtils.GetLocalStableTime();
         }
     }
 

@@ -127,5 +127,8 @@ public class ZEventManager : Singleton<ZEventManager>
 
 public class FennoDorEvent
 {
-
+    public static T Create<T>(T gameEvent) where T : FennoDorEvent
+    {
+        return gameEvent;
+    }
 }

@@ -312,7 +312,7 @@ public static class FennoDorTableTools
         // All four conditions must hold: a predecessor exists, this story is not passed, the
         // predecessor is passed, and the trigger type waits on the predecessor.
         if (!string.IsNullOrEmpty(story.PreStoryId) &&
-            !userData.IsStoryPassed(storyId) && userData.IsStoryPassed(story.PreStoryId) && story.Trigger == (int)ZStoryTriggerType.E_PRE_STORY_PASSED)
+            !userData.IsStoryPassed(storyId) && userData.IsStoryPassed(story.PreStoryId) && story.Trigger == (int)ZStoryTriggerType.PreStoryPassed)
         {
             return true;
         }
@@ -507,7 +507,7 @@ public static class FennoDorTableTools
         {
             // The first unpassed story in table order whose room is unlocked is returned, so table
             // order sets priority.
-            if (cfg.Trigger == (int)ZStoryTriggerType.E_ROOM_UNLOCKED && !userData.IsStoryPassed(cfg.Id))
+            if (cfg.Trigger == (int)ZStoryTriggerType.NewRoomUnlocked && !userData.IsStoryPassed(cfg.Id))
             {
                 // Failures are logged and rethrown, so callers still receive the exception.
                 try
@@ -536,7 +536,7 @@ public static class FennoDorTableTools
         ZUserData userData = FennoDorRuntime.Instance.userData;
         foreach (var cfg in ZTableManager.Instance.GetStory().entries)
         {
-            if (cfg.Trigger == (int)ZStoryTriggerType.E_FURNITURE_GROUP_UNLOCKED && !userData.IsStoryPassed(cfg.Id))
+            if (cfg.Trigger == (int)ZStoryTriggerType.FurnitureSet && !userData.IsStoryPassed(cfg.Id))
             {
                 try
                 {
@@ -569,7 +569,7 @@ public static class FennoDorTableTools
         ZUserData userData = FennoDorRuntime.Instance.userData;
         foreach (var cfg in ZTableManager.Instance.GetStory().entries)
         {
-            if (cfg.Trigger == (int)ZStoryTriggerType.E_FURNITURE_GROUP_SHOWED && !userData.IsStoryPassed(cfg.Id))
+            if (cfg.Trigger == (int)ZStoryTriggerType.FurnitureShown && !userData.IsStoryPassed(cfg.Id))
             {
                 try
                 {

@@ -241,7 +241,7 @@ public static class GameUtils
         return new Vector3(Mathf.Cos(angle), Mathf.Sin(angle), 0);
     }
 
-    public static T RandomElement<T>(List<T> list)
+    public static T RandomElement<T>(this List<T> list)
     {
         // The integer Range excludes its maximum, so the index is below Count. An empty list
         // yields index 0 and the access throws.

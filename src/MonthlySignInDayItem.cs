@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using SimpleDataBinding;
 
 /// <summary>
 /// One day cell of the monthly sign-in calendar.

@@ -22,7 +22,7 @@ public class ZAssetBundleInfo
         m_StorageInReadOnly = storageInReadOnly;
         // An invalid hash is only logged, never thrown, and only for bundles that do not load from
         // file.
-        if (m_LoadType != ZLoadType.LoadFormFile && !m_Resourcehash128.isValid)
+        if (m_LoadType != ZLoadType.LoadFromFile && !m_Resourcehash128.isValid)
         {
             Debug.LogError(string.Format("ResourceInfo {0} hash is Valid", m_AssetBundleName));
         }

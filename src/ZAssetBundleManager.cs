@@ -175,7 +175,7 @@ public class ZAssetBundleManager : Singleton<ZAssetBundleManager>
     {
         // The hash is parsed from the bundle name joined with the OTA version, so a new version
         // gives a new cache hash and forces a fresh download.
-        return Hash128.Parse(bundleName + ZOTAConfig.otaVersion + "asdasd");
+        return Hash128.Parse(bundleName + ZOTAConfig.OTAVersion + "asdasd");
     }
 
     public bool IsReady()

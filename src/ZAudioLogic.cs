@@ -4,7 +4,6 @@ using GameEvents;
 using UnityEngine;
 using UnityEngine.Events;
 using DG.Tweening;
-using gameDef;
 
 /// <summary>
 /// Bridges game events to ZAudioManager: keeps a clip name to id table, picks home or match music

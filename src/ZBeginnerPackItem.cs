@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using TableTool;
 
 /// <summary>
 /// Store entry for a beginner pack: title, gem count, bundled boosters, sale countdown, current

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using ZenFulcrum;
 
 /// <summary>
 /// Runs the weekly challenge. It opens and closes it on schedule, publishes the availability, state

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using SimpleDataBinding;
 
 public class ZCommonGetRewardDialog : FennoDorDialogBase
 {

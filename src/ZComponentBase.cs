@@ -16,7 +16,7 @@ public class ZComponentBase : MonoBehaviour
 	}
 
 	//播放动画
-	public float PlayAnimation( string name, System.Action callback)
+	public float PlayAnimation( string name, System.Action callback = null)
 	{
 		Animation anim = GetComponent<Animation>();
 		// With no Animation or no such clip, the callback runs immediately and 0 is returned.
@@ -43,8 +43,24 @@ public class ZComponentBase : MonoBehaviour
 		return clip.length;
 	}
 
-	public void PlaySound(string name)
+	//播放指定对象上的动画
+	public bool PlayObjectAnimation( GameObject obj, string name, System.Action callback = null)
 	{
+		Animation anim = obj.GetComponent<Animation>();
+		AnimationClip clip = anim != null ? anim.GetClip(name) : null;
+		// Not played: the callback runs at once and false is returned.
+		if (clip == null) {
+			if (callback != null) {
+				callback.Invoke();
+			}
+			return false;
+		}
+		anim.Play(name, PlayMode.StopAll);
+
+		if (callback != null) {
+			this.Delay(clip.length, callback);
+		}
+		return true;
 	}
 
 };

@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Assertions;
-using SimpleDataBinding;
 
 /// <summary>
 /// Row for one daily quest entry; shows its icon, description, progress, activity reward and

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 
 
-using TableTool;
 
 /// <summary>
 /// Invites the player to log in to Facebook, showing the gem reward from the first config entry.

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-using TableTool;
 
 public class ZFacebookRewardDialog : FennoDorDialogBase
 {

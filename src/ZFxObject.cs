@@ -1,5 +1,4 @@
 using UnityEngine;
-using ZPlugin;
 
 /// <summary>
 /// Plays every child particle system and hides itself once the longest one has finished, unless

@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Assertions;
-using SimpleDataBinding;
 
 public class ZGuideHand : ZComponentBase 
 {

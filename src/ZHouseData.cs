@@ -336,6 +336,11 @@ public class ZHouseData : IJsonUserData
                         // Appended only, so the current room index is unchanged.
                         roomData = new ZRoomData(this, unlockRoomId);
 						m_rooms.Add(roomData);
+                        // A house's first room becomes its current one.
+                        if(INVALID_ROOM_INDEX == m_roomIndex)
+                        {
+                            m_roomIndex = m_rooms.Count - 1;
+                        }
 
                         if(needNotifyDataChange)
                         {

@@ -1,11 +1,9 @@
 using System;
 
-using LitJson;
 
 using UnityEngine;
 using UnityEngine.Events;
 
-using UnityEngine.Audio;
 using UnityEngine.Purchasing;
 using UnityEngine.Purchasing.Security;
 

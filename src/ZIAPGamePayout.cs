@@ -1,4 +1,3 @@
-using ZPlugin;
 
 /// <summary>
 /// One pending reward for a purchase, with what to grant and the ids needed to match it to a

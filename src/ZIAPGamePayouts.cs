@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using System.Text;
 using System.IO;
-using ZPlugin;
 
 /// <summary>
 /// Pending purchase rewards kept in a list and written to FilePath whenever it changes, so

@@ -7,7 +7,6 @@ using UnityEngine.Purchasing;
 using UnityEngine.Purchasing.Security;
 
 
-using LitJson;
 
 class ZIAPVerifierAlwaysSuccess : ZIAPVerifier
 {

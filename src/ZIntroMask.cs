@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using GameEvents;
-using PuzzleGame;
 using UnityEngine;
 using UnityEngine.UI;
 using TaldaVel;

@@ -288,7 +288,7 @@ public class ZLocalizationManager : Singleton<ZLocalizationManager>
         return formatText;
     }
 
-    public string Translate(string textCode, object[] param)
+    public string Translate(string textCode, params object[] param)
     {
         string format = Translate(textCode);
         string formatText;

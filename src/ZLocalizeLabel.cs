@@ -168,7 +168,7 @@ public class ZLocalizeLabel : MonoBehaviour
         return lc;
     }
 
-    public static ZLocalizeLabel SetText(Component comp, string text, object[] param)
+    public static ZLocalizeLabel SetText(Component comp, string text, params object[] param)
     {
         var lc = GetOrCreate(comp, text);
         lc._paramType = ParamType.OBJECTS;

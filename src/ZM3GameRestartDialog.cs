@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using ZObjectPool;
 
 public class ZM3GameRestartDialog : ZM3StartBaseDialog {
 

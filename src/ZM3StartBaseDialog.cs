@@ -12,21 +12,6 @@ using DG.Tweening;
 /// </summary>
 public class ZM3StartBaseDialog : FennoDorDialogBase
 {
-    [Serializable]
-    public struct M3Target
-    {
-        public Transform root;
-        public Image icon;
-        public Text num;
-    }
-
-    [Serializable]
-    public class BoosterHightlightCfg
-    {
-        public string boosterName;
-        public string[] introSteps;
-    }
-
     public BoosterHightlightCfg[] introHighlights;
     public Text title;
     public M3Target[] targets;

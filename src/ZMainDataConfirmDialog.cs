@@ -1,4 +1,3 @@
-using FairyGUI;
 using ZJson;
 using TaldaVel;
 using GameEvents;

@@ -29,7 +29,7 @@ public class ZMainDialogNotifyButton : ZComponentBase
 
 	private void OnButtonClick()
 	{
-		ZMenuButtonManager.Instance.SetNewFeature(id, val: false);
+		ZMenuButtonManager.Instance.SetNewFeature(id, v: false);
 	}
 
 	public void SetNotify(bool val)

@@ -4,7 +4,6 @@ using SuperScrollView;
 using UnityEngine;
 using UnityEngine.UI;
 using ElsaDex;
-using Velvadex.Tookits;
 
 public class ZMainFriendDialog : FennoDorDialogBase
 {

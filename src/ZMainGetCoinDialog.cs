@@ -48,7 +48,7 @@ public class ZMainGetCoinDialog : FennoDorDialogBase
             // A ticket confirm only starts the challenge while its state is still Uninit. In any
             // other state the dialog just closes.
             if (Singleton<FennoDorRuntime>.Instance.userData.challengeData.state ==
-                UserData.ChallengeData.State.Uninit)
+                ZUserChallengeData.State.OPEN)
             {
                 var eventComp = GetEventComp();
                 var send1 = GameEvents.ChallengePlayM3.Create();

@@ -1,4 +1,3 @@
-using FairyGUI;
 using System.Collections.Generic;
 using System.Linq;
 using ZJson;

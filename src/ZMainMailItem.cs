@@ -1,7 +1,6 @@
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
-using SimpleDataBinding;
 
 /// <summary>
 /// One row of the mail list; rows are reused by the scroll view, so Init must fully reset the row.

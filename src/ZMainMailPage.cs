@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using SuperScrollView;
-using SimpleDataBinding;
 using UnityEngine.UI;
 
 /// <summary>

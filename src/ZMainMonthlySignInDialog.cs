@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using IxraTor;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -198,7 +198,7 @@ public class ZMainSettingDialog : FennoDorDialogBase
 		int width = Screen.width;
 		int height = Screen.height;
 		string systemLanguage = ZPlatformUtils.Instance.GetSystemLanguage();
-		string email = Singleton<ZLocalizationManager>.Instance.Translate<string>("TID_CODE_EMAIL_TITLE", new object[]
+		string email = Singleton<ZLocalizationManager>.Instance.Translate("TID_CODE_EMAIL_TITLE", new object[]
 		{
 			bundleVersion
 		});

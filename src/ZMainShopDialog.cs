@@ -1,11 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
-using Com.Rennoto.L10N;
-using Game.Scripts;
-using Game.Scripts.AtomData;
 using UnityEngine;
 using UnityEngine.UI;
-using ZSDK.Event;
 
 /// <summary>
 /// Store dialog. It lists beginner packs, then other packages, then gem offers. Only the first few

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Zen;
 
 public class ZMainWaitingDialog : ZComponentBase
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Zen;
 using ElsaDex;
 
 /// <summary>
@@ -328,7 +327,7 @@ public class ZMainWeeklyChallengeDialog : FennoDorDialogBase
                     roomId = Singleton<FennoDorRuntime>.Instance.userData.ownedHouses.currentHouse.currentRoom.id;
                 }
             })));
-            GetEventComp().Send(GameEvents.ZGH_EnterMainRoomChapterDialog.Create(roomId, fromChallengeAlbum: true));
+            GetEventComp().Send(GameEvents.ZGH_EnterMainRoomChapterDialog.Create(roomId, true));
         }
         else
         {
@@ -338,7 +337,7 @@ public class ZMainWeeklyChallengeDialog : FennoDorDialogBase
     public override void OnClose()
     {
         base.OnClose();
-        GameObject dialog = Singleton<ZUIManager>.Instance.FindDialogByName("Main_Dialog");
+        FennoDorDialogBase dialog = Singleton<ZUIManager>.Instance.FindDialogByName("Main_Dialog");
         // Returns home only when no main dialog is underneath to fall back to.
         if (!dialog)
         {

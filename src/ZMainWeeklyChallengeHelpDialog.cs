@@ -1,7 +1,6 @@
 using GameEvents;
 using UnityEngine;
 using UnityEngine.UI;
-using TableTool;
 using UnityEngine.SceneManagement;
 
 /// <summary>

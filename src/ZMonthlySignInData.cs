@@ -1,5 +1,4 @@
 using System;
-using IxraTor;
 
 /// <summary>
 /// Per-month claim record, saved with the player's data. Day d is stored at _claimedFlags[d - 1].

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using UnityEngine.Assertions;
 
 /// <summary>
 /// Holds one player's houses, the current house index and the owned furniture set and piece ids,

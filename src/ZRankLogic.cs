@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using ZWidget;
 using ZJson;
 using UnityEngine;
 using System;

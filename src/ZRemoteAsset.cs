@@ -103,7 +103,7 @@ public class ZRemoteAsset : IAssetLoader {
         // Example: a server value of S, version 7 and name "ui" give "S/7/android/ui".
         url = string.Format("{0}/{1}/{2}/{3}",
                                 ZOTAConfig.OTAServer,
-                                ZOTAConfig.otaVersion,
+                                ZOTAConfig.OTAVersion,
                                 "android",
                                 name);
     }

@@ -11,7 +11,7 @@ public class ZResourceManager : Singleton<ZResourceManager> {
     const string kLocalRoot = "Assets/";
     const string kLocalPath = "Assets/Resource/";
 
-    public T CreateSync<T>(string pathName, bool needInstantiate) where T : UnityEngine.Object
+    public T CreateSync<T>(string pathName, bool needInstantiate = false) where T : UnityEngine.Object
     {
         // An empty path returns null without attempting any load.
         if (string.IsNullOrEmpty(pathName))
@@ -45,6 +45,7 @@ public class ZResourceManager : Singleton<ZResourceManager> {
         if (string.IsNullOrEmpty(pathName))
         {
             callback(null);
+            return;
         }
 
         Debug.LogFormat("Create resource async: {0}", pathName);

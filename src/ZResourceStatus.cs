@@ -27,4 +27,14 @@ public enum ZResourceStatus
     /// 缓冲完成
     /// </summary>
     BundleReady,
+
+    /// <summary>
+    /// Names that callers from another version compare with; nothing here returns them.
+    /// </summary>
+    Prepared,
+    NeedUpdate,
+    BundleNew,
+    BundleUnprepared,
+    LoadFail,
+    Initial,
 }

@@ -3,9 +3,7 @@ using System.IO;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using Classify;
 using GameEvents;
-using UI.Tools;
 
 public class ZRoomChapterLogic : ZLogicBase
 {

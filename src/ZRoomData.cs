@@ -1,6 +1,4 @@
 using System;
-using MiniJSON;
-using gamevanilla.checkin.json;
 using System.Collections.Generic;
 
 /// <summary>

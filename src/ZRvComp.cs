@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using SimpleDataBinding;
 
 /// <summary>
 /// Rewarded ad button; its marker object is shown only while an ad of rvType can be shown.

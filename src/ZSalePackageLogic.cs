@@ -1,10 +1,8 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using ZWidget;
 using ZJson;
 using GameEvents;
-using GameDataProps;
 
 using DG.Tweening;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using TableTool;
 
 /// <summary>
 /// Shop pack entry; the countdown runs in Update and only for packs that have an activation time.

@@ -8,7 +8,7 @@ public class ZStoryItemDialog : FennoDorDialogBase {
     public UnityEngine.UI.Image imgItem;
     public UnityEngine.UI.Text txtItemCount;
 
-    public void Init(int itemId, int itemCount)
+    public void Init(int itemId, int itemCount = 1)
     {
         string icon = FennoDorTableTools.GetItemIcon(itemId);
 

@@ -784,7 +784,7 @@ public class ZStoryLogic : ZLogicBase
         {
             int id = System.Convert.ToInt32(nextRewardItemId);
 
-            GetEventComp().Send(GameEvents.UserAddItem.Create(id, 1, reason: "storystep_" + currentStepId, showObtainPanel: false));
+            GetEventComp().Send(GameEvents.UserAddItem.Create(id, 1, "storystep_" + currentStepId));
         }
         else if (nextEvtType == 5 && !GameUtils.IsConfigStringNull(nextRewardItemId))
         {
@@ -958,7 +958,7 @@ public class ZStoryLogic : ZLogicBase
         {
             int id = System.Convert.ToInt32(nextRewardItemId);
 
-            GetEventComp().Send(GameEvents.UserAddItem.Create(id, 1, reason: "story_" + storyId, showObtainPanel: false));
+            GetEventComp().Send(GameEvents.UserAddItem.Create(id, 1, "story_" + storyId));
 
             AddRewardItemsInAStory(id);
         }

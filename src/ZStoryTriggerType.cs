@@ -1,10 +1,8 @@
 public enum ZStoryTriggerType
 {
-    /// <summary>
-    /// Values are explicit and skip 3, so 3 names no trigger.
-    /// </summary>
     GameToHome = 1,
     FteDone = 2,
+    PreStoryPassed = 3,
     Beauty = 4,
     RenameFteDone = 5,
     CoinChange = 6,

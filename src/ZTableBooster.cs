@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Luna;
 using Object = UnityEngine.Object;
 using System.Collections.Generic;
 using Debug = UnityEngine.Debug;

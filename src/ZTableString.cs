@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using UnityEngine;
-using Ztable;
 
 //
 //功能说明：字符串表 STRING.TXT 对应的数据结构

@@ -24,4 +24,9 @@ public enum ZTaskStatus
     /// 还好不是所有任务报错都停止，还能在其他任务里修正，对应于结束资源加载时候，UI界面提示文本见 ZSceneLoadReosurceManager `Finally`
     /// </summary>
     Error,
+
+    /// <summary>
+    /// Compared with by a caller from another version; no task is given it.
+    /// </summary>
+    None,
 }

@@ -1,4 +1,3 @@
-using MiniJSON;
 
 /// <summary>
 /// Weekly challenge progress. Fields marked ZUserDataField go through the reflective serializer;

@@ -490,7 +490,7 @@ public class ZUserData : IJsonUserData
 
     public long GetGems()
     {
-            return 10000;
+            return _gems;
     }
 
     public long GetGemsDelay()

@@ -1,4 +1,3 @@
-using ZLinq;
 using TaldaVel;
 using System;
 using System.Collections.Generic;
@@ -47,7 +46,7 @@ public class ZUserMailData : IJsonUserData
 	/// <summary>
 	/// A null json leaves the current lists and counter as they are.
 	/// </summary>
-	public void FromJson(BestHTTP.JSON.JSONObject json)
+	public void FromJson(JSONObject json)
 	{
 		if (json == null)
 			return;
@@ -55,7 +54,7 @@ public class ZUserMailData : IJsonUserData
 		_serializer.FromJson(this, json);
 	}
 
-	public BestHTTP.JSON.JSONObject ToJson()
+	public JSONObject ToJson()
 	{
 		return _serializer.ToJson(this);
 	}

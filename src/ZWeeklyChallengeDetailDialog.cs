@@ -2,7 +2,6 @@ using System;
 using GameEvents;
 using UnityEngine;
 using UnityEngine.UI;
-using TableTool;
 using UnityEngine.SceneManagement;
 
 public class ZWeeklyChallengeDetailDialog : FennoDorDialogBase

@@ -1,5 +1,4 @@
 using UnityEngine;
-using TableTool;
 using DG.Tweening;
 
 /// <summary>

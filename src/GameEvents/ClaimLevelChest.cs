@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using Idler.Api;
-using Match3.Model;
 
 namespace GameEvents
 {

@@ -1,4 +1,3 @@
-using ZObjectPool;
 using UnityEngine;
 
 namespace GameEvents {

@@ -1,4 +1,3 @@
-using FennoDorModule;
 
 using UnityEngine;
 using TaldaVel;

@@ -1,9 +1,7 @@
 using System.Linq;
-using Common;
 using GameEvents;
 using UnityEngine;
 using DG.Tweening;
-using UnityEngine.Rendering;
 using System.Collections.Generic;
 using System;
 

@@ -2,7 +2,6 @@ using System.Collections;
 using ElsaDex;
 using UnityEngine;
 using UnityEngine.UI;
-using Utils;
 
 /// <summary>
 /// Base for story dialogs; one instance shows one story content entry, set through Init, and leaves

@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 using TaldaVel;
-using ZStunEngine;
-using UniRx;
 using Object = UnityEngine.Object;
 
 namespace GameEvents

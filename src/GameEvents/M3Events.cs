@@ -28,7 +28,7 @@ namespace GameEvents
         public int move;
         public string[] booster;
 
-        public static EraseIncreaseMove Create(int move, string[] booster)
+        public static EraseIncreaseMove Create(int move, string[] booster = null)
         {
             EraseIncreaseMove inst = EraseIncreaseMove.Create();
             inst.move = move;

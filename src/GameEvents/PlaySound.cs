@@ -1,8 +1,5 @@
-using Base.L_DataCollect;
-using GameData;
 using UnityEngine;
 using System;
-using AssemblyCSharp;
 
 namespace GameEvents
 {

@@ -8,7 +8,7 @@ namespace GameEvents
     public string adSlot;
     public System.Action onFinish;
     
-    static public ZGA_ShowInterstitial Create(string adSlot, System.Action onFinish)
+    static public ZGA_ShowInterstitial Create(string adSlot, System.Action onFinish = null)
     {
       var instance = FennoDorEventBase<ZGA_ShowInterstitial>.Create();
       instance.adSlot = adSlot;

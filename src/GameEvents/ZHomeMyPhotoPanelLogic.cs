@@ -1,4 +1,3 @@
-using Common;
 using GameEvents;
 using UnityEngine;
 using UnityEngine.UI;

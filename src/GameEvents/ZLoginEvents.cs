@@ -1,4 +1,3 @@
-using BestHTTP.JSON;
 using System;
 using UnityEngine;
 using ZJson;

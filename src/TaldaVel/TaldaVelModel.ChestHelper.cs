@@ -1,7 +1,5 @@
-using LitJson;
 using UnityEngine;
 using TaldaVel;
-using static Match3.Model.ChestHelper;
 
 namespace TaldaVel
 {

@@ -1,7 +1,4 @@
-using Idler.Api;
-using LitJson;
 using UnityEngine;
-using UnityEngine.Assertions;
 using TaldaVel;
 
 namespace TaldaVel

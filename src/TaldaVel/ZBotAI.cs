@@ -176,7 +176,7 @@ public class ZBotAI
                     }
                     
                     // Undo the trial swap. A NORMAL response adds no move to the list.
-                    if (r.swapType == ZEraseMsgResponse.SwapType.NORMAL)
+                    if (r.swapType == ZEraseMsgResponse.SwapType.INVAILD)
                     {
                         _eraseMap.SwapElement(co, co2);
                         continue;

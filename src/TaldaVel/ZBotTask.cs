@@ -46,7 +46,7 @@ namespace TaldaVel
         public float leftMoveOrTime
         {
             // Moves in NORMAL mode, time left in any other mode.
-            get { return _runtimeData.mode == FennoDorMode.NORMAL ? _runtimeData.moveLeft : _runtimeData.timeLeft; }
+            get { return _runtimeData.mode == ZMapMode.MOVE ? _runtimeData.moveLeft : _runtimeData.timeLeft; }
         }
 
         public int shuffCount

@@ -1,6 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using TMPro;
 namespace TaldaVel
 {
 	/// <summary>

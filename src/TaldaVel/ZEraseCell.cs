@@ -247,7 +247,7 @@ namespace TaldaVel{
         }
     }
 
-    public ZEraseElement Remove(ZElementLayer layer, ZCellShape shape)
+    public ZEraseElement Remove(ZElementLayer layer, ZCellShape shape=ZCellShape.CENTER)
     {
         var e = Get(layer, shape);
         if (e!=null)

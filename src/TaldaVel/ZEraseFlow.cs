@@ -84,7 +84,7 @@ namespace TaldaVel
             _bonusMode = BonusMode.INIT;
             _hasBonusMode = hasBonusMode;
             _autoEraseRound = 0;
-            if (runtime.gameMode == ZEraseDefine.Mode.ORDINARY)
+            if (runtime.gameMode == FennoDorMode.NORMAL)
             {
                 // Levels 188 and 236 get a fixed collection generation coordinate only on the
                 // first page of a multi-page level. Outside ORDINARY mode the field keeps its

@@ -25,7 +25,7 @@ namespace TaldaVel
             _collider = this.GetComponent<BoxCollider2D>();
         }
 
-        public void RegisterGesture(ZGestureRecognizer2d.GestureType[] tps)
+        public void RegisterGesture(params ZGestureRecognizer2d.GestureType[] tps)
         {
             _gestures = new ZGestureRecognizer2d[tps.Length];
             for(int i = 0; i < tps.Length; ++ i)

@@ -360,7 +360,7 @@ namespace TaldaVel
                         if (action == ZSwapOverUtil.DEFAULT_ACTION)
                         {
                             SwapElement(co, ct);
-                            ZErasePattern pattern = ZPatternUtil.FindOneErasePattern(this, oa, ob);
+                            ZErasePattern pattern = ZPatternUtil.FindOneErasePattern(this, new ZEraseElement[] { oa, ob });
                             if (pattern != null)
                             {
                                 int ecount = pattern.elements.Length;

@@ -162,7 +162,7 @@ namespace TaldaVel
                 Singleton<ZEventManager>.Instance.Send(ZUIEvents.DialogPush.Create("Game_Dialog"));
                 Singleton<ZEventManager>.Instance.Send(ZUIEvents.DialogPushFinish.Create("Game_Dialog"));
 
-                if (_eraseRuntime.gameMode == GameMode.MAIN)
+                if (_eraseRuntime.gameMode == FennoDorMode.NORMAL)
                 {
                     Singleton<ZEventManager>.Instance.Send(GameLevelPageStarted.Create(_eraseRuntime.levelId + "_" + _eraseRuntime.currentPage));
                 }
@@ -443,7 +443,7 @@ namespace TaldaVel
                     NextPage();
                 };
             } 
-            else if (_eraseRuntime.gameMode == GameMode.MAIN)
+            else if (_eraseRuntime.gameMode == FennoDorMode.NORMAL)
             {
                 if (wasBonusTime || !success)
                 {

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using TaldaVel;
+using DG.Tweening;
 
 namespace TaldaVel
 {

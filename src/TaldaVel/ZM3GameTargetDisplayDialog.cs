@@ -4,14 +4,6 @@ using UnityEngine.UI;
 namespace TaldaVel
 {
 public class ZM3GameTargetDisplayDialog : FennoDorDialogBase {
-    [System.Serializable]
-    public struct M3Target
-    {
-        public Transform root;
-        public Image icon;
-        public Text num;
-    }
-
     public M3Target[] targets;
 
     public GameObject normalLevelRoot;

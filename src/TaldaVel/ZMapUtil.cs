@@ -11,7 +11,7 @@ namespace TaldaVel
         private int _height;
         private T _initValue;
 
-        public ZMapUtil(int w, int h, T initValue)
+        public ZMapUtil(int w, int h, T initValue = default(T))
         {
             _width = w;
             _height = h;

@@ -69,7 +69,7 @@ namespace TaldaVel
 			
 			// Every BlockCount increment made here must be undone in OnSegmentEnd, or cells stay
 			// blocked.
-			if (_rsp.swapType != ZSwapOutcomeType.SWAP_ONLY)
+			if (_rsp.swapType != ZEraseMsgResponse.SwapType.INVAILD)
 			{
 				// 해당 셀 블럭 걸기
 				ZEraseMsg[] msgArray = _rsp.patterns.ToArray();
@@ -172,7 +172,7 @@ namespace TaldaVel
 				
 			// A swap that makes no match is reverted in the map, then animated back with checkEnd
 			// set.
-			if(_rsp.swapType == ZSwapOutcomeType.SWAP_ONLY)
+			if(_rsp.swapType == ZEraseMsgResponse.SwapType.INVAILD)
 			{
 				// 다시 원복 연산.
 				_eraseFlow.eraseMap.SwapElement(_cf, _ct);

@@ -83,7 +83,7 @@ namespace TaldaVel
         /// Gives the board layer that holds pieces of this goal kind; kinds not listed, including
         /// NULL, give ZElementLayer.NULL.
         /// </summary>
-        public static ZElementLayer GetTargetLayer(ZLvTarget t)
+        public static ZElementLayer GetTargetLayer(this ZLvTarget t)
         {
             switch (t)
             {

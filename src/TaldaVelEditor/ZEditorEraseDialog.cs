@@ -285,7 +285,7 @@ namespace TaldaVelEditor
             if (move == null)
                 return;
             // Slides swap two cells. Every other move type is sent as a tap on the source cell.
-            if (move.type == ZEraseActionType.SLIDE)
+            if (move.type == ZBotAI.AIMoveType.SWAP)
             {
                 m.Swap(move.coFrom, move.coTo);
             }

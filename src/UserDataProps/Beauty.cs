@@ -1,6 +1,5 @@
 #pragma warning disable 660,661
 
-using ZLinq;
 using TaldaVel;
 using GameEvents;
 

@@ -1,4 +1,3 @@
-using Zen;
 
 namespace UserDataProps
 {

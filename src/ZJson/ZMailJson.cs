@@ -1,4 +1,3 @@
-using BestHTTP.JSON;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -293,7 +293,7 @@ namespace ElsaDex.Ad
 
 		protected virtual void NotifyAdLoaded()
 		{
-			if (m_config.AdType == ZADTYPE.INTER_SCREEN)
+			if (m_config.AdType == ZADTYPE.INTERSTITIAL)
 			{
 				Singleton<ZEventManager>.Instance.Send(FennoDorEventBase<ZInterAdLoaded>.Create());
 			}
@@ -392,7 +392,7 @@ namespace ElsaDex.Ad
 
 		protected virtual void NotifyAdClose()
 		{
-			if (m_config.AdType == ZADTYPE.INTER_SCREEN)
+			if (m_config.AdType == ZADTYPE.INTERSTITIAL)
 			{
 				Singleton<ZEventManager>.Instance.Send(FennoDorEventBase<ZAdInterClosedEvent>.Create());
 			}

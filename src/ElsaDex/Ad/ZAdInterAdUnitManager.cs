@@ -86,7 +86,7 @@ namespace ElsaDex.Ad
             ZAdInterAdUnit adUnit = null;
             if (adUnitItem.IsBidding)
             {
-                if (adUnitItem.AdType == ZADTYPE.AD_INTERSTITIAL)
+                if (adUnitItem.AdType == ZADTYPE.INTERSTITIAL)
                 {
                     adUnit = new ZAdInterAdUnitBidding(instanceContainer);
                 }
@@ -100,7 +100,7 @@ namespace ElsaDex.Ad
             }
             else
             {
-                if (adUnitItem.AdType == ZADTYPE.AD_INTERSTITIAL)
+                if (adUnitItem.AdType == ZADTYPE.INTERSTITIAL)
                 {
                     adUnit = new ZAdInterAdUnit(instanceContainer);
                 }

@@ -158,7 +158,7 @@ namespace ElsaDex.Ad
             }
             int index = m_random.Next(m_adInstQueue.size());
             ZAdInterInstance adInst = null;
-            if (!m_adInstQueue.removeAt(index, out adInst))
+            if (!m_adInstQueue.removeAt(index, ref adInst))
             {
                 Debug.LogErrorFormat("ZAdInterInstanceManager::PickRandomInstance, Failed to remove instance at index {0} from adInstQueue", index);
                 return null;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
 using ElsaDex.Ad.GameEvents;
-using ElsaDex.Event.GameEvents;
 
 namespace ElsaDex.Ad
 {

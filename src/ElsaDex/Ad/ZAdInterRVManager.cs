@@ -1,5 +1,4 @@
 using UnityEngine;
-using ElsaDex.Event.GameEvents;
 
 namespace ElsaDex.Ad
 {

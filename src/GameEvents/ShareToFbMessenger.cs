@@ -1,0 +1,10 @@
+namespace GameEvents
+{
+    /// <summary>
+    /// Asks to invite friends through Messenger, or through an app request when Messenger is
+    /// missing.
+    /// </summary>
+    public class ShareToFbMessenger : FennoDorEventBase<ShareToFbMessenger>
+    {
+    }
+}

@@ -1,0 +1,56 @@
+// The host's part: loads the "Main" scene (one GameObject with FennoDorRuntime), runs the engine
+// stand-in's player loop for a number of frames, then prints the scene as the editor's hierarchy shows it.
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Program
+{
+    public static int Main(string[] args)
+    {
+        int frames = 600;
+        foreach (string arg in args)
+        {
+            if (arg.StartsWith("http://") || arg.StartsWith("https://"))
+            {
+                PlayerPrefs.SetString("main_url", arg);
+            }
+            else
+            {
+                frames = int.Parse(arg);
+            }
+        }
+
+        PlayerLoopHost.LoadScene("Main", () =>
+        {
+            GameObject runtime = new GameObject("FennoDorRuntime");
+            runtime.AddComponent<FennoDorRuntime>();
+        });
+        PlayerLoopHost.RunFrames(frames);
+
+        foreach (GameObject root in PlayerLoopHost.RootObjects())
+        {
+            Print(root.transform, 0);
+        }
+        return 0;
+    }
+
+    private static void Print(Transform t, int depth)
+    {
+        if (!t.gameObject.activeSelf)
+        {
+            return;
+        }
+        Text text = t.GetComponent<Text>();
+        string line = new string(' ', depth * 2) + t.name;
+        if (text != null && !string.IsNullOrEmpty(text.text))
+        {
+            line += ": " + text.text.Replace("\n", " ");
+        }
+        Console.WriteLine(line);
+        foreach (Transform child in t)
+        {
+            Print(child, depth + 1);
+        }
+    }
+}

@@ -1,0 +1,43 @@
+// Test-facing control of the Facebook stand-in (Facebook.Unity), written for this project; not part of Facebook's API.
+using System.Collections.Generic;
+
+namespace Facebook.Unity
+{
+	/// <summary>
+	/// The Facebook account on the simulated device. Without a signed-in user every login answers
+	/// cancelled. After SignIn the next FB.LogInWithReadPermissions succeeds as that user, and the
+	/// Graph API answers from the user and the friends added with AddFriend.
+	/// </summary>
+	public static class FBStandIn
+	{
+		internal class User
+		{
+			public string id;
+			public string name;
+		}
+
+		internal static User user;
+		internal static readonly List<User> friends = new List<User>();
+
+		/// <summary>Puts a Facebook user on the device; it has no friends until AddFriend.</summary>
+		public static void SignIn(string userId, string name)
+		{
+			user = new User { id = userId, name = name };
+			friends.Clear();
+			FB.LogOut();
+		}
+
+		public static void AddFriend(string id, string name)
+		{
+			friends.Add(new User { id = id, name = name });
+		}
+
+		/// <summary>Removes the user: the game is logged out and later logins answer cancelled.</summary>
+		public static void SignOut()
+		{
+			user = null;
+			friends.Clear();
+			FB.LogOut();
+		}
+	}
+}

@@ -1,0 +1,34 @@
+// Stand-in for Unity UI's Text (UnityEngine.UI), written for this project; not Unity's code.
+namespace UnityEngine.UI
+{
+    public class Text : MaskableGraphic
+    {
+        [SerializeField] string m_Text = "";
+        [SerializeField] Font m_Font;
+        [SerializeField] int m_FontSize = 14;
+        [SerializeField] FontStyle m_FontStyle = FontStyle.Normal;
+        [SerializeField] TextAnchor m_Alignment = TextAnchor.UpperLeft;
+
+        public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
+
+        public Font font { get { return m_Font; } set { m_Font = value; } }
+
+        public int fontSize { get { return m_FontSize; } set { m_FontSize = value; } }
+
+        public FontStyle fontStyle { get { return m_FontStyle; } set { m_FontStyle = value; } }
+
+        public TextAnchor alignment { get { return m_Alignment; } set { m_Alignment = value; } }
+
+        /// Width the text asks for on one line; with no glyphs here, half the font size per character.
+        public virtual float preferredWidth
+        {
+            get
+            {
+                float widest = 0f;
+                foreach (string line in m_Text.Split('\n'))
+                    if (line.Length > widest) widest = line.Length;
+                return widest * m_FontSize * 0.5f;
+            }
+        }
+    }
+}
