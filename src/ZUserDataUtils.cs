@@ -7,7 +7,7 @@ public static class ZUserDataUtils
 	public static ZUserData.ItemType GetSubType(this ZTableItem.Entry entry)
 	{
 		var itemTypeStr = entry.Type;
-		var subType = GameUtils.ParseEnum<ZUserData.ItemType>(itemTypeStr);
+		var subType = GameUtils.ParseEnum<ZUserData.ItemType>(itemTypeStr, true);
 
 		// A value that is not a defined member becomes INVALID.
 		if (Enum.IsDefined(typeof(ZUserData.ItemType), subType))

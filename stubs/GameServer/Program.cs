@@ -1,5 +1,6 @@
 // Stand-in for the game's server, written for this project: the console program around GameServer.Server.
 using System;
+using System.Runtime.InteropServices;
 using System.Threading;
 
 namespace GameServer
@@ -22,7 +23,11 @@ namespace GameServer
                 e.Cancel = true;
                 stop.Set();
             };
-            AppDomain.CurrentDomain.ProcessExit += (sender, e) => stop.Set();
+            using PosixSignalRegistration term = PosixSignalRegistration.Create(PosixSignal.SIGTERM, context =>
+            {
+                context.Cancel = true;
+                stop.Set();
+            });
 
             stop.WaitOne();
             server.Stop();
