@@ -71,12 +71,14 @@ public class ZLoginLogic : ZLogicBase
             }
         });
 
+        // Logging in again with the Facebook id binds it to this account, or switches to the
+        // account it is already bound to.
         ec.Listen<GameEvents.SocialLoggedIn>(evt =>
         {
             if (evt.platform == "facebook" && !string.IsNullOrEmpty(evt.fbId))
             {
                 Singleton<FennoDorRuntime>.Instance.userData.FacebookId = evt.fbId;
-                SaveToServer();
+                StartLogin(null, evt.fbId);
             }
         });
         ec.Listen<GameEvents.GameToHome>(evt =>

@@ -1,6 +1,7 @@
 // The host's part: loads the "Main" scene (one GameObject with FennoDorRuntime), runs the engine
 // stand-in's player loop for a number of frames, then prints the scene as the editor's hierarchy shows it.
 using System;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -9,11 +10,13 @@ public static class Program
     public static int Main(string[] args)
     {
         int frames = 600;
+        bool hasServer = false;
         foreach (string arg in args)
         {
             if (arg.StartsWith("http://") || arg.StartsWith("https://"))
             {
                 PlayerPrefs.SetString("main_url", arg);
+                hasServer = true;
             }
             else
             {
@@ -26,7 +29,16 @@ public static class Program
             GameObject runtime = new GameObject("FennoDorRuntime");
             runtime.AddComponent<FennoDorRuntime>();
         });
-        PlayerLoopHost.RunFrames(frames);
+        // Frames never sleep, while the server's replies arrive on their own threads: with a server,
+        // each frame leaves a millisecond for them, so a login's few round trips fit in the frames.
+        for (int i = 0; i < frames; i++)
+        {
+            PlayerLoopHost.Step();
+            if (hasServer)
+            {
+                Thread.Sleep(1);
+            }
+        }
 
         foreach (GameObject root in PlayerLoopHost.RootObjects())
         {

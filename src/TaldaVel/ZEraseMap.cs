@@ -857,7 +857,7 @@ namespace TaldaVel
                         {
                             ZElementName newJelly = _creator.RollJelly(co);
 
-                            if (newJelly != ZElementName.EMPTY)
+                            if (newJelly != ZElementName.NULL)
                             {
                                 ZEraseElement ele = new ZEraseElement(newJelly);
                                 DoOneDrop(ele, co, co, true);
@@ -1218,7 +1218,7 @@ namespace TaldaVel
                 {
                     ZElementName jelly = _creator.RollJelly(co);
 
-                    if (jelly != ZElementName.EMPTY)
+                    if (jelly != ZElementName.NULL)
                     {
                         ele = new ZEraseElement(jelly, ZCellShape.CENTER);
                         SetElement(co, ele);
