@@ -28,16 +28,12 @@ public class URLList {
 
 
     /// <summary>
-    /// A cached URL no longer in the list falls back to the first entry; an empty list keeps the
-    /// cached value.
+    /// A cached URL is used as it is, also one that is not in the list.
     /// </summary>
     public void Load() {
         var cache = PlayerPrefs.GetString (key);
         if (!string.IsNullOrEmpty (cache)) {
             url = cache;
-            if (Array.IndexOf (urls, url) == -1 && urls.Length > 0) {
-                url = urls [0];
-            }
         }
     }
 
