@@ -165,21 +165,8 @@ public class ZLoadBundleAgent : ITaskAgent<ZLoadBundleTask>
 
     private void OnLoadResourceAgentHelperReadFileComplete(object sender, ZLoadResourceAgentHelperCompleteEventArgs e)
     {
-        ZAssetBundleName bundleName = m_Task.ResourceInfo.AssetBundleName;
-        ZLoadResourceAgent.SetBundleLoading(bundleName, false);
         m_LoadingBundle = false;
-
-        ZAssetBundleObject bundle = null;
-        if (m_AssetBundlePool.TryGetValue(bundleName, out bundle))
-        {
-            m_ResourceHelper.Release(e.Resource, false);
-        }
-        else
-        {
-            bundle = new ZAssetBundleObject(bundleName.FullName, e.Resource, m_ResourceHelper);
-            m_AssetBundlePool.Add(bundleName, bundle);
-        }
-
+        ZAssetBundleObject bundle = ZLoadResourceAgent.AddReadBundle(m_AssetBundlePool, m_ResourceHelper, m_Task.ResourceInfo.AssetBundleName, e.Resource);
         m_Task.OnLoadBundleSuccess(this, bundle.Target, m_Task.Duration);
     }
 

@@ -79,6 +79,27 @@ public class ZLoadResourceAgent : ITaskAgent<ZLoadResourceTaskBase>
     }
 
     /// <summary>
+    /// A read bundle goes into the shared pool and is no longer loading. When another agent pooled
+    /// it first, the new copy is released and the pooled one is returned.
+    /// </summary>
+    public static ZAssetBundleObject AddReadBundle(Dictionary<ZAssetBundleName, ZAssetBundleObject> assetBundlePool, IResourceHelper resourceHelper, ZAssetBundleName bundleName, object resource)
+    {
+        SetBundleLoading(bundleName, false);
+        ZAssetBundleObject bundle = null;
+        if (assetBundlePool.TryGetValue(bundleName, out bundle))
+        {
+            resourceHelper.Release(resource, false);
+        }
+        else
+        {
+            bundle = new ZAssetBundleObject(bundleName.FullName, resource, resourceHelper);
+            assetBundlePool.Add(bundleName, bundle);
+        }
+
+        return bundle;
+    }
+
+    /// <summary>
     /// Reads the bundle of info with the helper, by its load type: a file for LoadFromFile, Unity's
     /// cache for LoadFormCache, bytes for LoadFromMemory. Returns false for the other types.
     /// </summary>
@@ -244,21 +265,8 @@ public class ZLoadResourceAgent : ITaskAgent<ZLoadResourceTaskBase>
     /// </summary>
     private void OnLoadResourceAgentHelperReadFileComplete(object sender, ZLoadResourceAgentHelperCompleteEventArgs e)
     {
-        ZAssetBundleName bundleName = m_Task.ResourceInfo.AssetBundleName;
-        SetBundleLoading(bundleName, false);
         m_LoadingBundle = false;
-
-        ZAssetBundleObject bundle = null;
-        if (m_AssetBundlePool.TryGetValue(bundleName, out bundle))
-        {
-            m_ResourceHelper.Release(e.Resource, false);
-        }
-        else
-        {
-            bundle = new ZAssetBundleObject(bundleName.FullName, e.Resource, m_ResourceHelper);
-            m_AssetBundlePool.Add(bundleName, bundle);
-        }
-
+        ZAssetBundleObject bundle = AddReadBundle(m_AssetBundlePool, m_ResourceHelper, m_Task.ResourceInfo.AssetBundleName, e.Resource);
         LoadAssetFromBundle(bundle);
     }
 

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
@@ -17,6 +19,13 @@ namespace Game.Tests
         {
             string dir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
             PlayerLoopHost.PersistentDataPath = dir;
+            // The game's server setting points at a port of this machine where nothing listens, so
+            // the login runs offline without calling the addresses the code names.
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            PlayerPrefs.SetString("main_url", "http://127.0.0.1:" + port);
             PlayerLoopHost.LoadScene("Main", () =>
             {
                 new GameObject("FennoDorRuntime").AddComponent<FennoDorRuntime>();

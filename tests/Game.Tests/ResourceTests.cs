@@ -26,7 +26,7 @@ namespace Game.Tests
         ZResourceRecord _savedRecord;
         ZResourceRecord _savedUpdateRecord;
         bool _installed;
-        bool _createdOtaFolder;
+        string _createdFolder;
 
         public ResourceTests()
         {
@@ -48,7 +48,11 @@ namespace Game.Tests
         /// checker register them as a first run does (no saved record yet).
         void InstallBundles()
         {
-            _createdOtaFolder = !Directory.Exists(_rm.ReadOnlyPath);
+            _savedRecord = _rm.ResourceRecord;
+            _savedUpdateRecord = _rm.UpdateResourceRecord;
+            _installed = true;
+            if (!Directory.Exists(_rm.ReadOnlyPath))
+                _createdFolder = Directory.Exists(Application.streamingAssetsPath) ? _rm.ReadOnlyPath : Application.streamingAssetsPath;
             Directory.CreateDirectory(_rm.ReadOnlyPath);
             Save(ShippedPath("list"));
             Save(Path.Combine(_rm.ReadWritePath, "resource"));
@@ -72,12 +76,9 @@ namespace Game.Tests
                 + "{\"Name\":\"" + BundleB + "\",\"Hash\":\"fedcba9876543210fedcba9876543210\",\"Length\":" + b.Length + ",\"Assets\":["
                 + "{\"Name\":\"assets/resources/restests/bundledb/farewell.txt\"}]}]}");
 
-            _savedRecord = _rm.ResourceRecord;
-            _savedUpdateRecord = _rm.UpdateResourceRecord;
             _rm.ResourceRecord = new ZResourceRecord();
             _rm.UpdateResourceRecord = new ZResourceRecord();
             _rm.SetReadWritePath(_rm.ReadWritePath);
-            _installed = true;
 
             bool checkedDone = false;
             _rm.InitCheckResources(() => checkedDone = true);
@@ -142,8 +143,8 @@ namespace Game.Tests
                 if (f.Value == null) File.Delete(f.Key);
                 else File.WriteAllBytes(f.Key, f.Value);
             }
-            if (_createdOtaFolder && Directory.GetFileSystemEntries(_rm.ReadOnlyPath).Length == 0)
-                Directory.Delete(_rm.ReadOnlyPath);
+            if (_createdFolder != null && Directory.GetFiles(_createdFolder, "*", SearchOption.AllDirectories).Length == 0)
+                Directory.Delete(_createdFolder, true);
             PlayerLoopHost.Step();
         }
 
@@ -183,8 +184,16 @@ namespace Game.Tests
         {
             InstallBundles();
 
-            Assert.Equal("hello from bundle a", LoadAsync<TextAsset>(GreetingPath, false).text);
-            GameObject crate = LoadAsync<GameObject>(CratePath, true);
+            // Two assets of one bundle asked for in the same frame: one agent reads it, the other waits.
+            TextAsset greeting = null;
+            GameObject crate = null;
+            int done = 0;
+            Res.CreateAsync<TextAsset>(GreetingPath, false, t => { greeting = t; done++; });
+            Res.CreateAsync<GameObject>(CratePath, true, g => { crate = g; done++; });
+            Assert.True(PlayerLoopHost.RunUntil(() => done == 2, 60));
+            _created.Add(crate);
+
+            Assert.Equal("hello from bundle a", greeting.text);
             Assert.NotNull(crate.transform.Find("Lid"));
             Assert.NotSame(Res.CreateSync<GameObject>(CratePath), crate);
         }
@@ -202,6 +211,46 @@ namespace Game.Tests
 
             File.WriteAllBytes(ShippedPath(BundleB), b);
             Assert.Equal("bye from bundle b", LoadAsync<TextAsset>(FarewellPath, false).text);
+        }
+
+        [Fact]
+        public void DownloadLandsAtItsPathOrReportsFailure()
+        {
+            if (Object.FindObjectOfType<ZDownloadComponent>() == null)
+            {
+                GameObject go = new GameObject();
+                go.AddComponent<ZDownloadComponent>();
+                go.name = typeof(ZDownloadComponent).ToString();
+            }
+            ZDownloadManager downloads = SingletonNew<ZDownloadManager>.Instance;
+            string dir = Path.Combine(Application.persistentDataPath, "restest-download");
+            string source = Path.Combine(dir, "remote", "list");
+            string saved = Path.Combine(dir, "local", "list.bak");
+            Directory.CreateDirectory(Path.GetDirectoryName(source));
+            File.WriteAllText(source, "remote list");
+            object tag = new object();
+            List<string> reports = new List<string>();
+            EventHandler<ZDownloadEventArgs> success = (s, e) => { if (e.UserData == tag) reports.Add("ok " + e.DownloadPath); };
+            EventHandler<ZDownloadEventArgs> failure = (s, e) => { if (e.UserData == tag) reports.Add("failed " + e.DownloadPath); };
+            downloads.DownloadSuccess += success;
+            downloads.DownloadFailure += failure;
+            try
+            {
+                downloads.AddDownload(saved, ZPath.GetRemotePath(source), tag);
+                downloads.AddDownload(saved + "2", ZPath.GetRemotePath(source + "_missing"), tag);
+                Assert.True(PlayerLoopHost.RunUntil(() => reports.Count == 2, 60));
+
+                Assert.Contains("ok " + saved, reports);
+                Assert.Contains("failed " + saved + "2", reports);
+                Assert.Equal("remote list", File.ReadAllText(saved));
+                Assert.False(File.Exists(saved + "2"));
+            }
+            finally
+            {
+                downloads.DownloadSuccess -= success;
+                downloads.DownloadFailure -= failure;
+                Directory.Delete(dir, true);
+            }
         }
     }
 }
