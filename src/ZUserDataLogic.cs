@@ -14,6 +14,7 @@ public class ZUserDataLogic : ZLogicBase
     private ZUserData _userData;
     private bool _dirty;
     private float _nextEnergyCheckTime;
+    private bool _hadUnlimitedEnergy;
 
     private static string GetFilePath(string fileName)
     {
@@ -454,15 +455,31 @@ public class ZUserDataLogic : ZLogicBase
             var dialog = Singleton<ZUIManager>.Instance.PushDialogIfNotExist(NO_COIN_DIALOG) as ZMainNoCoinDialog;
             if (dialog != null)
             {
+                Action paid = () =>
+                {
+                    Singleton<ZUIManager>.Instance.PopDialog(NO_COIN_DIALOG);
+                    if (callback != null)
+                    {
+                        callback(true);
+                    }
+                };
+                // The dialog hears a coin grant before this logic adds it (newer listeners run
+                // first), so a refused retry is tried once more a frame later, with the grant in.
                 var request = GameEvents.UserCheckAndCostItem.Create(type, count, retried =>
                 {
                     if (retried)
                     {
-                        Singleton<ZUIManager>.Instance.PopDialog(NO_COIN_DIALOG);
-                        if (callback != null)
+                        paid();
+                    }
+                    else
+                    {
+                        dialog.Delay(0f, () =>
                         {
-                            callback(true);
-                        }
+                            if (CostItem(type, count, slot))
+                            {
+                                paid();
+                            }
+                        });
                     }
                 }, slot);
                 dialog.Init(_userData.GetCoins(), count, request);
@@ -550,12 +567,26 @@ public class ZUserDataLogic : ZLogicBase
         }
     }
 
+    /// <summary>
+    /// Nothing in the data changes when unlimited energy runs out, so its end is announced here.
+    /// </summary>
+    private void CheckUnlimitedEnergyEnd()
+    {
+        bool unlimited = _userData.energyData.hasUnlimitedEnergy;
+        if (_hadUnlimitedEnergy && !unlimited)
+        {
+            GetEventComp().NotifyProperty<UserDataProps.Energy>();
+        }
+        _hadUnlimitedEnergy = unlimited;
+    }
+
     private void Update()
     {
         if (Time.time >= _nextEnergyCheckTime)
         {
             _nextEnergyCheckTime = Time.time + 1f;
             RecoverEnergy();
+            CheckUnlimitedEnergyEnd();
         }
     }
 

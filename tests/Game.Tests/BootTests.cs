@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -18,10 +17,9 @@ namespace Game.Tests
         public void BootReachesTheHomeScreenWithTheOpeningCoinsAndGems()
         {
             Assert.True(_world.booted);
-            FennoDorDialogBase main = Singleton<ZUIManager>.Instance.FindDialogByName("Main_Dialog");
             ZTableGameConfig.Entry config = ZTableManager.Instance.GetGameConfigByID(1);
-            Assert.Equal(config.InitCoin.ToString(), main.GetComponentInChildren<ZUserCoinLabel>().GetComponentInChildren<Text>().text);
-            Assert.Equal(config.InitGem.ToString(), main.GetComponentInChildren<ZUserGemLabel>().GetComponentInChildren<Text>().text);
+            Assert.Equal(config.InitCoin.ToString(), _world.bootCoins);
+            Assert.Equal(config.InitGem.ToString(), _world.bootGems);
             Assert.Null(Object.FindObjectOfType<ZMainLoginDialog>());
         }
     }

@@ -3,6 +3,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -14,6 +15,9 @@ namespace Game.Tests
     public class GameWorld
     {
         public readonly bool booted;
+        /// What the home screen's coin and gem labels showed right after boot.
+        public readonly string bootCoins;
+        public readonly string bootGems;
 
         public GameWorld()
         {
@@ -31,6 +35,14 @@ namespace Game.Tests
                 new GameObject("FennoDorRuntime").AddComponent<FennoDorRuntime>();
             });
             booted = PlayerLoopHost.RunUntil(() => TopDialogName() == "Main_Dialog", 3000);
+            // A second of frames lets the home screen's components start.
+            PlayerLoopHost.RunFrames(30);
+            FennoDorDialogBase main = Singleton<ZUIManager>.Instance.FindDialogByName("Main_Dialog");
+            if (main != null)
+            {
+                bootCoins = main.GetComponentInChildren<ZUserCoinLabel>().GetComponentInChildren<Text>().text;
+                bootGems = main.GetComponentInChildren<ZUserGemLabel>().GetComponentInChildren<Text>().text;
+            }
         }
 
         public static string TopDialogName()
