@@ -1,6 +1,8 @@
 // Stand-in for the Unity engine's UnityEvent and UnityAction (UnityEngine.Events), written for this project; not Unity's code.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Reflection;
 
 namespace UnityEngine.Events
 {
@@ -8,12 +10,53 @@ namespace UnityEngine.Events
     public delegate void UnityAction<T0>(T0 arg0);
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
-    // Listeners run in the order added. Invoke runs the listeners present when it starts, so a
-    // listener may add or remove listeners while it runs.
+    /// A listener saved with the event, as the inspector binds a button to a method: a public method
+    /// of one of the target's components, called with the event's arguments, or with a fixed argument.
+    [Serializable]
+    public class PersistentCall
+    {
+        public GameObject target;
+        public string method;
+        public string argument;
+
+        internal void Invoke(object[] args)
+        {
+            if (target == null)
+                return;
+            foreach (Component c in target.GetComponents<Component>())
+            {
+                foreach (MethodInfo m in c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public))
+                {
+                    if (m.Name != method)
+                        continue;
+                    ParameterInfo[] ps = m.GetParameters();
+                    if (argument != null && ps.Length == 1)
+                        m.Invoke(c, new object[] { ps[0].ParameterType.IsEnum ? Enum.Parse(ps[0].ParameterType, argument) : Convert.ChangeType(argument, ps[0].ParameterType, CultureInfo.InvariantCulture) });
+                    else if (argument == null && ps.Length == args.Length)
+                        m.Invoke(c, args);
+                    else
+                        continue;
+                    return;
+                }
+            }
+            Debug.LogError("No method " + method + " on " + target.name);
+        }
+    }
+
+    // Saved listeners run first, then the runtime ones in the order added. Invoke runs the listeners
+    // present when it starts, so a listener may add or remove listeners while it runs.
     public abstract class UnityEventBase
     {
+        [SerializeField] List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
+
         // Runtime listeners only: a copy made by Instantiate starts with none.
         [NonSerialized] List<Delegate> m_Calls;
+
+        protected void InvokePersistent(params object[] args)
+        {
+            foreach (PersistentCall call in m_PersistentCalls.ToArray())
+                call.Invoke(args);
+        }
 
         protected void AddCall(Delegate call)
         {
@@ -47,6 +90,7 @@ namespace UnityEngine.Events
 
         public void Invoke()
         {
+            InvokePersistent();
             foreach (Delegate d in Calls())
                 ((UnityAction)d)();
         }
@@ -60,6 +104,7 @@ namespace UnityEngine.Events
 
         public void Invoke(T0 arg0)
         {
+            InvokePersistent(arg0);
             foreach (Delegate d in Calls())
                 ((UnityAction<T0>)d)(arg0);
         }
@@ -73,6 +118,7 @@ namespace UnityEngine.Events
 
         public void Invoke(T0 arg0, T1 arg1)
         {
+            InvokePersistent(arg0, arg1);
             foreach (Delegate d in Calls())
                 ((UnityAction<T0, T1>)d)(arg0, arg1);
         }
