@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
+[RequireComponent(typeof(Camera))]
 public class ZUICamera : Singleton<ZUICamera>
 {
     private void Start()

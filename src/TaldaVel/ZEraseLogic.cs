@@ -153,6 +153,12 @@ namespace TaldaVel
 
         private void EndGame()
         {
+            // The dialog goes first: losing the top pauses the controller, which needs its board.
+            if (_gameDialog != null)
+            {
+                Singleton<ZUIManager>.Instance.PopDialog(_gameDialog);
+                _gameDialog = null;
+            }
             if (_controller != null)
             {
                 _controller.Release();
@@ -161,11 +167,6 @@ namespace TaldaVel
                     Singleton<ZEraseManager>.Instance.eraseController = null;
                 }
                 _controller = null;
-            }
-            if (_gameDialog != null)
-            {
-                Singleton<ZUIManager>.Instance.PopDialog(_gameDialog);
-                _gameDialog = null;
             }
         }
 

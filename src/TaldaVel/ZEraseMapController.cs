@@ -553,6 +553,10 @@ namespace TaldaVel
 
         public void FixedUpdate()
         {
+            if (_state == State.ENDED)
+            {
+                return;
+            }
             _eraseFlow.timeline.Tick();
         }
 
