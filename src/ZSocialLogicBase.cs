@@ -2,8 +2,8 @@ using System;
 
 /// <summary>
 /// Social sign-in shared by the social logics: logs in through ZSocialManagerFB, fetches the
-/// player's profile, and publishes SocialProps.IsLoggedIn and SocialProps.UserInfo (whose info is
-/// null until a profile is known).
+/// player's profile, and publishes SocialProps.IsLoggedIn and SocialProps.UserInfo (an empty
+/// profile until one is known).
 /// </summary>
 public abstract class ZSocialLogicBase : ZLogicBase
 {
@@ -62,7 +62,7 @@ public abstract class ZSocialLogicBase : ZLogicBase
             return SocialProps.IsLoggedIn.Create(IsLoggedIn());
         });
         eventComp.DefineProperty<SocialProps.UserInfo>(() => {
-            return SocialProps.UserInfo.Create(_userInfo);
+            return SocialProps.UserInfo.Create(_userInfo ?? new ZSocial.UserInfo());
         });
 
         eventComp.Listen<GameEvents.SocialLogout>((GameEvents.SocialLogout e) => {

@@ -45,8 +45,15 @@ namespace Game.Tests
         [Fact]
         public void ManagerFallsBackToGroupZeroForTablesAGroupLacks()
         {
-            ZTableManager.Instance.ReloadTables("TestTables", 3);
-            Assert.Equal("first", ZTableManager.Instance.GetHouseByID(1).Name);
+            try
+            {
+                ZTableManager.Instance.ReloadTables("TestTables", 3);
+                Assert.Equal("first", ZTableManager.Instance.GetHouseByID(1).Name);
+            }
+            finally
+            {
+                ZTableManager.Instance.ReloadTables("Tables", 0);
+            }
         }
     }
 }

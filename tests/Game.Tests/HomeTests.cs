@@ -1,0 +1,605 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.IO.Compression;
+using System.Net.Http;
+using System.Text;
+using System.Threading;
+using GameEvents;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using ZJson;
+
+namespace Game.Tests
+{
+    /// The home screen as a player uses it: the buttons of Main_Dialog (bound in its prefab as the
+    /// inspector binds them) and of the dialogs they open. Every test leaves the home screen on top
+    /// with the living room current and the profile it found.
+    [Collection("World")]
+    public class HomeTests : IDisposable
+    {
+        readonly List<string> _errors = new List<string>();
+        readonly Application.LogCallback _onLog;
+        readonly string _profileBefore;
+
+        public HomeTests(GameWorld world)
+        {
+            Assert.True(world.booted);
+            _profileBefore = User.ToJson().ToString();
+            // Exceptions are logged and swallowed by the engine and DOTween, as in Unity.
+            _onLog = (message, stack, type) =>
+            {
+                if (type == LogType.Exception || message.StartsWith("DOTween: an error"))
+                {
+                    _errors.Add(message + "\n" + stack);
+                }
+            };
+            Application.logMessageReceived += _onLog;
+        }
+
+        public void Dispose()
+        {
+            Application.logMessageReceived -= _onLog;
+        }
+
+        void NoErrors()
+        {
+            Assert.True(_errors.Count == 0, string.Join("\n\n", _errors));
+        }
+
+        static ZUserData User { get { return Singleton<FennoDorRuntime>.Instance.userData; } }
+
+        static FennoDorDialogBase Main { get { return Singleton<ZUIManager>.Instance.FindDialogByName("Main_Dialog"); } }
+
+        static FennoDorDialogBase Top { get { return Singleton<ZUIManager>.Instance.GetTop(); } }
+
+        static void Send(FennoDorEvent e)
+        {
+            Singleton<ZEventManager>.Instance.Send(e);
+        }
+
+        /// A tap on the button at path under the dialog.
+        static void Click(FennoDorDialogBase dialog, string path)
+        {
+            Transform t = dialog.transform.Find(path);
+            Assert.True(t != null, dialog.dialogName + " has no " + path);
+            t.GetComponent<Button>().onClick.Invoke();
+        }
+
+        static void WaitForTop(string dialogName)
+        {
+            Assert.True(PlayerLoopHost.RunUntil(() => GameWorld.TopDialogName() == dialogName, 600), "waiting for " + dialogName + ", top is " + GameWorld.TopDialogName());
+        }
+
+        /// Puts back the profile the test found and enters the home again, as a loaded profile does.
+        void RestoreProfile()
+        {
+            User.Load(JSONObject.Create(_profileBefore));
+            Send(SaveLocalUserData.Create());
+            Send(FennoDorEventBase<GoBackToMySweetHome>.Create());
+            WaitForTop("Main_Dialog");
+            PlayerLoopHost.RunFrames(30);
+        }
+
+        static ZFurnitureGroupView GroupView(string name)
+        {
+            foreach (ZFurnitureGroupView view in Main.GetComponentsInChildren<ZFurnitureGroupView>())
+            {
+                if (view.groupName == name) return view;
+            }
+            return null;
+        }
+
+        /// Tap the group, buy it, and pick its first style, as UserDataTests does for one group.
+        static void Decorate(string groupName)
+        {
+            ZFurnitureGroupView view = GroupView(groupName);
+            Assert.True(view.GetData().unlocked, groupName + " is not for sale");
+            view.transform.Find("icon_button").GetComponent<Button>().onClick.Invoke();
+            Main.GetComponentInChildren<ZDecorationBuyPanel>().onBuy();
+            ZDecorationSelectPanel select = null;
+            Assert.True(PlayerLoopHost.RunUntil(() => (select = Main.GetComponentInChildren<ZDecorationSelectPanel>()) != null, 100));
+            select.furnitureGroup.transform.Find("1").GetComponent<Button>().onClick.Invoke();
+            select.onConfirm();
+            PlayerLoopHost.RunFrames(60);
+            Assert.True(view.GetData().decorated && !view.GetData().selectShowIdInvalid);
+        }
+
+        [Fact]
+        public void SettingsOpenFromTheMenuAndTheirSwitchesTurnSoundAndMusicOffAndOn()
+        {
+            FennoDorSettings settings = Singleton<FennoDorSettings>.Instance;
+            bool sound = settings.soundEnabled;
+            bool music = settings.musicEnabled;
+
+            Click(Main, "UI/Bottom/MenuButton");
+            Click(Main, "UI/Bottom/Menu/Settings");
+            WaitForTop("Main_Settings_Dialog");
+            FennoDorDialogBase dialog = Top;
+            PlayerLoopHost.RunFrames(2);
+
+            Click(dialog, "Sound");
+            Assert.Equal(!sound, settings.soundEnabled);
+            Assert.Equal(sound ? 0 : 1, PlayerPrefs.GetInt("settings.sound"));
+            Assert.Equal(!sound, dialog.transform.Find("Sound/on").gameObject.activeSelf);
+            Assert.Equal(sound, dialog.transform.Find("Sound/off").gameObject.activeSelf);
+            Click(dialog, "Music");
+            Assert.Equal(!music, settings.musicEnabled);
+            Assert.Equal(music ? 0 : 1, PlayerPrefs.GetInt("settings.music"));
+            Assert.Equal(!music, dialog.transform.Find("Music/on").gameObject.activeSelf);
+
+            Click(dialog, "Sound");
+            Click(dialog, "Music");
+            Assert.Equal(sound, settings.soundEnabled);
+            Assert.Equal(music, settings.musicEnabled);
+            Assert.Equal(music ? 1 : 0, PlayerPrefs.GetInt("settings.music"));
+
+            Click(dialog, "Close");
+            WaitForTop("Main_Dialog");
+            Click(Main, "UI/Bottom/MenuButton");
+            NoErrors();
+        }
+
+        [Fact]
+        public void DecoratingEveryGroupCompletesTheRoomAndReachingTheLevelBarThenUnlocksTheNextRoom()
+        {
+            ZRoomData room = User.ownedHouses.currentHouse.currentRoom;
+            Assert.Equal(1, room.id);
+            ZTableRoom.Entry bedroom = ZTableManager.Instance.GetRoomByID(room.entry.NextRoom);
+            Assert.True(User.GetLevel() < room.entry.LevelNextRoom);
+            List<NewRoomUnlocked> unlocked = new List<NewRoomUnlocked>();
+            GameObject listener = new GameObject("home test listener");
+            listener.AddComponent<ZComponentBase>().GetEventComp().Listen<NewRoomUnlocked>(e => unlocked.Add(e));
+            Send(UserAddItem.Create(ZUserData.ItemType.COIN, 1000, "test"));
+            Send(UserAddItem.Create(ZUserData.ItemType.GEM, 20, "test"));
+            try
+            {
+                foreach (string group in new[] { "fg_sofa", "fg_table", "fg_lamp" })
+                {
+                    if (!GroupView(group).GetData().decorated)
+                    {
+                        Decorate(group);
+                    }
+                }
+
+                // Every group has a style: the room plays its finish and shows the completed dialog,
+                // then the photo of the finished room.
+                Assert.True(room.decorated);
+                Assert.True(room.beautyValue >= room.entry.BeautyNextRoom);
+                WaitForTop("Main_Room_Completed_Dialog");
+                WaitForTop("Main_Room_Photo_Dialog");
+                Assert.Null(Singleton<ZUIManager>.Instance.FindDialogByName("Main_Room_Completed_Dialog"));
+                PlayerLoopHost.Step();
+                Click(Top, "Close");
+                WaitForTop("Main_Dialog");
+
+                // Beauty alone is not enough below the room's level bar.
+                Assert.Empty(unlocked);
+                Assert.False(User.ownedHouses.isRoomUnlocked(bedroom));
+
+                // A won level raises the player's level (its win already announced the level's
+                // new feature), and going home checks the bar again.
+                Send(ChangeUserLevel.Create(room.entry.LevelNextRoom - User.GetLevel(), "test"));
+                User.shownFeatureLevel = User.GetLevel();
+                Send(GameToHome.Create(false, null, null));
+                WaitForTop("Main_Dialog");
+                NewRoomUnlocked e = Assert.Single(unlocked);
+                Assert.Equal(bedroom.Id, e.roomData.id);
+                Assert.Equal(room.id, e.previousRoomData.id);
+                Assert.True(User.ownedHouses.isRoomUnlocked(bedroom));
+                Assert.Equal(room.id, User.ownedHouses.currentHouse.currentRoom.id);
+                NoErrors();
+            }
+            finally
+            {
+                UnityEngine.Object.Destroy(listener);
+                RestoreProfile();
+            }
+        }
+
+        /// The house's bundle shipped with the game (StreamingAssets/ota, as ResourceTests ships
+        /// its bundles): its rooms and furniture, registered as a first start registers them. A
+        /// room the device has no bundle for shows as not downloaded in the room list.
+        sealed class ShippedHouse : IDisposable
+        {
+            readonly ZResourceManagerEx _rm = SingletonNew<ZResourceManagerEx>.Instance;
+            readonly ZResourceRecord _record;
+            readonly ZResourceRecord _updateRecord;
+            readonly Dictionary<string, byte[]> _files = new Dictionary<string, byte[]>();
+            readonly string _bundle;
+            readonly string _createdFolder;
+
+            public ShippedHouse(int houseId)
+            {
+                _bundle = "house_" + houseId;
+                if (!Directory.Exists(_rm.ReadOnlyPath))
+                {
+                    _createdFolder = Directory.Exists(Application.streamingAssetsPath) ? _rm.ReadOnlyPath : Application.streamingAssetsPath;
+                }
+                _record = _rm.ResourceRecord;
+                _updateRecord = _rm.UpdateResourceRecord;
+                Directory.CreateDirectory(_rm.ReadOnlyPath);
+                Keep(Path.Combine(_rm.ReadOnlyPath, "list"));
+                Keep(Path.Combine(_rm.ReadOnlyPath, _bundle));
+                Keep(Path.Combine(_rm.ReadWritePath, "resource"));
+                Keep(Path.Combine(_rm.ReadWritePath, "resource.bak"));
+                File.Delete(Path.Combine(_rm.ReadWritePath, "resource"));
+
+                string resources = Path.Combine(AppContext.BaseDirectory, "Resources");
+                List<string> assets = new List<string>();
+                byte[] zip;
+                using (MemoryStream m = new MemoryStream())
+                {
+                    using (ZipArchive archive = new ZipArchive(m, ZipArchiveMode.Create, true))
+                    {
+                        foreach (string file in Directory.GetFiles(Path.Combine(resources, "Rooms", _bundle), "*.prefab", SearchOption.AllDirectories))
+                        {
+                            string name = ("assets/resources/" + Path.GetRelativePath(resources, file).Replace('\\', '/')).ToLower();
+                            assets.Add("{\"Name\":\"" + name + "\"}");
+                            using (Stream entry = archive.CreateEntry(name).Open())
+                            {
+                                byte[] bytes = File.ReadAllBytes(file);
+                                entry.Write(bytes, 0, bytes.Length);
+                            }
+                        }
+                    }
+                    zip = m.ToArray();
+                }
+                File.WriteAllBytes(Path.Combine(_rm.ReadOnlyPath, _bundle), zip);
+                File.WriteAllText(Path.Combine(_rm.ReadOnlyPath, "list"), "{\"Version\":1,\"AssetBundles\":[{\"Name\":\"" + _bundle
+                    + "\",\"Hash\":\"00112233445566778899aabbccddeeff\",\"Length\":" + zip.Length + ",\"Assets\":[" + string.Join(",", assets) + "]}]}");
+
+                _rm.ResourceRecord = new ZResourceRecord();
+                _rm.UpdateResourceRecord = new ZResourceRecord();
+                _rm.SetReadWritePath(_rm.ReadWritePath);
+                bool done = false;
+                _rm.InitCheckResources(() => done = true);
+                Assert.True(done);
+            }
+
+            void Keep(string path)
+            {
+                _files[path] = File.Exists(path) ? File.ReadAllBytes(path) : null;
+            }
+
+            public void Dispose()
+            {
+                _rm.UnloadAsset(new ZAssetBundleName(_bundle), true);
+                _rm.ResourceRecord = _record;
+                _rm.UpdateResourceRecord = _updateRecord;
+                foreach (KeyValuePair<string, byte[]> f in _files)
+                {
+                    if (f.Value == null) File.Delete(f.Key);
+                    else File.WriteAllBytes(f.Key, f.Value);
+                }
+                if (_createdFolder != null && Directory.GetFiles(_createdFolder, "*", SearchOption.AllDirectories).Length == 0)
+                {
+                    Directory.Delete(_createdFolder, true);
+                }
+            }
+        }
+
+        /// The room list's panel showing the room (its items are made by the list view).
+        static Transform RoomPanel(FennoDorDialogBase list, int roomId)
+        {
+            string title = Singleton<ZLocalizationManager>.Instance.Translate(ZTableManager.Instance.GetRoomByID(roomId).Title);
+            foreach (Transform item in list.transform.Find("Rooms/scrollListRoot/ScrollView/Viewport/Content"))
+            {
+                if (item.gameObject.activeSelf && item.name == "room" && item.Find("root/title").GetComponent<Text>().text == title)
+                {
+                    return item;
+                }
+            }
+            return null;
+        }
+
+        /// The room list's enter button, for the room in the middle; the home then shows that room.
+        static void EnterTheMiddleRoom(FennoDorDialogBase list, int roomId)
+        {
+            Assert.True(list.transform.Find("Rooms/buttons/unlocked_button").gameObject.activeInHierarchy);
+            Click(list, "Rooms/buttons");
+            Assert.True(PlayerLoopHost.RunUntil(() => GameWorld.TopDialogName() == "Main_Dialog"
+                && Main.GetComponentInChildren<ZRoomView>() != null && Main.GetComponentInChildren<ZRoomView>().RoomData.id == roomId, 600));
+            PlayerLoopHost.RunFrames(30);
+        }
+
+        [Fact]
+        public void TheNewRoomDialogOpensTheRoomListOnTheNewRoomAndEnteringItShowsItOnTheHome()
+        {
+            ZHouseData house = User.ownedHouses.currentHouse;
+            int livingRoom = house.currentRoom.id;
+            int bedroom = house.currentRoom.entry.NextRoom;
+            ShippedHouse shipped = new ShippedHouse(house.id);
+            try
+            {
+                // The bedroom has just been unlocked, and its dialog is shown (as a new-room story
+                // or the weekly challenge's chest shows it).
+                house.tryUnlockRoom();
+                ZMainNewRoomDialog newRoom = Singleton<ZUIManager>.Instance.PushDialog("Main_New_Room_Dialog") as ZMainNewRoomDialog;
+                newRoom.initialize(bedroom);
+                PlayerLoopHost.Step();
+                Assert.True(Main.transform.Find("UI/Home/redMark").gameObject.activeSelf);
+                Click(newRoom, "Room2Button");
+
+                WaitForTop("Main_Room_Chapter_Dialog");
+                FennoDorDialogBase list = Top;
+                PlayerLoopHost.RunFrames(3);
+                Assert.False(Main.transform.Find("UI/Home/redMark").gameObject.activeSelf);
+                Assert.True(RoomPanel(list, bedroom).Find("root/new_room_hint").gameObject.activeSelf);
+                Assert.False(RoomPanel(list, livingRoom).Find("root/new_room_hint").gameObject.activeSelf);
+                Assert.Equal(Singleton<ZLocalizationManager>.Instance.Translate(house.entry.Desc), list.transform.Find("Description").GetComponent<Text>().text);
+
+                EnterTheMiddleRoom(list, bedroom);
+                Assert.Equal(bedroom, User.ownedHouses.currentHouse.currentRoom.id);
+
+                // Back through the Rooms button: the list opens on the bedroom, now without its hint.
+                Click(Main, "UI/Home");
+                WaitForTop("Main_Room_Chapter_Dialog");
+                list = Top;
+                PlayerLoopHost.RunFrames(3);
+                Assert.False(RoomPanel(list, bedroom).Find("root/new_room_hint").gameObject.activeSelf);
+                // A tap on another room slides it to the middle.
+                RoomPanel(list, livingRoom).GetComponent<Button>().onClick.Invoke();
+                PlayerLoopHost.RunFrames(3);
+                EnterTheMiddleRoom(list, livingRoom);
+                Assert.Equal(livingRoom, User.ownedHouses.currentHouse.currentRoom.id);
+                NoErrors();
+            }
+            finally
+            {
+                shipped.Dispose();
+                RestoreProfile();
+            }
+        }
+
+        /// Logs in again, as the login dialog does once loading ends, and waits for LoginFinished;
+        /// the server's answers come on other threads, so frames leave them a millisecond each.
+        static void LogIn(string url = null)
+        {
+            if (url != null)
+            {
+                PlayerPrefs.SetString("main_url", url);
+                FennoDorConfig.MainServerList.Load();
+            }
+            int finished = 0;
+            GameObject listener = new GameObject("home test login listener");
+            listener.AddComponent<ZComponentBase>().GetEventComp().Listen<LoginFinished>(e => finished++);
+            try
+            {
+                Assert.True(WaitFor(() => LoginState() != ZLoginLogic.LoginState.LOGGING_IN));
+                Send(StartLogin.Create());
+                Assert.True(WaitFor(() => finished > 0));
+            }
+            finally
+            {
+                UnityEngine.Object.Destroy(listener);
+            }
+        }
+
+        static ZLoginLogic.LoginState LoginState()
+        {
+            ZLoginLogic.LoginState state = ZLoginLogic.LoginState.NONE;
+            Send(GetLoginStatus.Create(s => state = s));
+            return state;
+        }
+
+        static bool WaitFor(Func<bool> done)
+        {
+            Stopwatch clock = Stopwatch.StartNew();
+            while (!done())
+            {
+                if (clock.Elapsed.TotalSeconds > 20)
+                {
+                    return false;
+                }
+                PlayerLoopHost.Step();
+                Thread.Sleep(1);
+            }
+            return true;
+        }
+
+        /// The first active child: list views keep their hidden item templates beside the items.
+        static Transform ShownItem(Transform parent)
+        {
+            foreach (Transform item in parent)
+            {
+                if (item.gameObject.activeSelf) return item;
+            }
+            return null;
+        }
+
+        [Fact]
+        public void TheMailButtonOpensTheInboxWithTheMailThePlayerHasAndCollectingItGivesItsReward()
+        {
+            // A mail that came in earlier is kept in the device's inbox cache, which the login reads
+            // (offline, the inbox stays as the cache has it).
+            string cache = Application.persistentDataPath + "/mail" + ZPlatformUtils.Instance.GetUUID();
+            string cacheBefore = File.Exists(cache) ? File.ReadAllText(cache) : null;
+            Mail mail = new Mail
+            {
+                id = "home-test-gift",
+                to = User.GetUserId(),
+                createdTime = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds(),
+                content = new MailContent
+                {
+                    type = "system",
+                    title = "A gift for the new sofa",
+                    message = "Thank you for playing",
+                    from = new MailFromData { id = "system" },
+                    data = new MailData { rewards = new List<MailDataReward> { new MailDataReward { itemId = 1, itemCount = 50 } } },
+                },
+            };
+            JSONObject mails = new JSONObject(JSONObject.Type.ARRAY);
+            mails.Add(mail.WriteJson());
+            JSONObject file = new JSONObject(JSONObject.Type.OBJECT);
+            file.SetField("mails", mails);
+            File.WriteAllText(cache, file.ToString());
+            try
+            {
+                LogIn();
+                long coins = User.GetCoins();
+
+                Click(Main, "UI/Bottom/MenuButton");
+                Click(Main, "UI/Bottom/Menu/Mail");
+                WaitForTop("Main_Inbox_Dialog");
+                FennoDorDialogBase inbox = Top;
+                PlayerLoopHost.RunFrames(2);
+                Transform list = inbox.transform.Find("Pages/System/Root/ScrollView/Viewport/Content");
+                Transform item = ShownItem(list);
+                Assert.Equal("A gift for the new sofa", item.Find("Title").GetComponent<Text>().text);
+                Assert.Equal("x50", ShownItem(item.Find("Items")).Find("Text").GetComponent<Text>().text);
+                Assert.Equal("1", inbox.transform.Find("Pages/System/Tab/Num/Label").GetComponent<Text>().text);
+                Assert.True(inbox.transform.Find("Pages/System/Root").gameObject.activeSelf);
+                Assert.False(inbox.transform.Find("Pages/Friends/Root").gameObject.activeSelf);
+
+                // The mail opens in its detail dialog, whose button collects it.
+                item.Find("Button").GetComponent<Button>().onClick.Invoke();
+                WaitForTop("Main_Inbox_Detail_Dialog");
+                FennoDorDialogBase detail = Top;
+                Assert.Equal("Thank you for playing", detail.transform.Find("Message").GetComponent<Text>().text);
+                Click(detail, "Collect");
+                WaitForTop("Main_Inbox_Dialog");
+                Assert.True(PlayerLoopHost.RunUntil(() => User.GetCoins() == coins + 50, 300));
+                Assert.True(inbox.transform.Find("Pages/System/Root/Empty").gameObject.activeSelf);
+                Assert.Null(ShownItem(list));
+                Assert.True(User.userMailData.IsConsumedId(mail.id));
+                Assert.DoesNotContain(mail.id, File.ReadAllText(cache));
+
+                Click(inbox, "Close");
+                WaitForTop("Main_Dialog");
+                Click(Main, "UI/Bottom/MenuButton");
+                NoErrors();
+            }
+            finally
+            {
+                if (cacheBefore == null) File.Delete(cache);
+                else File.WriteAllText(cache, cacheBefore);
+                RestoreProfile();
+            }
+        }
+
+        [Fact]
+        public void AProfileConflictWithTheServerAsksWhichCopyToKeepAndTheChoiceFinishesTheLogin()
+        {
+            GameServer.Server server = new GameServer.Server();
+            string url = server.Start();
+            string mainUrl = PlayerPrefs.GetString("main_url");
+            ZUserVersionMap.RecordMergeResult mergeBefore = ZAccountManager.Instance.lastTimeMergeResult;
+            try
+            {
+                LogIn(url);
+                Assert.Equal(ZLoginLogic.LoginState.LOGIN_SUCCESS, LoginState());
+                string uid = User.GetUserId();
+                long coins = User.GetCoins();
+
+                // Another device of the account saves 300 more coins to the server (its version
+                // counter goes up there)...
+                Send(UserAddItem.Create(ZUserData.ItemType.COIN, 300, "test"));
+                PlayerLoopHost.Step();
+                JSONObject versions = User.versionMap.ToJson();
+                versions.SetField("other-device", 5);
+                User.versionMap.FromJson(versions);
+                PlayerLoopHost.Pause(true);
+                PlayerLoopHost.Pause(false);
+                Assert.True(WaitFor(() => server.GetSavedData(uid) != null && server.GetSavedData(uid).Contains("\"" + (coins + 300) + "\"")));
+                // ...while this one plays on without them.
+                Send(UserAddItem.Create(ZUserData.ItemType.COIN, -300, "test"));
+                PlayerLoopHost.Step();
+                versions = new JSONObject(JSONObject.Type.OBJECT);
+                versions.SetField(User.GetClientId(), 1000);
+                User.versionMap.FromJson(versions);
+
+                // The next login finds both copies newer in part and asks the player.
+                Send(StartLogin.Create());
+                Assert.True(WaitFor(() => GameWorld.TopDialogName() == "Main_Data_Change_Dialog"));
+                Assert.Equal(ZUserVersionMap.RecordMergeResult.Conflict, ZAccountManager.Instance.lastTimeMergeResult);
+                Assert.Equal(ZLoginLogic.LoginState.LOGGING_IN, LoginState());
+                FennoDorDialogBase change = Top;
+                Assert.Equal(coins.ToString(), change.transform.Find("Local/Coin").GetComponent<Text>().text);
+                Assert.Equal((coins + 300).ToString(), change.transform.Find("Server/Coin").GetComponent<Text>().text);
+
+                // The server's copy, confirmed: it becomes the player's and the login ends.
+                int finished = 0;
+                GameObject listener = new GameObject("home test login listener");
+                listener.AddComponent<ZComponentBase>().GetEventComp().Listen<LoginFinished>(e => finished++);
+                Click(change, "ChooseServer");
+                WaitForTop("Main_Data_Confirm_Dialog");
+                FennoDorDialogBase confirm = Top;
+                Assert.True(confirm.transform.Find("Server").gameObject.activeSelf);
+                Assert.False(confirm.transform.Find("Local").gameObject.activeSelf);
+                Assert.Equal((coins + 300).ToString(), confirm.transform.Find("Server/Coin").GetComponent<Text>().text);
+                Click(confirm, "Confirm");
+                Assert.True(WaitFor(() => finished > 0));
+                UnityEngine.Object.Destroy(listener);
+
+                Assert.Equal(ZLoginLogic.LoginState.LOGIN_SUCCESS, LoginState());
+                Assert.Equal(coins + 300, User.GetCoins());
+                Assert.Equal(uid, User.GetUserId());
+                WaitForTop("Main_Dialog");
+                Assert.Null(Singleton<ZUIManager>.Instance.FindDialogByName("Main_Data_Change_Dialog"));
+                NoErrors();
+            }
+            finally
+            {
+                server.Stop();
+                LogIn(mainUrl);
+                ZAccountManager.Instance.lastTimeMergeResult = mergeBefore;
+                RestoreProfile();
+            }
+        }
+
+        [Fact]
+        public void ASaveRefusedBecauseTheAccountLoggedInElsewhereShowsAMessageWhoseButtonLogsInAgain()
+        {
+            GameServer.Server server = new GameServer.Server();
+            string url = server.Start();
+            string mainUrl = PlayerPrefs.GetString("main_url");
+            ZUserVersionMap.RecordMergeResult mergeBefore = ZAccountManager.Instance.lastTimeMergeResult;
+            try
+            {
+                LogIn(url);
+                Assert.Equal(ZLoginLogic.LoginState.LOGIN_SUCCESS, LoginState());
+
+                // The account logs in on another device, which takes over its session.
+                using (HttpClient http = new HttpClient())
+                {
+                    HttpResponseMessage answer = http.PostAsync(url + "/v1/login", new StringContent(
+                        "{\"client_id\":\"" + User.GetClientId() + "\",\"facebook_id\":\"\"}", Encoding.UTF8, "application/json")).Result;
+                    Assert.True(answer.IsSuccessStatusCode);
+                }
+                // Going to the background saves to the server, which refuses this device now.
+                PlayerLoopHost.Pause(true);
+                PlayerLoopHost.Pause(false);
+                Assert.True(WaitFor(() => GameWorld.TopDialogName() == "Common_Message_text_Dialog"));
+                FennoDorDialogBase message = Top;
+                Assert.Equal(Singleton<ZLocalizationManager>.Instance.Translate("TID_UI_OTHER_LOGIN"), message.transform.Find("Message").GetComponent<Text>().text);
+                Assert.True(message.transform.Find("ButtonOne").gameObject.activeSelf);
+                Assert.False(message.transform.Find("ButtonTwo").gameObject.activeSelf);
+                Assert.False(FennoDorRuntime.Instance.hasLoggedIn);
+                // The back key does not close it.
+                Singleton<ZUIManager>.Instance.OnBackKey();
+                PlayerLoopHost.Step();
+                Assert.Equal("Common_Message_text_Dialog", GameWorld.TopDialogName());
+
+                int finished = 0;
+                GameObject listener = new GameObject("home test login listener");
+                listener.AddComponent<ZComponentBase>().GetEventComp().Listen<LoginFinished>(e => finished++);
+                Click(message, "ButtonOne");
+                Assert.True(WaitFor(() => finished > 0));
+                UnityEngine.Object.Destroy(listener);
+                Assert.Equal(ZLoginLogic.LoginState.LOGIN_SUCCESS, LoginState());
+                WaitForTop("Main_Dialog");
+                NoErrors();
+            }
+            finally
+            {
+                server.Stop();
+                LogIn(mainUrl);
+                ZAccountManager.Instance.lastTimeMergeResult = mergeBefore;
+                RestoreProfile();
+            }
+        }
+    }
+}
