@@ -333,10 +333,10 @@ public class ZHouseData : IJsonUserData
                     ZRoomData roomData = m_ownedHousesData.getUnlockedRoom(nextRoomEntry);
                     if(null == roomData)
                     {
-                        // Appended only, so the current room index is unchanged.
+                        // Appended; the current room index changes only for a house's first
+                        // room, which becomes its current one.
                         roomData = new ZRoomData(this, unlockRoomId);
 						m_rooms.Add(roomData);
-                        // A house's first room becomes its current one.
                         if(INVALID_ROOM_INDEX == m_roomIndex)
                         {
                             m_roomIndex = m_rooms.Count - 1;
