@@ -1,12 +1,11 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
-using System.Threading;
 using Facebook.Unity;
 using GameEvents;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.Player;
 
 namespace Game.Tests
 {
@@ -25,7 +24,6 @@ namespace Game.Tests
         readonly GameObject _listener;
         GameServer.Server _server;
         string _mainUrl;
-        int _loginsFinished;
 
         public EnergyAndSocialTests(GameWorld world)
         {
@@ -51,27 +49,20 @@ namespace Game.Tests
             _profile = profile.ToString();
             _fbGuidePopped = PlayerPrefs.GetInt(KeyFbGuide, 0);
             _listener = new GameObject("energy and social test listener");
-            _listener.AddComponent<ZComponentBase>().GetEventComp().Listen<LoginFinished>(e => _loginsFinished++);
+            _listener.AddComponent<ZComponentBase>();
         }
 
         public void Dispose()
         {
-            ZUIManager ui = Singleton<ZUIManager>.Instance;
-            for (int i = 0; i < 10 && GameWorld.TopDialogName() != "Main_Dialog"; i++)
-            {
-                ui.PopDialog(ui.GetTop());
-                PlayerLoopHost.RunFrames(30);
-            }
+            PopDialogsToHome();
             FBStandIn.SignOut();
             PlayerPrefs.SetInt(KeyFbGuide, _fbGuidePopped);
-            User.Load(JSONObject.Create(_profile));
-            Send(SaveLocalUserData.Create());
+            RestoreProfile(_profile);
             if (_server != null)
             {
                 _server.Stop();
-                LogIn(_mainUrl);
-                User.Load(JSONObject.Create(_profile));
-                Send(SaveLocalUserData.Create());
+                LogIn(_mainUrl, true);
+                RestoreProfile(_profile);
             }
             PlayerLoopHost.RunFrames(2);
             Application.logMessageReceived -= _onLog;
@@ -80,27 +71,9 @@ namespace Game.Tests
             Assert.Equal("Main_Dialog", GameWorld.TopDialogName());
         }
 
-        static ZUserData User { get { return FennoDorRuntime.Instance.userData; } }
-
-        static ZTableGameConfig.Entry Config { get { return ZTableManager.Instance.GetGameConfigByID(1); } }
-
-        static ZMainDialog Home { get { return Singleton<ZUIManager>.Instance.FindDialogByName("Main_Dialog") as ZMainDialog; } }
-
-        static FennoDorDialogBase Top { get { return Singleton<ZUIManager>.Instance.GetTop(); } }
-
-        static void Send(FennoDorEvent e)
-        {
-            ZEventManager.Instance.Send(e);
-        }
-
         static string Tr(string tid)
         {
             return ZLocalizationManager.Instance.Translate(tid);
-        }
-
-        static void Click(Component root, string path)
-        {
-            root.transform.Find(path).GetComponent<Button>().onClick.Invoke();
         }
 
         static T TopAs<T>(string dialogName) where T : FennoDorDialogBase
@@ -112,11 +85,6 @@ namespace Game.Tests
             return dialog;
         }
 
-        static bool TopIs(string dialogName)
-        {
-            return PlayerLoopHost.RunUntil(() => GameWorld.TopDialogName() == dialogName, 300);
-        }
-
         static void SetLevel(int level)
         {
             Send(ChangeUserLevel.Create(level - User.GetLevel(), "test"));
@@ -125,46 +93,8 @@ namespace Game.Tests
 
         void GoOnline()
         {
-            _server = new GameServer.Server();
-            string url = _server.Start();
-            _mainUrl = PlayerPrefs.GetString("main_url");
-            Assert.Equal(ZLoginLogic.LoginState.LOGIN_SUCCESS, LogIn(url));
+            _server = Player.GoOnline(out _mainUrl);
             PlayerLoopHost.RunFrames(31);
-        }
-
-        ZLoginLogic.LoginState LogIn(string url)
-        {
-            Assert.True(WaitFor(() => LoginState() != ZLoginLogic.LoginState.LOGGING_IN));
-            PlayerPrefs.SetString("main_url", url);
-            FennoDorConfig.MainServerList.Load();
-            int finished = _loginsFinished;
-            Send(StartLogin.Create());
-            Assert.True(WaitFor(() => _loginsFinished > finished));
-            PlayerLoopHost.Step();
-            return LoginState();
-        }
-
-        static ZLoginLogic.LoginState LoginState()
-        {
-            ZLoginLogic.LoginState state = ZLoginLogic.LoginState.NONE;
-            Send(GetLoginStatus.Create(s => state = s));
-            return state;
-        }
-
-        /// The server answers on its own threads, so frames leave it a millisecond each.
-        static bool WaitFor(Func<bool> done)
-        {
-            Stopwatch clock = Stopwatch.StartNew();
-            while (!done())
-            {
-                if (clock.Elapsed.TotalSeconds > 20)
-                {
-                    return false;
-                }
-                PlayerLoopHost.Step();
-                Thread.Sleep(1);
-            }
-            return true;
         }
 
         [Fact]

@@ -1,16 +1,15 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.IO.Compression;
 using System.Net.Http;
 using System.Text;
-using System.Threading;
 using GameEvents;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using ZJson;
+using static Game.Tests.Player;
 
 namespace Game.Tests
 {
@@ -27,16 +26,8 @@ namespace Game.Tests
         public HomeTests(GameWorld world)
         {
             Assert.True(world.booted);
-            _profileBefore = User.ToJson().ToString();
-            // Exceptions are logged and swallowed by the engine and DOTween, as in Unity.
-            _onLog = (message, stack, type) =>
-            {
-                if (type == LogType.Exception || message.StartsWith("DOTween: an error"))
-                {
-                    _errors.Add(message + "\n" + stack);
-                }
-            };
-            Application.logMessageReceived += _onLog;
+            _profileBefore = Player.User.ToJson().ToString();
+            _onLog = CollectErrors(_errors);
         }
 
         public void Dispose()
@@ -49,16 +40,7 @@ namespace Game.Tests
             Assert.True(_errors.Count == 0, string.Join("\n\n", _errors));
         }
 
-        static ZUserData User { get { return Singleton<FennoDorRuntime>.Instance.userData; } }
-
         static FennoDorDialogBase Main { get { return Singleton<ZUIManager>.Instance.FindDialogByName("Main_Dialog"); } }
-
-        static FennoDorDialogBase Top { get { return Singleton<ZUIManager>.Instance.GetTop(); } }
-
-        static void Send(FennoDorEvent e)
-        {
-            Singleton<ZEventManager>.Instance.Send(e);
-        }
 
         /// A tap on the button at path under the dialog.
         static void Click(FennoDorDialogBase dialog, string path)
@@ -76,7 +58,7 @@ namespace Game.Tests
         /// Puts back the profile the test found and enters the home again, as a loaded profile does.
         void RestoreProfile()
         {
-            User.Load(JSONObject.Create(_profileBefore));
+            Player.User.Load(JSONObject.Create(_profileBefore));
             Send(SaveLocalUserData.Create());
             Send(FennoDorEventBase<GoBackToMySweetHome>.Create());
             WaitForTop("Main_Dialog");
@@ -145,10 +127,10 @@ namespace Game.Tests
         [Fact]
         public void DecoratingEveryGroupCompletesTheRoomAndReachingTheLevelBarThenUnlocksTheNextRoom()
         {
-            ZRoomData room = User.ownedHouses.currentHouse.currentRoom;
+            ZRoomData room = Player.User.ownedHouses.currentHouse.currentRoom;
             Assert.Equal(1, room.id);
             ZTableRoom.Entry bedroom = ZTableManager.Instance.GetRoomByID(room.entry.NextRoom);
-            Assert.True(User.GetLevel() < room.entry.LevelNextRoom);
+            Assert.True(Player.User.GetLevel() < room.entry.LevelNextRoom);
             List<NewRoomUnlocked> unlocked = new List<NewRoomUnlocked>();
             GameObject listener = new GameObject("home test listener");
             listener.AddComponent<ZComponentBase>().GetEventComp().Listen<NewRoomUnlocked>(e => unlocked.Add(e));
@@ -177,19 +159,19 @@ namespace Game.Tests
 
                 // Beauty alone is not enough below the room's level bar.
                 Assert.Empty(unlocked);
-                Assert.False(User.ownedHouses.isRoomUnlocked(bedroom));
+                Assert.False(Player.User.ownedHouses.isRoomUnlocked(bedroom));
 
                 // A won level raises the player's level (its win already announced the level's
                 // new feature), and going home checks the bar again.
-                Send(ChangeUserLevel.Create(room.entry.LevelNextRoom - User.GetLevel(), "test"));
-                User.shownFeatureLevel = User.GetLevel();
+                Send(ChangeUserLevel.Create(room.entry.LevelNextRoom - Player.User.GetLevel(), "test"));
+                Player.User.shownFeatureLevel = Player.User.GetLevel();
                 Send(GameToHome.Create(false, null, null));
                 WaitForTop("Main_Dialog");
                 NewRoomUnlocked e = Assert.Single(unlocked);
                 Assert.Equal(bedroom.Id, e.roomData.id);
                 Assert.Equal(room.id, e.previousRoomData.id);
-                Assert.True(User.ownedHouses.isRoomUnlocked(bedroom));
-                Assert.Equal(room.id, User.ownedHouses.currentHouse.currentRoom.id);
+                Assert.True(Player.User.ownedHouses.isRoomUnlocked(bedroom));
+                Assert.Equal(room.id, Player.User.ownedHouses.currentHouse.currentRoom.id);
                 NoErrors();
             }
             finally
@@ -308,7 +290,7 @@ namespace Game.Tests
         [Fact]
         public void TheNewRoomDialogOpensTheRoomListOnTheNewRoomAndEnteringItShowsItOnTheHome()
         {
-            ZHouseData house = User.ownedHouses.currentHouse;
+            ZHouseData house = Player.User.ownedHouses.currentHouse;
             int livingRoom = house.currentRoom.id;
             int bedroom = house.currentRoom.entry.NextRoom;
             ShippedHouse shipped = new ShippedHouse(house.id);
@@ -332,7 +314,7 @@ namespace Game.Tests
                 Assert.Equal(Singleton<ZLocalizationManager>.Instance.Translate(house.entry.Desc), list.transform.Find("Description").GetComponent<Text>().text);
 
                 EnterTheMiddleRoom(list, bedroom);
-                Assert.Equal(bedroom, User.ownedHouses.currentHouse.currentRoom.id);
+                Assert.Equal(bedroom, Player.User.ownedHouses.currentHouse.currentRoom.id);
 
                 // Back through the Rooms button: the list opens on the bedroom, now without its hint.
                 Click(Main, "UI/Home");
@@ -344,7 +326,7 @@ namespace Game.Tests
                 RoomPanel(list, livingRoom).GetComponent<Button>().onClick.Invoke();
                 PlayerLoopHost.RunFrames(3);
                 EnterTheMiddleRoom(list, livingRoom);
-                Assert.Equal(livingRoom, User.ownedHouses.currentHouse.currentRoom.id);
+                Assert.Equal(livingRoom, Player.User.ownedHouses.currentHouse.currentRoom.id);
                 NoErrors();
             }
             finally
@@ -352,52 +334,6 @@ namespace Game.Tests
                 shipped.Dispose();
                 RestoreProfile();
             }
-        }
-
-        /// Logs in again, as the login dialog does once loading ends, and waits for LoginFinished;
-        /// the server's answers come on other threads, so frames leave them a millisecond each.
-        static void LogIn(string url = null)
-        {
-            if (url != null)
-            {
-                PlayerPrefs.SetString("main_url", url);
-                FennoDorConfig.MainServerList.Load();
-            }
-            int finished = 0;
-            GameObject listener = new GameObject("home test login listener");
-            listener.AddComponent<ZComponentBase>().GetEventComp().Listen<LoginFinished>(e => finished++);
-            try
-            {
-                Assert.True(WaitFor(() => LoginState() != ZLoginLogic.LoginState.LOGGING_IN));
-                Send(StartLogin.Create());
-                Assert.True(WaitFor(() => finished > 0));
-            }
-            finally
-            {
-                UnityEngine.Object.Destroy(listener);
-            }
-        }
-
-        static ZLoginLogic.LoginState LoginState()
-        {
-            ZLoginLogic.LoginState state = ZLoginLogic.LoginState.NONE;
-            Send(GetLoginStatus.Create(s => state = s));
-            return state;
-        }
-
-        static bool WaitFor(Func<bool> done)
-        {
-            Stopwatch clock = Stopwatch.StartNew();
-            while (!done())
-            {
-                if (clock.Elapsed.TotalSeconds > 20)
-                {
-                    return false;
-                }
-                PlayerLoopHost.Step();
-                Thread.Sleep(1);
-            }
-            return true;
         }
 
         /// The first active child: list views keep their hidden item templates beside the items.
@@ -420,7 +356,7 @@ namespace Game.Tests
             Mail mail = new Mail
             {
                 id = "home-test-gift",
-                to = User.GetUserId(),
+                to = Player.User.GetUserId(),
                 createdTime = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds(),
                 content = new MailContent
                 {
@@ -438,8 +374,8 @@ namespace Game.Tests
             File.WriteAllText(cache, file.ToString());
             try
             {
-                LogIn();
-                long coins = User.GetCoins();
+                LogIn(null);
+                long coins = Player.User.GetCoins();
 
                 Click(Main, "UI/Bottom/MenuButton");
                 Click(Main, "UI/Bottom/Menu/Mail");
@@ -461,10 +397,10 @@ namespace Game.Tests
                 Assert.Equal("Thank you for playing", detail.transform.Find("Message").GetComponent<Text>().text);
                 Click(detail, "Collect");
                 WaitForTop("Main_Inbox_Dialog");
-                Assert.True(PlayerLoopHost.RunUntil(() => User.GetCoins() == coins + 50, 300));
+                Assert.True(PlayerLoopHost.RunUntil(() => Player.User.GetCoins() == coins + 50, 300));
                 Assert.True(inbox.transform.Find("Pages/System/Root/Empty").gameObject.activeSelf);
                 Assert.Null(ShownItem(list));
-                Assert.True(User.userMailData.IsConsumedId(mail.id));
+                Assert.True(Player.User.userMailData.IsConsumedId(mail.id));
                 Assert.DoesNotContain(mail.id, File.ReadAllText(cache));
 
                 Click(inbox, "Close");
@@ -491,16 +427,16 @@ namespace Game.Tests
             {
                 LogIn(url);
                 Assert.Equal(ZLoginLogic.LoginState.LOGIN_SUCCESS, LoginState());
-                string uid = User.GetUserId();
-                long coins = User.GetCoins();
+                string uid = Player.User.GetUserId();
+                long coins = Player.User.GetCoins();
 
                 // Another device of the account saves 300 more coins to the server (its version
                 // counter goes up there)...
                 Send(UserAddItem.Create(ZUserData.ItemType.COIN, 300, "test"));
                 PlayerLoopHost.Step();
-                JSONObject versions = User.versionMap.ToJson();
+                JSONObject versions = Player.User.versionMap.ToJson();
                 versions.SetField("other-device", 5);
-                User.versionMap.FromJson(versions);
+                Player.User.versionMap.FromJson(versions);
                 PlayerLoopHost.Pause(true);
                 PlayerLoopHost.Pause(false);
                 Assert.True(WaitFor(() => server.GetSavedData(uid) != null && server.GetSavedData(uid).Contains("\"" + (coins + 300) + "\"")));
@@ -508,8 +444,8 @@ namespace Game.Tests
                 Send(UserAddItem.Create(ZUserData.ItemType.COIN, -300, "test"));
                 PlayerLoopHost.Step();
                 versions = new JSONObject(JSONObject.Type.OBJECT);
-                versions.SetField(User.GetClientId(), 1000);
-                User.versionMap.FromJson(versions);
+                versions.SetField(Player.User.GetClientId(), 1000);
+                Player.User.versionMap.FromJson(versions);
 
                 // The next login finds both copies newer in part and asks the player.
                 Send(StartLogin.Create());
@@ -521,22 +457,20 @@ namespace Game.Tests
                 Assert.Equal((coins + 300).ToString(), change.transform.Find("Server/Coin").GetComponent<Text>().text);
 
                 // The server's copy, confirmed: it becomes the player's and the login ends.
-                int finished = 0;
-                GameObject listener = new GameObject("home test login listener");
-                listener.AddComponent<ZComponentBase>().GetEventComp().Listen<LoginFinished>(e => finished++);
-                Click(change, "ChooseServer");
-                WaitForTop("Main_Data_Confirm_Dialog");
-                FennoDorDialogBase confirm = Top;
-                Assert.True(confirm.transform.Find("Server").gameObject.activeSelf);
-                Assert.False(confirm.transform.Find("Local").gameObject.activeSelf);
-                Assert.Equal((coins + 300).ToString(), confirm.transform.Find("Server/Coin").GetComponent<Text>().text);
-                Click(confirm, "Confirm");
-                Assert.True(WaitFor(() => finished > 0));
-                UnityEngine.Object.Destroy(listener);
+                Assert.True(LoginFinishesAfter(() =>
+                {
+                    Click(change, "ChooseServer");
+                    WaitForTop("Main_Data_Confirm_Dialog");
+                    FennoDorDialogBase confirm = Top;
+                    Assert.True(confirm.transform.Find("Server").gameObject.activeSelf);
+                    Assert.False(confirm.transform.Find("Local").gameObject.activeSelf);
+                    Assert.Equal((coins + 300).ToString(), confirm.transform.Find("Server/Coin").GetComponent<Text>().text);
+                    Click(confirm, "Confirm");
+                }));
 
                 Assert.Equal(ZLoginLogic.LoginState.LOGIN_SUCCESS, LoginState());
-                Assert.Equal(coins + 300, User.GetCoins());
-                Assert.Equal(uid, User.GetUserId());
+                Assert.Equal(coins + 300, Player.User.GetCoins());
+                Assert.Equal(uid, Player.User.GetUserId());
                 WaitForTop("Main_Dialog");
                 Assert.Null(Singleton<ZUIManager>.Instance.FindDialogByName("Main_Data_Change_Dialog"));
                 NoErrors();
@@ -566,7 +500,7 @@ namespace Game.Tests
                 using (HttpClient http = new HttpClient())
                 {
                     HttpResponseMessage answer = http.PostAsync(url + "/v1/login", new StringContent(
-                        "{\"client_id\":\"" + User.GetClientId() + "\",\"facebook_id\":\"\"}", Encoding.UTF8, "application/json")).Result;
+                        "{\"client_id\":\"" + Player.User.GetClientId() + "\",\"facebook_id\":\"\"}", Encoding.UTF8, "application/json")).Result;
                     Assert.True(answer.IsSuccessStatusCode);
                 }
                 // Going to the background saves to the server, which refuses this device now.
@@ -583,12 +517,7 @@ namespace Game.Tests
                 PlayerLoopHost.Step();
                 Assert.Equal("Common_Message_text_Dialog", GameWorld.TopDialogName());
 
-                int finished = 0;
-                GameObject listener = new GameObject("home test login listener");
-                listener.AddComponent<ZComponentBase>().GetEventComp().Listen<LoginFinished>(e => finished++);
-                Click(message, "ButtonOne");
-                Assert.True(WaitFor(() => finished > 0));
-                UnityEngine.Object.Destroy(listener);
+                Assert.True(LoginFinishesAfter(() => Click(message, "ButtonOne")));
                 Assert.Equal(ZLoginLogic.LoginState.LOGIN_SUCCESS, LoginState());
                 WaitForTop("Main_Dialog");
                 NoErrors();

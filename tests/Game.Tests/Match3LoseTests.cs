@@ -6,6 +6,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.Player;
 
 namespace Game.Tests
 {
@@ -26,15 +27,7 @@ namespace Game.Tests
         public Match3LoseTests(GameWorld world)
         {
             Assert.True(world.booted);
-            // Exceptions are logged and swallowed by the engine and DOTween, as in Unity.
-            _onLog = (message, stack, type) =>
-            {
-                if (type == LogType.Exception || message.StartsWith("DOTween: an error"))
-                {
-                    _errors.Add(message + "\n" + stack);
-                }
-            };
-            Application.logMessageReceived += _onLog;
+            _onLog = CollectErrors(_errors);
         }
 
         public void Dispose()
@@ -42,34 +35,13 @@ namespace Game.Tests
             Application.logMessageReceived -= _onLog;
         }
 
-        static ZUserData User { get { return Singleton<FennoDorRuntime>.Instance.userData; } }
-
         static ZM3UserData M3 { get { return User.m3UserData; } }
-
-        static ZTableGameConfig.Entry Config { get { return ZTableManager.Instance.GetGameConfigByID(1); } }
-
-        static ZEraseMapController Controller { get { return Singleton<ZEraseManager>.Instance.eraseController; } }
-
-        static ZEraseGameDialog GameDialog { get { return Singleton<ZUIManager>.Instance.FindDialogByName("Game_Dialog") as ZEraseGameDialog; } }
-
-        static FennoDorDialogBase Top { get { return Singleton<ZUIManager>.Instance.GetTop(); } }
-
-        static void Send(FennoDorEvent evt)
-        {
-            Singleton<ZEventManager>.Instance.Send(evt);
-        }
 
         /// The player presses the button at a path under a dialog, as the event system reports it.
         static void Click(Component dialog, string path)
         {
             Button button = dialog.transform.Find(path).GetComponent<Button>();
             button.OnPointerClick(new PointerEventData(EventSystem.current));
-        }
-
-        static bool Stable()
-        {
-            ZEraseMapController c = Controller;
-            return c != null && c.isWaitingForInput && c.eraseFlow.timeline.AllSegmentCount() <= 1 && !c.eraseMapBoard.animPlayer.isRunning;
         }
 
         static bool TopIs(string name)
@@ -86,10 +58,7 @@ namespace Game.Tests
         /// energy is spent and the play counted.
         static void PlayLevel()
         {
-            TextAsset text = Singleton<ZResourceManager>.Instance.CreateSync<TextAsset>("Match3LoseTests/one_move", true);
-            ZEraseMapData map = new ZEraseMapData();
-            JsonUtility.FromJsonOverwrite(text.text, map);
-            map.VersionFix();
+            ZEraseMapData map = LoadMap("Match3LoseTests/one_move");
             Send(GameEvents.ErasePlayLevel.Create(User.GetLevel(), new[] { map }, new string[0]));
             Assert.True(PlayerLoopHost.RunUntil(Stable, 300));
         }
@@ -140,17 +109,6 @@ namespace Game.Tests
             }
             Assert.True(TopIs("Game_Lose_Restart_Dialog"));
             return (ZM3GameRestartDialog)Top;
-        }
-
-        /// Settings, home, confirm: the quit the game offers mid-level.
-        static void Quit()
-        {
-            GameDialog.OnSetting();
-            PlayerLoopHost.Step();
-            ((ZM3GameSettingsDialog)Top).OnHome();
-            PlayerLoopHost.Step();
-            ((ZM3EndGameDialog)Top).OnEnd();
-            Assert.True(PlayerLoopHost.RunUntil(AtHome, 300));
         }
 
         /// Rows of the board, top row first, a normal piece by its letter.

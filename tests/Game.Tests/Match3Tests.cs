@@ -5,6 +5,7 @@ using System.Text;
 using TaldaVel;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Player;
 
 namespace Game.Tests
 {
@@ -23,15 +24,7 @@ namespace Game.Tests
         public Match3Tests(GameWorld world)
         {
             Assert.True(world.booted);
-            // Exceptions are logged and swallowed by the engine and DOTween, as in Unity.
-            _onLog = (message, stack, type) =>
-            {
-                if (type == LogType.Exception || message.StartsWith("DOTween: an error"))
-                {
-                    _errors.Add(message + "\n" + stack);
-                }
-            };
-            Application.logMessageReceived += _onLog;
+            _onLog = CollectErrors(_errors);
         }
 
         public void Dispose()
@@ -39,41 +32,11 @@ namespace Game.Tests
             Application.logMessageReceived -= _onLog;
         }
 
-        static ZUserData User { get { return Singleton<FennoDorRuntime>.Instance.userData; } }
-
-        static ZTableGameConfig.Entry Config { get { return ZTableManager.Instance.GetGameConfigByID(1); } }
-
-        static ZEraseMapController Controller { get { return Singleton<ZEraseManager>.Instance.eraseController; } }
-
-        static ZEraseGameDialog GameDialog { get { return Singleton<ZUIManager>.Instance.FindDialogByName("Game_Dialog") as ZEraseGameDialog; } }
-
-        static void Send(FennoDorEvent evt)
-        {
-            Singleton<ZEventManager>.Instance.Send(evt);
-        }
-
-        /// A level file read as ZM3StartBaseDialog reads one.
-        static ZEraseMapData LoadMap(string name)
-        {
-            TextAsset text = Singleton<ZResourceManager>.Instance.CreateSync<TextAsset>(name, true);
-            ZEraseMapData map = new ZEraseMapData();
-            JsonUtility.FromJsonOverwrite(text.text, map);
-            map.VersionFix();
-            return map;
-        }
-
         static void StartLevel(string name)
         {
             ZEraseMapData map = LoadMap("Match3Tests/" + name);
             Send(GameEvents.EraseStartGame.Create(User.GetLevel(), new[] { map }, new ZEraseMapExtraData(map), new string[0]));
             Assert.True(PlayerLoopHost.RunUntil(Stable, 300));
-        }
-
-        /// Nothing falls, matches or plays, and the board takes the next move.
-        static bool Stable()
-        {
-            ZEraseMapController c = Controller;
-            return c != null && c.isWaitingForInput && c.eraseFlow.timeline.AllSegmentCount() <= 1 && !c.eraseMapBoard.animPlayer.isRunning;
         }
 
         /// The player drags a piece towards a neighbour, as ZEraseInputBoard reports it.
@@ -101,19 +64,6 @@ namespace Game.Tests
                 rows[map.height - 1 - y] = row.ToString();
             }
             return rows;
-        }
-
-        /// The quit the game offers mid-level: settings, home, confirm.
-        static void Quit()
-        {
-            GameDialog.OnSetting();
-            PlayerLoopHost.Step();
-            ZM3GameSettingsDialog settings = Singleton<ZUIManager>.Instance.GetTop() as ZM3GameSettingsDialog;
-            settings.OnHome();
-            PlayerLoopHost.Step();
-            ZM3EndGameDialog confirm = Singleton<ZUIManager>.Instance.GetTop() as ZM3EndGameDialog;
-            confirm.OnEnd();
-            Assert.True(PlayerLoopHost.RunUntil(() => GameWorld.TopDialogName() == "Main_Dialog" && Controller == null, 300));
         }
 
         static void EnsureEnergyToPlay()

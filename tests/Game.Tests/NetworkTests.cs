@@ -1,11 +1,10 @@
 using System;
-using System.Diagnostics;
 using System.IO;
-using System.Threading;
 using GameEvents;
 using UnityEngine;
 using Xunit;
 using ZJson;
+using static Game.Tests.Player;
 
 namespace Game.Tests
 {
@@ -21,19 +20,16 @@ namespace Game.Tests
         readonly string _profileBefore;
         readonly string _mainUrlBefore;
         readonly ZUserVersionMap.RecordMergeResult _mergeBefore;
-        int _loginsFinished;
         int _mailCount = -1;
 
         public NetworkTests(GameWorld world)
         {
             _url = _server.Start();
             _mainUrlBefore = PlayerPrefs.GetString("main_url");
-            _profileBefore = User.ToJson().ToString();
+            _profileBefore = Player.User.ToJson().ToString();
             _mergeBefore = ZAccountManager.Instance.lastTimeMergeResult;
             _listener = new GameObject("network test listener");
-            FennoDorEventComponent ec = _listener.AddComponent<ZComponentBase>().GetEventComp();
-            ec.Listen<LoginFinished>(e => _loginsFinished++);
-            ec.Listen<MailCount>(e => _mailCount = e.count);
+            _listener.AddComponent<ZComponentBase>().GetEventComp().Listen<MailCount>(e => _mailCount = e.count);
         }
 
         public void Dispose()
@@ -42,16 +38,11 @@ namespace Game.Tests
             // answers either): the game plays on locally and later tests call no server.
             _server.Stop();
             LogIn(string.IsNullOrEmpty(_mainUrlBefore) ? _url : _mainUrlBefore);
-            User.Load(JSONObject.Create(_profileBefore));
+            Player.User.Load(JSONObject.Create(_profileBefore));
             ZAccountManager.Instance.lastTimeMergeResult = _mergeBefore;
             ZEventManager.Instance.Send(SaveLocalUserData.Create());
             UnityEngine.Object.Destroy(_listener);
             PlayerLoopHost.Step();
-        }
-
-        static ZUserData User
-        {
-            get { return FennoDorRuntime.Instance.userData; }
         }
 
         [Fact]
@@ -66,8 +57,8 @@ namespace Game.Tests
             AssertNear(DateTimeOffset.UtcNow.ToUnixTimeSeconds() + offset, ZTimeUtils.StableServerTime);
             // The account the server gave this device is the player's, and the login saved the
             // profile there.
-            string uid = _server.UidOfClient(User.GetClientId());
-            Assert.Equal(uid, User.GetUserId());
+            string uid = _server.UidOfClient(Player.User.GetClientId());
+            Assert.Equal(uid, Player.User.GetUserId());
             Assert.NotNull(_server.GetSavedData(uid));
 
             // The next login takes the server's clock again.
@@ -80,8 +71,8 @@ namespace Game.Tests
         public void CoinsSavedToTheServerComeBackOnAClearedDevice()
         {
             Assert.Equal(ZLoginLogic.LoginState.LOGIN_SUCCESS, LogIn(_url));
-            string uid = User.GetUserId();
-            long coins = User.GetCoins() + 500;
+            string uid = Player.User.GetUserId();
+            long coins = Player.User.GetCoins() + 500;
 
             ZEventManager.Instance.Send(UserAddItem.Create(ZUserData.ItemType.COIN, 500, "test"));
             PlayerLoopHost.Step();
@@ -93,14 +84,14 @@ namespace Game.Tests
             // The device loses its profile: a fresh one as a first start has.
             ZUserData fresh = new ZUserData();
             fresh.ownedHouses.addFirstHouse();
-            User.Load(fresh.ToJson());
-            Assert.NotEqual(coins, User.GetCoins());
+            Player.User.Load(fresh.ToJson());
+            Assert.NotEqual(coins, Player.User.GetCoins());
 
             Assert.Equal(ZLoginLogic.LoginState.LOGIN_SUCCESS, LogIn(_url));
 
             Assert.Equal(ZUserVersionMap.RecordMergeResult.UseServer, ZAccountManager.Instance.lastTimeMergeResult);
-            Assert.Equal(coins, User.GetCoins());
-            Assert.Equal(uid, User.GetUserId());
+            Assert.Equal(coins, Player.User.GetCoins());
+            Assert.Equal(uid, Player.User.GetUserId());
         }
 
         [Fact]
@@ -117,7 +108,7 @@ namespace Game.Tests
             };
 
             // As the debug panel does: a mail to oneself, then the inbox asks the server.
-            ZEventManager.Instance.Send(MailSend.Create(mail, User.GetUserId()));
+            ZEventManager.Instance.Send(MailSend.Create(mail, Player.User.GetUserId()));
             Assert.True(WaitFor(() =>
             {
                 ZEventManager.Instance.Send(MailFetchFromServer.Create());
@@ -125,12 +116,12 @@ namespace Game.Tests
             }));
 
             // The inbox is kept in the device's cache file.
-            string cache = File.ReadAllText(Application.persistentDataPath + "/mail" + User.GetClientId());
+            string cache = File.ReadAllText(Application.persistentDataPath + "/mail" + Player.User.GetClientId());
             JSONObject mails = JSONObject.Create(cache).GetField("mails");
             Mail loaded = new Mail();
             loaded.ReadJson(mails[mails.Count - 1]);
             Assert.Equal("The garden misses you", loaded.content.message);
-            Assert.Equal(User.GetUserId(), loaded.content.from.id);
+            Assert.Equal(Player.User.GetUserId(), loaded.content.from.id);
 
             // Reading it takes it out of the inbox.
             ZEventManager.Instance.Send(MailConsumeOne.Create(loaded.id));
@@ -141,35 +132,14 @@ namespace Game.Tests
         public void AServerThatDoesNotAnswerLeavesThePlayerOnTheLocalProfile()
         {
             Assert.Equal(ZLoginLogic.LoginState.LOGIN_SUCCESS, LogIn(_url));
-            long coins = User.GetCoins();
+            long coins = Player.User.GetCoins();
             _server.Stop();
 
             // LogIn has waited for LoginFinished, which the local login sends too.
             Assert.Equal(ZLoginLogic.LoginState.LOCAL_LOGIN, LogIn(_url));
 
             Assert.False(FennoDorRuntime.Instance.hasLoggedIn);
-            Assert.Equal(coins, User.GetCoins());
-        }
-
-        /// As the login dialog does once loading ends; waits for LoginFinished, which every way
-        /// through the login sends.
-        ZLoginLogic.LoginState LogIn(string url)
-        {
-            // A login still under way (the boot's own, at first) drops a new StartLogin.
-            Assert.True(WaitFor(() => LoginState() != ZLoginLogic.LoginState.LOGGING_IN));
-            PlayerPrefs.SetString("main_url", url);
-            FennoDorConfig.MainServerList.Load();
-            int finished = _loginsFinished;
-            ZEventManager.Instance.Send(StartLogin.Create());
-            Assert.True(WaitFor(() => _loginsFinished > finished));
-            return LoginState();
-        }
-
-        static ZLoginLogic.LoginState LoginState()
-        {
-            ZLoginLogic.LoginState state = ZLoginLogic.LoginState.NONE;
-            ZEventManager.Instance.Send(GetLoginStatus.Create(s => state = s));
-            return state;
+            Assert.Equal(coins, Player.User.GetCoins());
         }
 
         /// The profile keeps its numbers as text.
@@ -182,22 +152,6 @@ namespace Game.Tests
                 JSONObject.Create(saved).GetField(ref coins, "_coins");
             }
             return coins;
-        }
-
-        /// The server answers on its own threads, so frames leave it a millisecond each.
-        static bool WaitFor(Func<bool> done)
-        {
-            Stopwatch clock = Stopwatch.StartNew();
-            while (!done())
-            {
-                if (clock.Elapsed.TotalSeconds > 20)
-                {
-                    return false;
-                }
-                PlayerLoopHost.Step();
-                Thread.Sleep(1);
-            }
-            return true;
         }
 
         static void AssertNear(long expected, long actual)

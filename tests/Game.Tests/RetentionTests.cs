@@ -1,13 +1,12 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Linq;
-using System.Threading;
 using GameEvents;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.Player;
 
 namespace Game.Tests
 {
@@ -26,41 +25,26 @@ namespace Game.Tests
         readonly GameObject _listener;
         GameServer.Server _server;
         string _mainUrl;
-        int _loginsFinished;
 
         public RetentionTests(GameWorld world)
         {
             Assert.True(world.booted);
-            _onLog = (message, stack, type) =>
-            {
-                if (type == LogType.Exception || message.StartsWith("DOTween: an error"))
-                {
-                    _errors.Add(message + "\n" + stack);
-                }
-            };
-            Application.logMessageReceived += _onLog;
+            _onLog = CollectErrors(_errors);
             _profile = User.ToJson().ToString();
             _listener = new GameObject("retention test listener");
-            _listener.AddComponent<ZComponentBase>().GetEventComp().Listen<LoginFinished>(e => _loginsFinished++);
+            _listener.AddComponent<ZComponentBase>();
         }
 
         public void Dispose()
         {
-            ZUIManager ui = Singleton<ZUIManager>.Instance;
-            for (int i = 0; i < 10 && GameWorld.TopDialogName() != "Main_Dialog"; i++)
-            {
-                ui.PopDialog(ui.GetTop());
-                PlayerLoopHost.RunFrames(30);
-            }
-            User.Load(JSONObject.Create(_profile));
-            Send(SaveLocalUserData.Create());
+            PopDialogsToHome();
+            RestoreProfile(_profile);
             if (_server != null)
             {
                 // Back on the world's setting, where nothing answers: the game plays on locally.
                 _server.Stop();
-                LogIn(_mainUrl);
-                User.Load(JSONObject.Create(_profile));
-                Send(SaveLocalUserData.Create());
+                LogIn(_mainUrl, true);
+                RestoreProfile(_profile);
             }
             PlayerLoopHost.RunFrames(2);
             Application.logMessageReceived -= _onLog;
@@ -68,25 +52,9 @@ namespace Game.Tests
             PlayerLoopHost.Step();
         }
 
-        static ZUserData User { get { return FennoDorRuntime.Instance.userData; } }
-
-        static ZMainDialog Home { get { return Singleton<ZUIManager>.Instance.FindDialogByName("Main_Dialog") as ZMainDialog; } }
-
-        static FennoDorDialogBase Top { get { return Singleton<ZUIManager>.Instance.GetTop(); } }
-
-        static void Send(FennoDorEvent e)
-        {
-            ZEventManager.Instance.Send(e);
-        }
-
         static string Tr(string tid, params object[] args)
         {
             return ZLocalizationManager.Instance.Translate(tid, args);
-        }
-
-        static void Click(Component root, string path)
-        {
-            root.transform.Find(path).GetComponent<Button>().onClick.Invoke();
         }
 
         /// Clicks a button and lets a frame run, in which what it opened starts.
@@ -97,11 +65,6 @@ namespace Game.Tests
             T dialog = Top as T;
             Assert.NotNull(dialog);
             return dialog;
-        }
-
-        static bool TopIs(string dialogName)
-        {
-            return PlayerLoopHost.RunUntil(() => GameWorld.TopDialogName() == dialogName, 300);
         }
 
         static void SetLevel(int level)
@@ -134,48 +97,10 @@ namespace Game.Tests
         /// The player is online: logged in to the game server's stand-in.
         void GoOnline()
         {
-            _server = new GameServer.Server();
-            string url = _server.Start();
-            _mainUrl = PlayerPrefs.GetString("main_url");
-            Assert.Equal(ZLoginLogic.LoginState.LOGIN_SUCCESS, LogIn(url));
+            _server = Player.GoOnline(out _mainUrl);
             Assert.True(FennoDorRuntime.Instance.hasLoggedIn);
             // A second, in which the daily checks that the login started have run once.
             PlayerLoopHost.RunFrames(31);
-        }
-
-        ZLoginLogic.LoginState LogIn(string url)
-        {
-            Assert.True(WaitFor(() => LoginState() != ZLoginLogic.LoginState.LOGGING_IN));
-            PlayerPrefs.SetString("main_url", url);
-            FennoDorConfig.MainServerList.Load();
-            int finished = _loginsFinished;
-            Send(StartLogin.Create());
-            Assert.True(WaitFor(() => _loginsFinished > finished));
-            PlayerLoopHost.Step();
-            return LoginState();
-        }
-
-        static ZLoginLogic.LoginState LoginState()
-        {
-            ZLoginLogic.LoginState state = ZLoginLogic.LoginState.NONE;
-            Send(GetLoginStatus.Create(s => state = s));
-            return state;
-        }
-
-        /// The server answers on its own threads, so frames leave it a millisecond each.
-        static bool WaitFor(Func<bool> done)
-        {
-            Stopwatch clock = Stopwatch.StartNew();
-            while (!done())
-            {
-                if (clock.Elapsed.TotalSeconds > 20)
-                {
-                    return false;
-                }
-                PlayerLoopHost.Step();
-                Thread.Sleep(1);
-            }
-            return true;
         }
 
         [Fact]
@@ -441,10 +366,7 @@ namespace Game.Tests
             SetLevel(feature.UnlockLevel - 1);
             ZTableGameConfig.Entry config = ZTableManager.Instance.GetGameConfigByID(1);
             Grant(ZUserData.ItemType.ENERGY, config.EnterLife);
-            TextAsset file = Singleton<ZResourceManager>.Instance.CreateSync<TextAsset>("RetentionTests/won_in_one_move", true);
-            TaldaVel.ZEraseMapData map = new TaldaVel.ZEraseMapData();
-            JsonUtility.FromJsonOverwrite(file.text, map);
-            map.VersionFix();
+            TaldaVel.ZEraseMapData map = LoadMap("RetentionTests/won_in_one_move");
 
             // The level is won with its one move (see Match3Tests), then the player goes home.
             Send(ErasePlayLevel.Create(User.GetLevel(), new[] { map }, new string[0]));

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.Player;
 
 namespace Game.Tests
 {
@@ -15,11 +16,6 @@ namespace Game.Tests
         public UserDataTests(GameWorld world)
         {
             _world = world;
-        }
-
-        static ZUserData User
-        {
-            get { return Singleton<FennoDorRuntime>.Instance.userData; }
         }
 
         /// Exceptions the engine or DOTween logged instead of throwing (Unity's way) while it lives.
@@ -45,11 +41,6 @@ namespace Game.Tests
                 Application.logMessageReceived -= OnLog;
                 Assert.Empty(_seen);
             }
-        }
-
-        static void Send(FennoDorEvent e)
-        {
-            Singleton<ZEventManager>.Instance.Send(e);
         }
 
         [Fact]

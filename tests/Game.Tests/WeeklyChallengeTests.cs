@@ -1,12 +1,11 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
-using System.Threading;
 using GameEvents;
 using TaldaVel;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.Player;
 
 namespace Game.Tests
 {
@@ -27,42 +26,25 @@ namespace Game.Tests
         readonly GameObject _listener;
         GameServer.Server _server;
         string _mainUrl;
-        int _loginsFinished;
 
         public WeeklyChallengeTests(GameWorld world)
         {
             Assert.True(world.booted);
-            _onLog = (message, stack, type) =>
-            {
-                if (type == LogType.Exception || message.StartsWith("DOTween: an error"))
-                {
-                    _errors.Add(message + "\n" + stack);
-                }
-            };
-            Application.logMessageReceived += _onLog;
+            _onLog = CollectErrors(_errors);
             _profile = User.ToJson().ToString();
             _listener = new GameObject("weekly test listener");
-            FennoDorEventComponent ec = _listener.AddComponent<ZComponentBase>().GetEventComp();
-            ec.Listen<LoginFinished>(e => _loginsFinished++);
-            ec.Listen<PromptShowTip>(e => _tips.Add(e.text));
+            _listener.AddComponent<ZComponentBase>().GetEventComp().Listen<PromptShowTip>(e => _tips.Add(e.text));
         }
 
         public void Dispose()
         {
-            ZUIManager ui = Singleton<ZUIManager>.Instance;
-            for (int i = 0; i < 10 && GameWorld.TopDialogName() != "Main_Dialog"; i++)
-            {
-                ui.PopDialog(ui.GetTop());
-                PlayerLoopHost.RunFrames(30);
-            }
-            User.Load(JSONObject.Create(_profile));
-            Send(SaveLocalUserData.Create());
+            PopDialogsToHome();
+            RestoreProfile(_profile);
             if (_server != null)
             {
                 _server.Stop();
-                LogIn(_mainUrl);
-                User.Load(JSONObject.Create(_profile));
-                Send(SaveLocalUserData.Create());
+                LogIn(_mainUrl, true);
+                RestoreProfile(_profile);
             }
             PlayerLoopHost.RunFrames(2);
             Application.logMessageReceived -= _onLog;
@@ -70,76 +52,10 @@ namespace Game.Tests
             PlayerLoopHost.Step();
         }
 
-        static ZUserData User { get { return FennoDorRuntime.Instance.userData; } }
-
-        static ZMainDialog Home { get { return Singleton<ZUIManager>.Instance.FindDialogByName("Main_Dialog") as ZMainDialog; } }
-
-        static FennoDorDialogBase Top { get { return Singleton<ZUIManager>.Instance.GetTop(); } }
-
-        static ZEraseMapController Controller { get { return Singleton<ZEraseManager>.Instance.eraseController; } }
-
-        static void Send(FennoDorEvent e)
-        {
-            ZEventManager.Instance.Send(e);
-        }
-
-        static void Click(Component root, string path)
-        {
-            root.transform.Find(path).GetComponent<Button>().onClick.Invoke();
-        }
-
-        static bool TopIs(string dialogName)
-        {
-            return PlayerLoopHost.RunUntil(() => GameWorld.TopDialogName() == dialogName, 300);
-        }
-
-        static bool Stable()
-        {
-            ZEraseMapController c = Controller;
-            return c != null && c.isWaitingForInput && c.eraseFlow.timeline.AllSegmentCount() <= 1 && !c.eraseMapBoard.animPlayer.isRunning;
-        }
-
         void GoOnline()
         {
-            _server = new GameServer.Server();
-            string url = _server.Start();
-            _mainUrl = PlayerPrefs.GetString("main_url");
-            Assert.Equal(ZLoginLogic.LoginState.LOGIN_SUCCESS, LogIn(url));
+            _server = Player.GoOnline(out _mainUrl);
             PlayerLoopHost.RunFrames(31);
-        }
-
-        ZLoginLogic.LoginState LogIn(string url)
-        {
-            Assert.True(WaitFor(() => LoginState() != ZLoginLogic.LoginState.LOGGING_IN));
-            PlayerPrefs.SetString("main_url", url);
-            FennoDorConfig.MainServerList.Load();
-            int finished = _loginsFinished;
-            Send(StartLogin.Create());
-            Assert.True(WaitFor(() => _loginsFinished > finished));
-            PlayerLoopHost.Step();
-            return LoginState();
-        }
-
-        static ZLoginLogic.LoginState LoginState()
-        {
-            ZLoginLogic.LoginState state = ZLoginLogic.LoginState.NONE;
-            Send(GetLoginStatus.Create(s => state = s));
-            return state;
-        }
-
-        static bool WaitFor(Func<bool> done)
-        {
-            Stopwatch clock = Stopwatch.StartNew();
-            while (!done())
-            {
-                if (clock.Elapsed.TotalSeconds > 20)
-                {
-                    return false;
-                }
-                PlayerLoopHost.Step();
-                Thread.Sleep(1);
-            }
-            return true;
         }
 
         [Fact]
