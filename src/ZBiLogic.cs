@@ -1160,7 +1160,7 @@ public class ZBiLogic : ZLogicBase
             m_facebookIds.Clear();
             for (int i = 0; i < idsObj.Count; ++i)
             {
-                m_facebookIds.Add(idsObj[i].ToString());
+                m_facebookIds.Add(idsObj[i].str);
             }
         }
     }
