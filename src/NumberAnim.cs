@@ -14,7 +14,6 @@ public class NumberAnim
         VALUE,  // moves by the speed each Update
     }
 
-    private IncType _incType;
     private string _format;
     private long _min;
     private long _max;
@@ -25,7 +24,6 @@ public class NumberAnim
 
     public NumberAnim(IncType incType, string format, int min, uint max, int start)
     {
-        _incType = incType;
         _format = format;
         _min = min;
         _max = max;

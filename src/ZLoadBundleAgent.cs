@@ -11,7 +11,6 @@ public class ZLoadBundleAgent : ITaskAgent<ZLoadBundleTask>
     private readonly ILoadResourceAgentHelper m_Helper;
     private readonly IResourceHelper m_ResourceHelper;
     private readonly Dictionary<ZAssetBundleName, ZAssetBundleObject> m_AssetBundlePool;
-    private readonly ZResourceLoader m_ResourceLoader;
     private readonly string m_ReadOnlyPath;
     private readonly string m_ReadWritePath;
     private readonly string m_DownloadUri;
@@ -34,7 +33,6 @@ public class ZLoadBundleAgent : ITaskAgent<ZLoadBundleTask>
         m_Helper = loadResourceAgentHelper;
         m_ResourceHelper = resourceHelper;
         m_AssetBundlePool = assetBundlePool;
-        m_ResourceLoader = resourceLoader;
         m_ReadOnlyPath = readOnlyPath;
         m_ReadWritePath = readWritePath;
         m_DownloadUri = downloadUri;
@@ -68,18 +66,7 @@ public class ZLoadBundleAgent : ITaskAgent<ZLoadBundleTask>
         m_Task.Duration += realElapseSeconds;
         if (m_WaitingType == ZLoadWaitingType.WaitForResource)
         {
-            ZAssetBundleName bundleName = m_Task.ResourceInfo.AssetBundleName;
-            ZAssetBundleObject bundle = null;
-            if (m_AssetBundlePool.TryGetValue(bundleName, out bundle))
-            {
-                m_WaitingType = ZLoadWaitingType.None;
-                m_Task.OnLoadBundleSuccess(this, bundle.Target, m_Task.Duration);
-            }
-            else if (!ZLoadResourceAgent.IsBundleLoading(bundleName))
-            {
-                m_WaitingType = ZLoadWaitingType.None;
-                StartReadBundle();
-            }
+            LoadOrWaitForBundle();
         }
     }
 
@@ -105,20 +92,7 @@ public class ZLoadBundleAgent : ITaskAgent<ZLoadBundleTask>
         m_WaitingType = ZLoadWaitingType.None;
         try
         {
-            ZAssetBundleObject bundle = null;
-            if (m_AssetBundlePool.TryGetValue(m_Task.ResourceInfo.AssetBundleName, out bundle))
-            {
-                m_Task.OnLoadBundleSuccess(this, bundle.Target, 0f);
-                return;
-            }
-
-            if (ZLoadResourceAgent.IsBundleLoading(m_Task.ResourceInfo.AssetBundleName))
-            {
-                m_WaitingType = ZLoadWaitingType.WaitForResource;
-                return;
-            }
-
-            StartReadBundle();
+            LoadOrWaitForBundle();
         }
         catch (Exception exception)
         {
@@ -137,6 +111,30 @@ public class ZLoadBundleAgent : ITaskAgent<ZLoadBundleTask>
         m_LoadingBundle = false;
         m_WaitingType = ZLoadWaitingType.None;
         m_Task = null;
+    }
+
+    /// <summary>
+    /// Succeeds with the pooled bundle, waits while another agent reads it, or else reads it here
+    /// (also when the agent it waited for failed).
+    /// </summary>
+    private void LoadOrWaitForBundle()
+    {
+        ZAssetBundleName bundleName = m_Task.ResourceInfo.AssetBundleName;
+        ZAssetBundleObject bundle = null;
+        if (m_AssetBundlePool.TryGetValue(bundleName, out bundle))
+        {
+            m_WaitingType = ZLoadWaitingType.None;
+            m_Task.OnLoadBundleSuccess(this, bundle.Target, m_Task.Duration);
+        }
+        else if (ZLoadResourceAgent.IsBundleLoading(bundleName))
+        {
+            m_WaitingType = ZLoadWaitingType.WaitForResource;
+        }
+        else
+        {
+            m_WaitingType = ZLoadWaitingType.None;
+            StartReadBundle();
+        }
     }
 
     private void StartReadBundle()

@@ -15,7 +15,6 @@ public class ZLoadResourceAgent : ITaskAgent<ZLoadResourceTaskBase>
     private readonly IResourceHelper m_ResourceHelper;
     private readonly Dictionary<ZAssetBundleName, ZAssetBundleObject> m_AssetBundlePool;
     private readonly Dictionary<string, ZAssetObject> m_AssetPool;
-    private readonly ZResourceLoader m_ResourceLoader;
     private readonly string m_ReadOnlyPath;
     private readonly string m_ReadWritePath;
     private readonly string m_DownloadUri;
@@ -39,7 +38,6 @@ public class ZLoadResourceAgent : ITaskAgent<ZLoadResourceTaskBase>
         m_ResourceHelper = resourceHelper;
         m_AssetBundlePool = assetBundlePool;
         m_AssetPool = assetPool;
-        m_ResourceLoader = resourceLoader;
         m_ReadOnlyPath = readOnlyPath;
         m_ReadWritePath = readWritePath;
         m_DownloadUri = downloadUri;
@@ -51,11 +49,6 @@ public class ZLoadResourceAgent : ITaskAgent<ZLoadResourceTaskBase>
     public ZLoadResourceTaskBase Task
     {
         get { return m_Task; }
-    }
-
-    public ZLoadWaitingType WaitingType
-    {
-        get { return m_WaitingType; }
     }
 
     /// <summary>
@@ -145,19 +138,7 @@ public class ZLoadResourceAgent : ITaskAgent<ZLoadResourceTaskBase>
         m_Task.Duration += realElapseSeconds;
         if (m_WaitingType == ZLoadWaitingType.WaitForResource)
         {
-            ZAssetBundleName bundleName = m_Task.ResourceInfo.AssetBundleName;
-            ZAssetBundleObject bundle = null;
-            if (m_AssetBundlePool.TryGetValue(bundleName, out bundle))
-            {
-                m_WaitingType = ZLoadWaitingType.None;
-                LoadAssetFromBundle(bundle);
-            }
-            else if (!IsBundleLoading(bundleName))
-            {
-                // The other agent failed, so this one tries the bundle itself.
-                m_WaitingType = ZLoadWaitingType.None;
-                StartReadBundle();
-            }
+            LoadOrWaitForBundle();
         }
     }
 
@@ -191,20 +172,7 @@ public class ZLoadResourceAgent : ITaskAgent<ZLoadResourceTaskBase>
                 return;
             }
 
-            ZAssetBundleObject bundle = null;
-            if (m_AssetBundlePool.TryGetValue(m_Task.ResourceInfo.AssetBundleName, out bundle))
-            {
-                LoadAssetFromBundle(bundle);
-                return;
-            }
-
-            if (IsBundleLoading(m_Task.ResourceInfo.AssetBundleName))
-            {
-                m_WaitingType = ZLoadWaitingType.WaitForResource;
-                return;
-            }
-
-            StartReadBundle();
+            LoadOrWaitForBundle();
         }
         catch (Exception exception)
         {
@@ -223,6 +191,30 @@ public class ZLoadResourceAgent : ITaskAgent<ZLoadResourceTaskBase>
         m_LoadingBundle = false;
         m_WaitingType = ZLoadWaitingType.None;
         m_Task = null;
+    }
+
+    /// <summary>
+    /// Loads the asset from the pooled bundle, waits while another agent reads the bundle, or
+    /// else reads it here (also when the agent it waited for failed).
+    /// </summary>
+    private void LoadOrWaitForBundle()
+    {
+        ZAssetBundleName bundleName = m_Task.ResourceInfo.AssetBundleName;
+        ZAssetBundleObject bundle = null;
+        if (m_AssetBundlePool.TryGetValue(bundleName, out bundle))
+        {
+            m_WaitingType = ZLoadWaitingType.None;
+            LoadAssetFromBundle(bundle);
+        }
+        else if (IsBundleLoading(bundleName))
+        {
+            m_WaitingType = ZLoadWaitingType.WaitForResource;
+        }
+        else
+        {
+            m_WaitingType = ZLoadWaitingType.None;
+            StartReadBundle();
+        }
     }
 
     private void StartReadBundle()

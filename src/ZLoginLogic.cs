@@ -224,6 +224,21 @@ public class ZLoginLogic : ZLogicBase
     {
         yield return null;
 
+        SaveUserData((ok, resp) =>
+        {
+            if (!ok)
+            {
+                Debug.LogWarning("LoginProcedure >> saving the merged profile failed");
+            }
+            FinishLogin();
+        });
+    }
+
+    /// <summary>
+    /// Sends the profile with the data_id of the last save and keeps the one a successful save answers.
+    /// </summary>
+    private void SaveUserData(Action<bool, JSONObject> callback)
+    {
         ZUserData userData = Singleton<FennoDorRuntime>.Instance.userData;
         Singleton<FennoDorNetwork>.Instance.SaveUserData(userData.ToJson(), userData.versionMap.ToJson(), _dataId, (ok, resp) =>
         {
@@ -231,11 +246,7 @@ public class ZLoginLogic : ZLogicBase
             {
                 resp.GetField(ref _dataId, "data_id");
             }
-            else
-            {
-                Debug.LogWarning("LoginProcedure >> saving the merged profile failed");
-            }
-            FinishLogin();
+            callback(ok, resp);
         });
     }
 
@@ -284,14 +295,9 @@ public class ZLoginLogic : ZLogicBase
         {
             return;
         }
-        ZUserData userData = Singleton<FennoDorRuntime>.Instance.userData;
-        Singleton<FennoDorNetwork>.Instance.SaveUserData(userData.ToJson(), userData.versionMap.ToJson(), _dataId, (ok, resp) =>
+        SaveUserData((ok, resp) =>
         {
-            if (ok)
-            {
-                resp.GetField(ref _dataId, "data_id");
-            }
-            else if (resp != null && resp.HasField("error") && resp.GetField("error").str == FennoDorNetwork.ERROR_OTHER_LOGIN)
+            if (!ok && resp != null && resp.HasField("error") && resp.GetField("error").str == FennoDorNetwork.ERROR_OTHER_LOGIN)
             {
                 _state = LoginState.NONE;
                 Singleton<FennoDorRuntime>.Instance.hasLoggedIn = false;

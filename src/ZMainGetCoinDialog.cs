@@ -45,8 +45,8 @@ public class ZMainGetCoinDialog : FennoDorDialogBase
         }
         else
         {
-            // A ticket confirm only starts the challenge while its state is still Uninit. In any
-            // other state the dialog just closes.
+            // A ticket confirm only starts the challenge while it is open. Otherwise the dialog
+            // just closes.
             if (Singleton<FennoDorRuntime>.Instance.userData.challengeData.state ==
                 ZUserChallengeData.State.OPEN)
             {

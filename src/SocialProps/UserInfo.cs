@@ -1,7 +1,7 @@
 namespace SocialProps
 {
     /// <summary>
-    /// The signed-in player's social profile; not sent until one is known.
+    /// The signed-in player's social profile; an empty one until one is known.
     /// </summary>
     public class UserInfo : FennoDorEventBase<UserInfo>
     {

@@ -17,11 +17,10 @@ namespace ZSocial {
         public int level = -1;
         public int newestHouseId = -1;
         public int newestRoomId = -1;
+        public int newestRoomBeautyValue = -1;
 
         public FriendInfo(string theId, string theName, string thePicture) : base(theId, theName, thePicture) {
         }
-
-        public int newestRoomBeautyValue { get; set; } = -1;
 
         public bool shouldSendMeHeart { get; set; }
 
@@ -47,9 +46,7 @@ namespace ZSocial {
             json.GetField(ref level, KEY_LEVEL);
             json.GetField(ref newestHouseId, KEY_NEWEST_HOUSE_ID);
             json.GetField(ref newestRoomId, KEY_NEWEST_ROOM_ID);
-            int beauty = newestRoomBeautyValue;
-            json.GetField(ref beauty, KEY_NEWEST_ROOM_BEAUTY_VALUE);
-            newestRoomBeautyValue = beauty;
+            json.GetField(ref newestRoomBeautyValue, KEY_NEWEST_ROOM_BEAUTY_VALUE);
         }
     }
 }
