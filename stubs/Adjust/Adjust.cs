@@ -2,24 +2,9 @@
 // It sits beside the SDK's AdjustEnvironment, which the game's source already holds.
 namespace com.adjust.sdk
 {
-    public enum AdjustLogLevel
-    {
-        Verbose,
-        Debug,
-        Info,
-        Warn,
-        Error,
-        Assert,
-        Suppress
-    }
-
     public class AdjustConfig
     {
         public AdjustConfig(string appToken, AdjustEnvironment environment)
-        {
-        }
-
-        public void setLogLevel(AdjustLogLevel logLevel)
         {
         }
     }
@@ -27,10 +12,6 @@ namespace com.adjust.sdk
     public class AdjustEvent
     {
         public AdjustEvent(string eventToken)
-        {
-        }
-
-        public void addCallbackParameter(string key, string value)
         {
         }
 

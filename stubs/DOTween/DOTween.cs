@@ -10,8 +10,6 @@ namespace DG.Tweening
     /// simulated frame time of the engine stand-in.
     public static class DOTween
     {
-        public static Ease defaultEaseType = Ease.OutQuad;
-
         static readonly List<Tween> s_tweens = new List<Tween>();
         static DOTweenUpdater s_updater;
 
@@ -69,7 +67,7 @@ namespace DG.Tweening
 
         public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
         {
-            return Track(getter, setter, endValue, duration, (a, b, t) => a + (b - a) * t);
+            return Track(getter, setter, endValue, duration, Mathf.LerpUnclamped);
         }
 
         public static Tweener To(DOGetter<long> getter, DOSetter<long> setter, long endValue, float duration)

@@ -32,18 +32,12 @@ namespace DG.Tweening
 
     public enum PathMode
     {
-        Ignore,
         Full3D,
-        TopDown2D,
-        Sidescroller2D,
     }
 
     public enum RotateMode
     {
         Fast,
-        FastBeyond360,
-        WorldAxisAdd,
-        LocalAxisAdd,
     }
 
     /// The standard easing equations: t in 0..1 gives the eased fraction of the change.

@@ -8,8 +8,6 @@ namespace DG.Tweening
     /// dies with it and DOTween.Kill(component) finds it.
     public static class ShortcutExtensions
     {
-        static Vector3 Lerp(Vector3 a, Vector3 b, float t) { return PathTweener.Lerp(a, b, t); }
-
         static float Snap(float v, bool snapping) { return snapping ? (float)System.Math.Round(v) : v; }
 
         static Vector3 Snap(Vector3 v, bool snapping)
@@ -26,12 +24,12 @@ namespace DG.Tweening
 
         public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
         {
-            return DOTween.Track(() => target.position, x => target.position = Snap(x, snapping), endValue, duration, Lerp).SetTarget(target);
+            return DOTween.Track(() => target.position, x => target.position = Snap(x, snapping), endValue, duration, Vector3.LerpUnclamped).SetTarget(target);
         }
 
         public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
         {
-            return DOTween.Track(() => target.localPosition, x => target.localPosition = Snap(x, snapping), endValue, duration, Lerp).SetTarget(target);
+            return DOTween.Track(() => target.localPosition, x => target.localPosition = Snap(x, snapping), endValue, duration, Vector3.LerpUnclamped).SetTarget(target);
         }
 
         public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration, bool snapping = false)
@@ -41,12 +39,12 @@ namespace DG.Tweening
                 Vector3 p = target.localPosition;
                 p.y = Snap(y, snapping);
                 target.localPosition = p;
-            }, endValue, duration, (a, b, t) => a + (b - a) * t).SetTarget(target);
+            }, endValue, duration, Mathf.LerpUnclamped).SetTarget(target);
         }
 
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
         {
-            return DOTween.Track(() => target.localScale, x => target.localScale = x, endValue, duration, Lerp).SetTarget(target);
+            return DOTween.Track(() => target.localScale, x => target.localScale = x, endValue, duration, Vector3.LerpUnclamped).SetTarget(target);
         }
 
         public static Tweener DOScale(this Transform target, float endValue, float duration)
@@ -59,9 +57,8 @@ namespace DG.Tweening
         {
             return DOTween.Track(() => target.localEulerAngles, x => target.localEulerAngles = x, endValue, duration, (a, b, t) =>
             {
-                if (mode == RotateMode.Fast)
-                    b = new Vector3(a.x + ShortAngle(b.x - a.x), a.y + ShortAngle(b.y - a.y), a.z + ShortAngle(b.z - a.z));
-                return Lerp(a, b, t);
+                b = new Vector3(a.x + ShortAngle(b.x - a.x), a.y + ShortAngle(b.y - a.y), a.z + ShortAngle(b.z - a.z));
+                return Vector3.LerpUnclamped(a, b, t);
             }).SetTarget(target);
         }
 
@@ -92,7 +89,7 @@ namespace DG.Tweening
                 Color c = target.color;
                 c.a = a;
                 target.color = c;
-            }, endValue, duration, (a, b, t) => a + (b - a) * t).SetTarget(target);
+            }, endValue, duration, Mathf.LerpUnclamped).SetTarget(target);
         }
 
         public static Tweener DOColor(this Graphic target, Color endValue, float duration)
@@ -102,7 +99,7 @@ namespace DG.Tweening
 
         public static Tweener DOFade(this CanvasGroup target, float endValue, float duration)
         {
-            return DOTween.Track(() => target.alpha, x => target.alpha = x, endValue, duration, (a, b, t) => a + (b - a) * t).SetTarget(target);
+            return DOTween.Track(() => target.alpha, x => target.alpha = x, endValue, duration, Mathf.LerpUnclamped).SetTarget(target);
         }
 
         public static Tweener DOColor(this SpriteRenderer target, Color endValue, float duration)

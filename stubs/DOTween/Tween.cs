@@ -5,7 +5,6 @@ using System.Collections.Generic;
 namespace DG.Tweening
 {
     public delegate void TweenCallback();
-    public delegate void TweenCallback<in T>(T value);
     public delegate T DOGetter<out T>();
     public delegate void DOSetter<in T>(T pNewValue);
 
@@ -19,7 +18,6 @@ namespace DG.Tweening
         internal float duration;
         internal Ease easeType = Ease.Unset;
         internal float easeOvershoot = 1.70158f;
-        internal bool autoKill = true;
 
         internal bool active = true;
         internal bool isPlaying = true;
@@ -30,7 +28,7 @@ namespace DG.Tweening
         internal float position;
         internal Sequence owner;
 
-        internal TweenCallback onStart, onUpdate, onComplete, onKill;
+        internal TweenCallback onUpdate, onComplete;
 
         internal Tween() { }
 
@@ -75,7 +73,7 @@ namespace DG.Tweening
             Goto(position + dt);
         }
 
-        /// Moves the tween to `pos`, firing OnStart, OnUpdate and OnComplete as they fall due.
+        /// Moves the tween to `pos`, firing OnUpdate and OnComplete as they fall due.
         internal void Goto(float pos)
         {
             if (!active) return;
@@ -85,8 +83,6 @@ namespace DG.Tweening
             {
                 started = true;
                 Startup();
-                if (!active) return;
-                Fire(onStart);
                 if (!active) return;
             }
             if (pos > duration) pos = duration;
@@ -111,7 +107,7 @@ namespace DG.Tweening
                 isComplete = true;
                 isPlaying = false;
                 Fire(onComplete);
-                if (owner == null && autoKill && active) DoKill(false);
+                if (owner == null && active) DoKill(false);
             }
         }
 
@@ -122,7 +118,6 @@ namespace DG.Tweening
             if (!active) return;
             active = false;
             isPlaying = false;
-            Fire(onKill);
         }
 
         internal static void Fire(TweenCallback cb)
@@ -142,7 +137,7 @@ namespace DG.Tweening
         internal float EasedValue(float pos)
         {
             if (duration <= 0f) return 1f;
-            Ease e = easeType == Ease.Unset ? (this is Sequence ? Ease.Linear : DOTween.defaultEaseType) : easeType;
+            Ease e = easeType == Ease.Unset ? (this is Sequence ? Ease.Linear : Ease.OutQuad) : easeType;
             return EaseManager.Evaluate(e, pos / duration, easeOvershoot);
         }
     }
@@ -249,11 +244,11 @@ namespace DG.Tweening
             if (_points.Count == 1 || _total <= 0f) return _points[_points.Count - 1];
             float d = t * _total;
             if (d <= 0f)
-                return Lerp(_points[0], _points[1], _lengths[0] > 0f ? d / _lengths[0] : 0f);
+                return UnityEngine.Vector3.LerpUnclamped(_points[0], _points[1], _lengths[0] > 0f ? d / _lengths[0] : 0f);
             for (int i = 0; i < _lengths.Count; i++)
             {
                 if (d <= _lengths[i] || i == _lengths.Count - 1)
-                    return Lerp(_points[i], _points[i + 1], _lengths[i] > 0f ? d / _lengths[i] : 1f);
+                    return UnityEngine.Vector3.LerpUnclamped(_points[i], _points[i + 1], _lengths[i] > 0f ? d / _lengths[i] : 1f);
                 d -= _lengths[i];
             }
             return _points[_points.Count - 1];
@@ -277,11 +272,6 @@ namespace DG.Tweening
         {
             float dx = a.x - b.x, dy = a.y - b.y, dz = a.z - b.z;
             return (float)Math.Sqrt(dx * dx + dy * dy + dz * dz);
-        }
-
-        internal static UnityEngine.Vector3 Lerp(UnityEngine.Vector3 a, UnityEngine.Vector3 b, float t)
-        {
-            return new UnityEngine.Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
         }
     }
 

@@ -136,15 +136,6 @@ namespace GameServer
             }
         }
 
-        /// Sets a key of the config /v1/config answers (for example "min_native_version").
-        public void SetConfig(string key, string value)
-        {
-            lock (_lock)
-            {
-                _config[key] = value;
-            }
-        }
-
         /// The uid of the account a client id logged in as, or null.
         public string UidOfClient(string clientId)
         {
@@ -162,23 +153,6 @@ namespace GameServer
             {
                 Account account;
                 return _accounts.TryGetValue(uid, out account) && account.Data != null ? account.Data.ToJsonString() : null;
-            }
-        }
-
-        public byte[] GetPicture(string name)
-        {
-            lock (_lock)
-            {
-                byte[] data;
-                return _pictures.TryGetValue(name, out data) ? data : null;
-            }
-        }
-
-        public List<string> BiRecords()
-        {
-            lock (_lock)
-            {
-                return new List<string>(_biRecords);
             }
         }
 

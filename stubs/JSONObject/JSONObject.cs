@@ -23,7 +23,7 @@ using System.Text;
 /// </summary>
 public class JSONObject
 {
-	public enum Type { NULL, STRING, NUMBER, OBJECT, ARRAY, BOOL, BAKED }
+	public enum Type { NULL, STRING, NUMBER, OBJECT, ARRAY, BOOL }
 
 	public delegate void FieldNotFound(string name);
 

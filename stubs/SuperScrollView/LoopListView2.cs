@@ -22,11 +22,6 @@ namespace SuperScrollView
         public float mPadding;
     }
 
-    public class LoopListViewInitParam
-    {
-        public float mItemDefaultWithPaddingSize = 20f;
-    }
-
     /// A list view whose items the caller makes by index (through NewListViewItem in the
     /// callback). Every item of the list is shown: the callback is asked for index 0, 1, ... up to
     /// the item count, or until it gives null. Items are laid one after another in the content of
@@ -45,8 +40,6 @@ namespace SuperScrollView
         [NonSerialized] int mItemTotalCount;
         [NonSerialized] bool mListViewInited;
         [NonSerialized] int mSnapTarget = -1;
-        [NonSerialized] float mPanelOffset;
-        [NonSerialized] int mPanelItemIndex;
 
         internal bool IsVertical
         {
@@ -77,7 +70,7 @@ namespace SuperScrollView
             }
         }
 
-        public void InitListView(int itemTotalCount, Func<LoopListView2, int, LoopListViewItem2> onGetItemByIndex, LoopListViewInitParam initParam = null)
+        public void InitListView(int itemTotalCount, Func<LoopListView2, int, LoopListViewItem2> onGetItemByIndex)
         {
             if (mListViewInited)
             {
@@ -96,7 +89,7 @@ namespace SuperScrollView
             RefreshAllShownItem();
         }
 
-        public ItemPrefabConfData GetItemPrefabConfData(string prefabName)
+        ItemPrefabConfData GetItemPrefabConfData(string prefabName)
         {
             foreach (ItemPrefabConfData conf in mItemPrefabDataList)
                 if (conf.mItemPrefab != null && conf.mItemPrefab.name == prefabName) return conf;
@@ -206,12 +199,11 @@ namespace SuperScrollView
         public void MovePanelToItemIndex(int itemIndex, float offset)
         {
             if (mItemTotalCount <= 0) return;
-            mPanelItemIndex = Math.Max(0, Math.Min(itemIndex, mItemTotalCount - 1));
-            mPanelOffset = offset;
+            int panelItemIndex = Math.Max(0, Math.Min(itemIndex, mItemTotalCount - 1));
             RectTransform content = ContainerTrans;
             if (content == null || content == transform) return;
             float pos = 0f;
-            for (int i = 0; i < mItemList.Count && mItemList[i].ItemIndex < mPanelItemIndex; i++) pos += mItemList[i].ItemSizeWithPadding;
+            for (int i = 0; i < mItemList.Count && mItemList[i].ItemIndex < panelItemIndex; i++) pos += mItemList[i].ItemSizeWithPadding;
             pos -= offset;
             switch (mArrangeType)
             {

@@ -61,8 +61,6 @@ namespace UnityEngine.Networking
             return _operation;
         }
 
-        public UnityWebRequestAsyncOperation SendWebRequest() { return Send(); }
-
         public bool isDone { get { return _transport != null && _transport.Done; } }
 
         public bool isNetworkError { get { return isDone && _transport.IsNetworkError; } }

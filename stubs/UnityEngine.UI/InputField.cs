@@ -33,8 +33,6 @@ namespace UnityEngine.UI
             }
         }
 
-        public Text textComponent { get { return m_TextComponent; } set { m_TextComponent = value; } }
-
         public OnChangeEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
 
         public SubmitEvent onEndEdit { get { return m_OnEndEdit; } set { m_OnEndEdit = value; } }
@@ -50,45 +48,19 @@ namespace UnityEngine.UI
 
     public class Dropdown : Selectable
     {
-        [Serializable]
-        public class OptionData
-        {
-            [SerializeField] string m_Text;
-
-            public OptionData() { }
-
-            public OptionData(string text) { m_Text = text; }
-
-            public string text { get { return m_Text; } set { m_Text = value; } }
-        }
-
-        [Serializable]
-        public class DropdownEvent : UnityEvent<int> { }
-
         [SerializeField] int m_Value;
-        [SerializeField] List<OptionData> m_Options = new List<OptionData>();
-        [SerializeField] DropdownEvent m_OnValueChanged = new DropdownEvent();
-
-        public List<OptionData> options { get { return m_Options; } set { m_Options = value; } }
-
-        public DropdownEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
+        [SerializeField] List<string> m_Options = new List<string>();
 
         /// The chosen option's index, kept within the options.
         public int value
         {
             get { return m_Value; }
-            set
-            {
-                int v = m_Options.Count == 0 ? 0 : Math.Max(0, Math.Min(value, m_Options.Count - 1));
-                if (v == m_Value) return;
-                m_Value = v;
-                m_OnValueChanged.Invoke(m_Value);
-            }
+            set { m_Value = m_Options.Count == 0 ? 0 : Math.Max(0, Math.Min(value, m_Options.Count - 1)); }
         }
 
         public void AddOptions(List<string> options)
         {
-            foreach (string s in options) m_Options.Add(new OptionData(s));
+            m_Options.AddRange(options);
         }
 
         public void ClearOptions()

@@ -18,7 +18,6 @@ namespace UnityEngine.UI
         [SerializeField] bool m_Vertical = true;
         [SerializeField] ScrollRectEvent m_OnValueChanged = new ScrollRectEvent();
         [NonSerialized] Vector2 m_NormalizedPosition = new Vector2(0f, 1f);
-        [NonSerialized] Vector2 m_Velocity;
 
         public RectTransform content { get { return m_Content; } set { m_Content = value; } }
 
@@ -29,8 +28,6 @@ namespace UnityEngine.UI
         public bool vertical { get { return m_Vertical; } set { m_Vertical = value; } }
 
         public ScrollRectEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
-
-        public Vector2 velocity { get { return m_Velocity; } set { m_Velocity = value; } }
 
         public Vector2 normalizedPosition
         {
@@ -55,6 +52,6 @@ namespace UnityEngine.UI
             set { normalizedPosition = new Vector2(m_NormalizedPosition.x, value); }
         }
 
-        public void StopMovement() { m_Velocity = Vector2.zero; }
+        public void StopMovement() { }
     }
 }

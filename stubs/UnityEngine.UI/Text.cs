@@ -18,17 +18,5 @@ namespace UnityEngine.UI
         public FontStyle fontStyle { get { return m_FontStyle; } set { m_FontStyle = value; } }
 
         public TextAnchor alignment { get { return m_Alignment; } set { m_Alignment = value; } }
-
-        /// Width the text asks for on one line; with no glyphs here, half the font size per character.
-        public virtual float preferredWidth
-        {
-            get
-            {
-                float widest = 0f;
-                foreach (string line in m_Text.Split('\n'))
-                    if (line.Length > widest) widest = line.Length;
-                return widest * m_FontSize * 0.5f;
-            }
-        }
     }
 }

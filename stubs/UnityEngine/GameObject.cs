@@ -308,14 +308,6 @@ namespace UnityEngine
             return null;
         }
 
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> list = new List<GameObject>();
-            foreach (GameObject g in PlayerLoop.SceneObjects(false))
-                if (g._tag == tag) list.Add(g);
-            return list.ToArray();
-        }
-
         internal override void DestroyCore() { PlayerLoop.DestroyGameObject(this); }
     }
 }

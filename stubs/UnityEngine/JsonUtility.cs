@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using System.Text;
 using System.Text.Json;
 
@@ -336,14 +335,10 @@ namespace UnityEngine
             {
                 Rect r = (Rect)value;
                 w.WriteStartObject();
-                w.WritePropertyName("x");
-                WriteValue(w, r.x, typeof(float), depth);
-                w.WritePropertyName("y");
-                WriteValue(w, r.y, typeof(float), depth);
-                w.WritePropertyName("width");
-                WriteValue(w, r.width, typeof(float), depth);
-                w.WritePropertyName("height");
-                WriteValue(w, r.height, typeof(float), depth);
+                WriteFloat(w, "x", r.x);
+                WriteFloat(w, "y", r.y);
+                WriteFloat(w, "width", r.width);
+                WriteFloat(w, "height", r.height);
                 w.WriteEndObject();
             }
             else if (t == typeof(AnimationCurve))
@@ -355,14 +350,10 @@ namespace UnityEngine
                     foreach (Keyframe k in ((AnimationCurve)value).keys)
                     {
                         w.WriteStartObject();
-                        w.WritePropertyName("time");
-                        WriteValue(w, k.time, typeof(float), depth);
-                        w.WritePropertyName("value");
-                        WriteValue(w, k.value, typeof(float), depth);
-                        w.WritePropertyName("inSlope");
-                        WriteValue(w, k.inTangent, typeof(float), depth);
-                        w.WritePropertyName("outSlope");
-                        WriteValue(w, k.outTangent, typeof(float), depth);
+                        WriteFloat(w, "time", k.time);
+                        WriteFloat(w, "value", k.value);
+                        WriteFloat(w, "inSlope", k.inTangent);
+                        WriteFloat(w, "outSlope", k.outTangent);
                         w.WriteEndObject();
                     }
                 }
@@ -380,6 +371,12 @@ namespace UnityEngine
             }
             else
                 WriteObject(w, value ?? CreateInstance(t), t, depth);
+        }
+
+        static void WriteFloat(Utf8JsonWriter w, string name, float value)
+        {
+            w.WritePropertyName(name);
+            WriteReal(w, value, value.ToString("R", CultureInfo.InvariantCulture));
         }
 
         // Whole numbers keep a ".0", as Unity writes them; NaN and infinities go as strings.
@@ -447,7 +444,7 @@ namespace UnityEngine
         }
 
         // The element type of T[] or List<T>, else null.
-        static Type ElementType(Type t)
+        internal static Type ElementType(Type t)
         {
             if (t.IsArray)
                 return t.GetArrayRank() == 1 ? t.GetElementType() : null;
@@ -467,10 +464,7 @@ namespace UnityEngine
                 return Array.CreateInstance(t.GetElementType(), 0);
             if (t == typeof(AnimationCurve))
                 return new AnimationCurve();
-            ConstructorInfo ctor = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
-            if (ctor != null)
-                return ctor.Invoke(null);
-            return RuntimeHelpers.GetUninitializedObject(t);
+            return Serialization.NewInstance(t);
         }
     }
 }

@@ -31,8 +31,6 @@ namespace UnityEngine
             Coroutines.Stop(this, routine);
         }
 
-        public void StopAllCoroutines() { Coroutines.StopAll(this); }
-
         public void Invoke(string methodName, float time) { Invokes.Add(this, methodName, time, -1f); }
 
         public void InvokeRepeating(string methodName, float time, float repeatRate)

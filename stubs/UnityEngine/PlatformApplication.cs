@@ -110,12 +110,5 @@ namespace UnityEngine
                 Console.Error.WriteLine("Exception in Application.logMessageReceived: " + e);
             }
         }
-
-        internal static void CallLowMemory()
-        {
-            LowMemoryCallback handler = lowMemory;
-            if (handler != null)
-                handler();
-        }
     }
 }

@@ -47,16 +47,6 @@ namespace UnityEngine
             }
         }
 
-        public static void DeleteAll()
-        {
-            lock (s_Lock)
-            {
-                Load();
-                s_Values.Clear();
-                Write();
-            }
-        }
-
         public static void Save()
         {
             lock (s_Lock)

@@ -2,7 +2,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Text.Json;
@@ -60,7 +59,7 @@ namespace UnityEngine
                     foreach (JsonProperty f in c.Value.EnumerateObject())
                     {
                         Type ft = MemberType(t, f.Name);
-                        if (ft != null && (ft == typeof(RectTransform) || ElementType(ft) == typeof(RectTransform))) return true;
+                        if (ft != null && (ft == typeof(RectTransform) || JsonUtility.ElementType(ft) == typeof(RectTransform))) return true;
                     }
                 }
             if (node.TryGetProperty("children", out JsonElement children) && children.ValueKind == JsonValueKind.Object)
@@ -157,18 +156,11 @@ namespace UnityEngine
             Debug.LogWarning("Prefab " + ctx.path + ": " + t.Name + " has no serialized field or settable property " + name);
         }
 
-        static Type ElementType(Type t)
-        {
-            if (t.IsArray) return t.GetElementType();
-            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return t.GetGenericArguments()[0];
-            return null;
-        }
-
         static object Convert(Context ctx, JsonElement v, Type type)
         {
             if (v.ValueKind == JsonValueKind.Null) return type.IsValueType ? Activator.CreateInstance(type) : null;
             if (typeof(Object).IsAssignableFrom(type)) return ObjectValue(ctx, v, type);
-            Type element = ElementType(type);
+            Type element = JsonUtility.ElementType(type);
             if (element != null)
             {
                 List<object> items = new List<object>();
@@ -185,20 +177,11 @@ namespace UnityEngine
                 foreach (object o in items) list.Add(o);
                 return list;
             }
-            if (type == typeof(string)) return v.ValueKind == JsonValueKind.String ? v.GetString() : v.GetRawText();
-            if (type == typeof(bool)) return v.ValueKind == JsonValueKind.String ? bool.Parse(v.GetString()) : v.GetBoolean();
-            if (type.IsEnum)
+            if (type == typeof(string) && v.ValueKind != JsonValueKind.String) return v.GetRawText();
+            if (type == typeof(string) || type.IsEnum || type.IsPrimitive)
             {
-                if (v.ValueKind == JsonValueKind.Number) return Enum.ToObject(type, v.GetInt64());
-                return Enum.Parse(type, v.GetString(), true);
-            }
-            if (type.IsPrimitive || type == typeof(decimal))
-            {
-                if (v.ValueKind == JsonValueKind.String) return System.Convert.ChangeType(v.GetString(), type, CultureInfo.InvariantCulture);
-                if (type == typeof(long)) return v.GetInt64();
-                if (type == typeof(ulong)) return v.GetUInt64();
-                if (type == typeof(decimal)) return v.GetDecimal();
-                return System.Convert.ChangeType(v.GetDouble(), type, CultureInfo.InvariantCulture);
+                if (JsonUtility.TryReadValue(v, type, null, out object leaf)) return leaf;
+                throw new FormatException("cannot read " + v.GetRawText() + " as " + type.Name);
             }
             if (v.ValueKind == JsonValueKind.Array) return FromArray(ctx, v, type);
             if (v.ValueKind == JsonValueKind.Object)

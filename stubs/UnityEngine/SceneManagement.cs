@@ -11,10 +11,8 @@ namespace UnityEngine.SceneManagement
         internal int _handle;
 
         public string name { get { return Scenes.NameOf(_handle); } }
-        public int buildIndex { get { return Scenes.IndexOf(_handle); } }
         public bool isLoaded { get { return _handle != 0 && _handle == Scenes.s_activeHandle; } }
         public bool IsValid() { return _handle != 0; }
-        public int rootCount { get { return GetRootGameObjects().Length; } }
 
         public GameObject[] GetRootGameObjects()
         {
@@ -31,12 +29,8 @@ namespace UnityEngine.SceneManagement
         public static bool operator !=(Scene a, Scene b) { return a._handle != b._handle; }
     }
 
-    public enum LoadSceneMode { Single = 0, Additive = 1 }
-
     public static class SceneManager
     {
-        public static int sceneCount { get { return 1; } }
-
         public static Scene GetActiveScene() { return new Scene { _handle = Scenes.s_activeHandle }; }
 
         /// Loads at the start of the next frame, as Unity does: the objects of the current scene are
@@ -80,7 +74,6 @@ namespace UnityEngine
         }
 
         internal static string NameOf(int handle) { return handle > 0 && handle <= s_names.Count ? s_names[handle - 1] : null; }
-        internal static int IndexOf(int handle) { return handle - 1; }
         internal static string NameAt(int index) { return index >= 0 && index < s_names.Count ? s_names[index] : null; }
 
         /// The host's load: unloads the current scene, names the new one, and builds it at once.
@@ -91,7 +84,6 @@ namespace UnityEngine
             if (build != null) s_builders[sceneName] = build;
             Unload();
             s_activeHandle = handle;
-            Time.s_levelLoadTime = Time.s_time;
             if (s_builders.TryGetValue(sceneName, out Action b)) b();
         }
 

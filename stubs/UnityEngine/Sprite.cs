@@ -26,8 +26,6 @@ namespace UnityEngine
 
         public Rect rect { get { return _rect; } }
 
-        public Rect textureRect { get { return _rect; } }
-
         /// The pivot in pixels from the rect's bottom-left corner.
         public Vector2 pivot { get { return new Vector2(_pivotNormalized.x * _rect.width, _pivotNormalized.y * _rect.height); } }
 

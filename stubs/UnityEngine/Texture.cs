@@ -61,9 +61,6 @@ namespace UnityEngine
 
         public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
 
-        /// The loaded image's bytes, else a blank PNG of the texture's size.
-        public byte[] EncodeToPNG() { return _encoded ?? ImageHeader.BlankPng(width, height); }
-
         /// The loaded image's bytes, else a blank image of the texture's size (PNG-encoded).
         public byte[] EncodeToJPG() { return _encoded ?? ImageHeader.BlankPng(width, height); }
 

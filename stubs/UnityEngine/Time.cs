@@ -7,7 +7,7 @@ namespace UnityEngine
     {
         public const double FrameStep = 1.0 / 30.0;
 
-        internal static double s_time, s_unscaledTime, s_realtime, s_fixedTime, s_levelLoadTime;
+        internal static double s_time, s_realtime;
         internal static double s_deltaTime, s_unscaledDeltaTime;
         internal static int s_frameCount;
         static float s_timeScale = 1f;
@@ -18,12 +18,8 @@ namespace UnityEngine
         public static float time { get { return (float)s_time; } }
         public static float deltaTime { get { return (float)s_deltaTime; } }
         public static float smoothDeltaTime { get { return (float)s_deltaTime; } }
-        public static float unscaledTime { get { return (float)s_unscaledTime; } }
         public static float unscaledDeltaTime { get { return (float)s_unscaledDeltaTime; } }
         public static float realtimeSinceStartup { get { return (float)s_realtime; } }
-        public static float fixedTime { get { return (float)s_fixedTime; } }
-        public static float timeSinceLevelLoad { get { return (float)(s_time - s_levelLoadTime); } }
-        public static int frameCount { get { return s_frameCount; } }
 
         public static float timeScale
         {
@@ -42,10 +38,8 @@ namespace UnityEngine
             s_frameCount++;
             s_unscaledDeltaTime = FrameStep;
             s_deltaTime = FrameStep * s_timeScale;
-            s_unscaledTime += FrameStep;
             s_realtime += FrameStep;
             s_time += s_deltaTime;
-            s_fixedTime = s_time;
         }
     }
 }

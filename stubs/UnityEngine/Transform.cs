@@ -113,8 +113,6 @@ namespace UnityEngine
             }
         }
 
-        public Matrix4x4 worldToLocalMatrix { get { return localToWorldMatrix.inverse; } }
-
         // ---- conversions ----
 
         public Vector3 TransformPoint(Vector3 p)
@@ -133,10 +131,6 @@ namespace UnityEngine
         }
 
         public Vector3 InverseTransformPoint(float x, float y, float z) { return InverseTransformPoint(new Vector3(x, y, z)); }
-
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-
-        public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
         public Vector3 TransformVector(Vector3 v)
         {
@@ -216,11 +210,6 @@ namespace UnityEngine
             bool now = go.activeInHierarchy;
             if (!was && now) PlayerLoop.ActivateTree(go);
             else if (was && !now) PlayerLoop.DeactivateTree(go);
-        }
-
-        public void DetachChildren()
-        {
-            foreach (Transform c in _children.ToArray()) c.SetParent(null, true);
         }
 
         public bool IsChildOf(Transform parent)

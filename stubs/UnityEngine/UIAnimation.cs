@@ -88,10 +88,7 @@ namespace UnityEngine
     /// Mecanim animator: the state asked for is kept; nothing is animated.
     public class Animator : Behaviour
     {
-        [SerializeField] RuntimeAnimatorController m_Controller;
         [NonSerialized] string m_State;
-
-        public RuntimeAnimatorController runtimeAnimatorController { get { return m_Controller; } set { m_Controller = value; } }
 
         public void Play(string stateName) { m_State = stateName; }
     }

@@ -42,13 +42,10 @@ namespace UnityEngine
     {
         [SerializeField] float m_Alpha = 1f;
         [SerializeField] bool m_Interactable = true;
-        [SerializeField] bool m_BlocksRaycasts = true;
 
         public float alpha { get { return m_Alpha; } set { m_Alpha = value < 0f ? 0f : value > 1f ? 1f : value; } }
 
         public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
-
-        public bool blocksRaycasts { get { return m_BlocksRaycasts; } set { m_BlocksRaycasts = value; } }
     }
 
     /// Screen-space helpers for RectTransforms. A null camera is a screen-space overlay canvas

@@ -149,13 +149,6 @@ namespace UnityEngine
                     return i;
             return -1;
         }
-
-        public static string LayerToName(int layer)
-        {
-            if (layer >= 0 && layer < s_Names.Length && s_Names[layer] != null)
-                return s_Names[layer];
-            return "";
-        }
     }
 
     [Serializable]
@@ -269,13 +262,6 @@ namespace UnityEngine
                 return new AnimationCurve(new Keyframe(timeStart, valueStart));
             float tangent = (valueEnd - valueStart) / (timeEnd - timeStart);
             return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, tangent), new Keyframe(timeEnd, valueEnd, tangent, 0f));
-        }
-
-        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            if (timeStart == timeEnd)
-                return new AnimationCurve(new Keyframe(timeStart, valueStart));
-            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, 0f), new Keyframe(timeEnd, valueEnd, 0f, 0f));
         }
     }
 

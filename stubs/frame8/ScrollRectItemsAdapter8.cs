@@ -17,10 +17,7 @@ namespace frame8.Logic.Misc.Visual.UI
             root = UnityEngine.Object.Instantiate(rootPrefab.gameObject).transform as RectTransform;
             if (activateRootGameObject) root.gameObject.SetActive(true);
             this.itemIndex = itemIndex;
-            if (callCollectViews) CollectViews();
         }
-
-        public virtual void CollectViews() { }
     }
 }
 
