@@ -24,11 +24,7 @@ public static class Program
             }
         }
 
-        PlayerLoopHost.LoadScene("Main", () =>
-        {
-            GameObject runtime = new GameObject("FennoDorRuntime");
-            runtime.AddComponent<FennoDorRuntime>();
-        });
+        MainScene.Load();
         // Frames never sleep, while the server's replies arrive on their own threads: with a server,
         // each frame leaves a millisecond for them, so a login's few round trips fit in the frames.
         for (int i = 0; i < frames; i++)

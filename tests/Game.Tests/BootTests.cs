@@ -21,6 +21,7 @@ namespace Game.Tests
             Assert.Equal(config.InitCoin.ToString(), _world.bootCoins);
             Assert.Equal(config.InitGem.ToString(), _world.bootGems);
             Assert.Null(Object.FindObjectOfType<ZMainLoginDialog>());
+            Assert.Empty(_world.bootErrors);
         }
     }
 }

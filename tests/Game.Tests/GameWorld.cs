@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -11,13 +12,15 @@ using Xunit;
 namespace Game.Tests
 {
     /// One world per process: the game's singletons are static, so every test shares it. The game is
-    /// started the way start/ starts it: the "Main" scene with one GameObject holding FennoDorRuntime.
+    /// started the way start/ starts it: the "Main" scene that start/ builds.
     public class GameWorld
     {
         public readonly bool booted;
         /// What the home screen's coin and gem labels showed right after boot.
         public readonly string bootCoins;
         public readonly string bootGems;
+        /// The exceptions logged while booting.
+        public readonly List<string> bootErrors = new List<string>();
 
         public GameWorld()
         {
@@ -30,13 +33,12 @@ namespace Game.Tests
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
             PlayerPrefs.SetString("main_url", "http://127.0.0.1:" + port);
-            PlayerLoopHost.LoadScene("Main", () =>
-            {
-                new GameObject("FennoDorRuntime").AddComponent<FennoDorRuntime>();
-            });
+            Application.LogCallback onLog = Player.CollectErrors(bootErrors);
+            MainScene.Load();
             booted = PlayerLoopHost.RunUntil(() => TopDialogName() == "Main_Dialog", 3000);
             // A second of frames lets the home screen's components start.
             PlayerLoopHost.RunFrames(30);
+            Application.logMessageReceived -= onLog;
             FennoDorDialogBase main = Singleton<ZUIManager>.Instance.FindDialogByName("Main_Dialog");
             if (main != null)
             {
