@@ -985,4 +985,10 @@ public class ZMainDialog : FennoDorDialogBase
     {
         GetEventComp().Send(FennoDorEventBase<GameEvents.GameAskForQuit>.Create());
     }
+
+    // The home screen is the bottom of the stack: the back key asks to quit instead of closing it.
+    public override void OnBackKey()
+    {
+        OnQuit();
+    }
 }

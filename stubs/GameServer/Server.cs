@@ -127,6 +127,15 @@ namespace GameServer
 
         // ---- calls for tests ----
 
+        /// Sets a value of the config that /v1/config answers (e.g. force_update_version_android).
+        public void SetConfig(string name, string value)
+        {
+            lock (_lock)
+            {
+                _config[name] = value;
+            }
+        }
+
         /// The next IAP verification answers ok; without this every verification is refused.
         public void ApproveNextIapVerification()
         {
