@@ -2,14 +2,16 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Dialog shown when the player lacks coins; it re-sends the blocked request once a coin top-up
-/// covers the amount needed.
+/// Dialog shown when the player lacks coins; it re-sends the blocked request once a coin top-up,
+/// or the coins that Buy gets for gems, cover the amount needed.
 /// </summary>
 public class ZMainNoCoinDialog : FennoDorDialogBase
 {
     public Text txtCoin;
     public Text txtGem;
     public Color clrCurrent = Color.red;
+
+    private const int COINS_PER_GEM = 10;
 
     private FennoDorEvent _requestEvent;
     private long _costGem;
@@ -29,19 +31,25 @@ public class ZMainNoCoinDialog : FennoDorDialogBase
     public void BtnBuy_OnClick()
     {
         var userData = FennoDorRuntime.Instance.userData;
-        // Only when gems fall short of _costGem does it open the shop on the "no_gem" slot;
-        // otherwise this handler does nothing.
+        // When gems fall short of _costGem it opens the shop on the "no_gem" slot; otherwise the
+        // gems buy the missing coins and the stored request is sent again.
         if (userData.GetGems() < _costGem)
         {
             var dlg = ZUIManager.Instance.PushDialog("Main_Shop_Dialog") as ZMainShopDialog;
             dlg.SetSlot("no_gem");
+        }
+        else
+        {
+            GetEventComp().Send(GameEvents.Gem2Coin.Create(userData.GetCoins() + _costGem * COINS_PER_GEM, userData.GetGems() - _costGem));
+            Trigger();
         }
     }
     private void UserAddItem(GameEvents.UserAddItem e)
     {
         if (e.itemType == ZUserData.ItemType.COIN)
         {
-            long current = FennoDorRuntime.Instance.userData.GetCoins();
+            // Newer listeners run first, so the grant is not in the coins held yet.
+            long current = FennoDorRuntime.Instance.userData.GetCoins() + e.count;
             long remain = Refresh(current, _need);
             // Only a stored request is re-sent here, so a dialog opened without one stays open
             // after a coin top-up.
@@ -51,9 +59,17 @@ public class ZMainNoCoinDialog : FennoDorDialogBase
             }
         }
     }
+    /// <summary>
+    /// Shows the coins held against those needed and the gems that buy the shortfall, at
+    /// COINS_PER_GEM coins a gem rounded up; returns the coins still missing.
+    /// </summary>
     private long Refresh(long current, long need)
     {
-        return 0;
+        long remain = need - current;
+        _costGem = (remain + COINS_PER_GEM - 1) / COINS_PER_GEM;
+        txtCoin.text = GameUtils.ColorText(current.ToString(), clrCurrent) + "/" + need;
+        txtGem.text = _costGem.ToString();
+        return remain;
     }
     public override void OnClose()
     {

@@ -86,13 +86,13 @@ namespace Game.Tests
         }
 
         /// Instead of gems the game offers a video for moves (once a level, a few times a day); the
-        /// player closes it. Main_Video_Dailog's prefab binds no button, so its close is called.
+        /// player closes it.
         static void DeclineVideo()
         {
             Assert.True(PlayerLoopHost.RunUntil(() => TopIs("Main_Video_Dailog") || Singleton<ZUIManager>.Instance.FindDialogByName("Game_Lose_Restart_Dialog") != null, 100));
             if (TopIs("Main_Video_Dailog"))
             {
-                Top.OnClose();
+                Click(Top, "Close");
             }
         }
 
@@ -201,8 +201,7 @@ namespace Game.Tests
             Assert.True(PlayerLoopHost.RunUntil(() => TopIs("Main_Video_Dailog"), 100));
             int reward = ZTableManager.Instance.GetAdsVideoByID("add_steps_time").GetRewardParamByIndex(0);
 
-            // Main_Video_Dailog's prefab binds no button, so its watch is called.
-            ((ZMainVideoDialog)Top).onWatch();
+            Click(Top, "Watch");
 
             Assert.True(PlayerLoopHost.RunUntil(() => Stable() && TopIs("Game_Dialog"), 600));
             Assert.Equal(reward, Controller.eraseRuntime.moveLeft);
