@@ -61,7 +61,10 @@ public class ZMonthlySignInLogic : ZLogicBase
     ZMainMonthlySignInDialog ShowDialog()
     {
         ZMainMonthlySignInDialog dialog = Singleton<ZUIManager>.Instance.PushDialogIfNotExist("Main_Monthly_Login_Dialog") as ZMainMonthlySignInDialog;
-        dialog.Init();
+        if (dialog != null)
+        {
+            dialog.Init();
+        }
         return dialog;
     }
 
