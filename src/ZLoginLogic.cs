@@ -122,6 +122,12 @@ public class ZLoginLogic : ZLogicBase
             GetEventComp().Send(GameEvents.UserDataLoaded.Create());
         }
 
+        // A player who bound Facebook is logged in to it again without a tap (ZSocialLogic).
+        GetEventComp().Send(GameEvents.SocialRetriveLogin.Create(retrieved =>
+        {
+            Debug.LogFormat("LoginProcedure >> FB retrieved: {0}", retrieved);
+        }));
+
         FennoDorNetwork net = Singleton<FennoDorNetwork>.Instance;
         net.Login(clientId, facebookId, (ok, resp) =>
         {

@@ -10,8 +10,8 @@ using static Game.Tests.Player;
 namespace Game.Tests
 {
     /// Energy (the energy dialogs and the gem refill), the get-coins dialog, and Facebook: the
-    /// guide, connecting, and the friends list. Every test puts the profile, the Facebook account
-    /// and the server setting back, and leaves the home on top.
+    /// guide, connecting, the friends list, and the login on a later start. Every test puts the
+    /// profile, the Facebook account and the server setting back, and leaves the home on top.
     [Collection("World")]
     public class EnergyAndSocialTests : IDisposable
     {
@@ -240,6 +240,32 @@ namespace Game.Tests
             Assert.Equal(2, names.Count);
             Click(friends, "Close");
             Assert.True(TopIs("Main_Dialog"));
+            Assert.True(_errors.Count == 0, string.Join("\n", _errors));
+        }
+
+        /// The next start is the end of the SDK's session (the access token the program held) while
+        /// the device's Facebook sign-in and the saved profile stay; then the start's login runs.
+        [Fact]
+        public void APlayerWhoBoundFacebookIsLoggedInToItOnTheNextStartWithoutATap()
+        {
+            GoOnline();
+            PopDialogsToHome();
+            FBStandIn.SignIn("fb-300", "Cy");
+            Click(Home, "UI/Left/Facebook");
+            Assert.True(WaitFor(() => GameWorld.TopDialogName() == "Main_Get_Reward_Dialog"));
+            PlayerLoopHost.Step();
+            Click(Top, "Confirm");
+            Assert.True(User.HasBoundFb);
+            Assert.Equal("fb-300", User.FacebookId);
+
+            FB.LogOut();
+            Assert.False(Singleton<ZSocialManagerFB>.Instance.IsLoggedIn());
+            Assert.Equal(ZLoginLogic.LoginState.LOGIN_SUCCESS, LogIn(null, true));
+
+            Assert.True(WaitFor(() => Singleton<ZSocialManagerFB>.Instance.IsLoggedIn()));
+            PlayerLoopHost.RunFrames(2);
+            Assert.True(Home.goFriends.activeSelf);
+            Assert.False(Home.goFbLogin.activeSelf);
             Assert.True(_errors.Count == 0, string.Join("\n", _errors));
         }
     }
