@@ -9,7 +9,8 @@ using System.Text.Json;
 namespace UnityEngine
 {
     /// Reads a prefab file (DESIGN.md, "Prefab files") into an inactive template GameObject:
-    /// { "components": { "TypeName": { "field": value } }, "children": { "Name": { ... } }, "active": bool }.
+    /// { "components": { "TypeName": { "field": value } }, "children": { "Name": { ... } }, "active": bool };
+    /// "TypeName": [ { ... }, { ... } ] gives the object that many components of the type, in order.
     /// Object-typed fields take a path relative to the prefab root ("" is the root; a missing node is
     /// created and given the component the field asks for) or "@Other/Prefab"; art-typed fields take a
     /// Resources path. A prefab is all RectTransforms when any node asks for one (a listed RectTransform,
@@ -80,7 +81,10 @@ namespace UnityEngine
                     Type t = TypeResolver.Resolve(c.Name, typeof(Component), true);
                     if (t is null) { Debug.LogError("Prefab " + ctx.path + ": no component type " + c.Name); continue; }
                     if (t.IsAbstract) { Debug.LogError("Prefab " + ctx.path + ": component type " + c.Name + " is abstract"); continue; }
-                    if (Exact(go, t) is null) go.AttachNew(t);
+                    // A list holds several components of the type, in order, as an object may
+                    // carry several of one script.
+                    int count = c.Value.ValueKind == JsonValueKind.Array ? c.Value.GetArrayLength() : 1;
+                    for (int i = AllExact(go, t).Count; i < count; i++) go.AttachNew(t);
                 }
             if (node.TryGetProperty("children", out JsonElement children) && children.ValueKind == JsonValueKind.Object)
                 foreach (JsonProperty ch in children.EnumerateObject())
@@ -101,9 +105,16 @@ namespace UnityEngine
 
         static Component Exact(GameObject go, Type t)
         {
+            List<Component> all = AllExact(go, t);
+            return all.Count == 0 ? null : all[0];
+        }
+
+        static List<Component> AllExact(GameObject go, Type t)
+        {
+            List<Component> all = new List<Component>();
             foreach (Component c in go._components)
-                if (c.GetType() == t) return c;
-            return null;
+                if (c.GetType() == t) all.Add(c);
+            return all;
         }
 
         static void SetValues(Context ctx, GameObject go, JsonElement node)
@@ -112,14 +123,27 @@ namespace UnityEngine
             foreach (JsonProperty c in comps.EnumerateObject())
             {
                 Type t = TypeResolver.Resolve(c.Name, typeof(Component), false);
-                if (t is null || c.Value.ValueKind != JsonValueKind.Object) continue;
+                if (t is null) continue;
+                if (c.Value.ValueKind == JsonValueKind.Array)
+                {
+                    List<Component> all = AllExact(go, t);
+                    int i = 0;
+                    foreach (JsonElement fields in c.Value.EnumerateArray()) SetFields(ctx, all[i++], t, c.Name, fields);
+                    continue;
+                }
                 Component target = t == typeof(Transform) || t == typeof(RectTransform) ? go._transform : Exact(go, t);
                 if (target is null) continue;
-                foreach (JsonProperty f in c.Value.EnumerateObject())
-                {
-                    try { SetMember(ctx, target, t, f.Name, f.Value); }
-                    catch (Exception e) { Debug.LogError("Prefab " + ctx.path + ": " + c.Name + "." + f.Name + ": " + e.Message); }
-                }
+                SetFields(ctx, target, t, c.Name, c.Value);
+            }
+        }
+
+        static void SetFields(Context ctx, Component target, Type t, string typeName, JsonElement fields)
+        {
+            if (fields.ValueKind != JsonValueKind.Object) return;
+            foreach (JsonProperty f in fields.EnumerateObject())
+            {
+                try { SetMember(ctx, target, t, f.Name, f.Value); }
+                catch (Exception e) { Debug.LogError("Prefab " + ctx.path + ": " + typeName + "." + f.Name + ": " + e.Message); }
             }
         }
 
