@@ -12,7 +12,7 @@ namespace GameEvents
 
         public static EraseSetActionAllowed Create(params ZEraseActionType[] actions)
         {
-            var e = Create();
+            var e = FennoDorEventBase<EraseSetActionAllowed>.Create();
             // Each action value is ORed in as a bit flag; with no actions the mask stays 0.
             e.mask = 0;
             foreach (var action in actions)

@@ -21,6 +21,8 @@ namespace Game.Tests
         public readonly string bootGems;
         /// The exceptions logged while booting.
         public readonly List<string> bootErrors = new List<string>();
+        /// The new player's profile as the first home screen found it, its first story just begun.
+        public readonly string newPlayer;
 
         public GameWorld()
         {
@@ -35,7 +37,13 @@ namespace Game.Tests
             PlayerPrefs.SetString("main_url", "http://127.0.0.1:" + port);
             Application.LogCallback onLog = Player.CollectErrors(bootErrors);
             MainScene.Load();
-            booted = PlayerLoopHost.RunUntil(() => TopDialogName() == "Main_Dialog", 3000);
+            booted = PlayerLoopHost.RunUntil(() => Singleton<ZUIManager>.Instance.FindDialogByName("Main_Dialog") != null, 3000);
+            if (booted)
+            {
+                newPlayer = Player.User.ToJson().ToString();
+                PassStoriesAndTutorials();
+                booted = TopDialogName() == "Main_Dialog";
+            }
             // A second of frames lets the home screen's components start.
             PlayerLoopHost.RunFrames(30);
             Application.logMessageReceived -= onLog;
@@ -45,6 +53,25 @@ namespace Game.Tests
                 bootCoins = main.GetComponentInChildren<ZUserCoinLabel>().GetComponentInChildren<Text>().text;
                 bootGems = main.GetComponentInChildren<ZUserGemLabel>().GetComponentInChildren<Text>().text;
             }
+        }
+
+        /// The tests play as a player past the stories and tutorials, as the debug console's switch
+        /// makes one (every tutorial and story passed, the running ones finished), the levels'
+        /// tutorial boards behind them too.
+        static void PassStoriesAndTutorials()
+        {
+            ZUserData user = Player.User;
+            user.DebugSetAllFTEData();
+            user.DebugSetAllStoryPassed();
+            foreach (ZTableM3Level.Entry level in ZTableManager.Instance.GetM3Level().entries)
+            {
+                user.m3UserData.SetIntroFinished(level.Id);
+            }
+            Player.Send(GameEvents.FteForceFinishAll.Create());
+            Player.Send(GameEvents.StoryForceFinishAll.Create());
+            // The finished story still gives its item, whose dialog comes half a second later.
+            PlayerLoopHost.RunUntil(() => TopDialogName() == "Main_Story_Item_Dialog", 60);
+            Player.PopDialogsToHome();
         }
 
         public static string TopDialogName()
