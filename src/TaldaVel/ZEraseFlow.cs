@@ -452,8 +452,7 @@ namespace TaldaVel
                             //是bonus时间，写通关信息
                             runtime.RecordLevelSuccess();
 
-                            // EndGame stops the timeline for BONUS_TIME; EnterBonusMode later
-                            // moves WAITING to RUNNING.
+                            // EnterBonusMode later moves WAITING to RUNNING.
                             EndGame(EraseEndType.BONUS_TIME);
                             _bonusMode = BonusMode.WAITING;
                         }
@@ -555,9 +554,9 @@ namespace TaldaVel
 
         private void EndGame(EraseEndType type)
         {
-            // SUCCESS leaves the timeline running; FAILED and BONUS_TIME stop it before the
-            // listener is told.
-            if (type != EraseEndType.SUCCESS)
+            // SUCCESS and BONUS_TIME leave the timeline running, so the bonus plays out; FAILED
+            // stops it before the listener is told.
+            if (type == EraseEndType.FAILED)
             {
                 timeline.StopTimeline();
             }

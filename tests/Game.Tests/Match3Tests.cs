@@ -13,8 +13,10 @@ namespace Game.Tests
     /// ZEraseMapController under Game_Dialog on EraseStartGame, board gestures come in as
     /// EraseAction, and frames run until the board waits for input again. The boards under
     /// Resources/Match3Tests hold fixed pieces, and the pieces that fall in come from each column's
-    /// pre-placed list, so no roll of the game's random decides a result. Every test leaves through
-    /// the game's own end (quit or win), so the home screen is on top again.
+    /// pre-placed list, so no roll of the game's random decides a result; where the game rolls
+    /// (a won level's bonus time, a shipped level's board), a test checks only what every roll
+    /// gives. Every test leaves through the game's own end (quit or win), so the home screen is on
+    /// top again.
     [Collection("World")]
     public class Match3Tests : IDisposable
     {
@@ -34,9 +36,26 @@ namespace Game.Tests
 
         static void StartLevel(string name)
         {
+            StartLevel(name, User.GetLevel());
+        }
+
+        static void StartLevel(string name, int levelId)
+        {
             ZEraseMapData map = LoadMap("Match3Tests/" + name);
-            Send(GameEvents.EraseStartGame.Create(User.GetLevel(), new[] { map }, new ZEraseMapExtraData(map), new string[0]));
+            Send(GameEvents.EraseStartGame.Create(levelId, new[] { map }, new ZEraseMapExtraData(map), new string[0]));
             Assert.True(PlayerLoopHost.RunUntil(Stable, 300));
+        }
+
+        /// The player's level on a board, as the pre-game dialog's Play sends it with the level's
+        /// map; the level's end, as the game sends it, is added to finished while the returned
+        /// listener lives.
+        static GameObject PlayLevel(string name, List<GameEvents.EraseGameFinish> finished)
+        {
+            GameObject listener = new GameObject("listener");
+            listener.AddComponent<ZComponentBase>().GetEventComp().Listen<GameEvents.EraseGameFinish>(e => finished.Add(e));
+            Send(GameEvents.ErasePlayLevel.Create(User.GetLevel(), new[] { LoadMap("Match3Tests/" + name) }, new string[0]));
+            Assert.True(PlayerLoopHost.RunUntil(Stable, 300));
+            return listener;
         }
 
         /// The player drags a piece towards a neighbour, as ZEraseInputBoard reports it.
@@ -165,12 +184,7 @@ namespace Game.Tests
             long energy = User.energyData.curValue;
             long coins = User.GetCoins();
             List<GameEvents.EraseGameFinish> finished = new List<GameEvents.EraseGameFinish>();
-            GameObject listener = new GameObject("listener");
-            listener.AddComponent<ZComponentBase>().GetEventComp().Listen<GameEvents.EraseGameFinish>(e => finished.Add(e));
-
-            // As the pre-game dialog's Play sends it, with the level's map.
-            Send(GameEvents.ErasePlayLevel.Create(levelId, new[] { LoadMap("Match3Tests/goal") }, new string[0]));
-            Assert.True(PlayerLoopHost.RunUntil(Stable, 300));
+            GameObject listener = PlayLevel("goal", finished);
             Assert.Equal(energy - Config.EnterM3Energy, User.energyData.curValue);
             ZLevelTargetData target = Controller.eraseRuntime.goal.targets[0];
             Assert.Equal(ZLvTarget.NORMAL_A, target.target);
@@ -218,6 +232,92 @@ namespace Game.Tests
             Assert.True(PlayerLoopHost.RunUntil(Stable, 300));
             Assert.Equal(19, Controller.eraseRuntime.moveLeft);
             Quit();
+            Assert.Empty(_errors);
+        }
+
+        [Fact]
+        public void AGoalMetWithMovesLeftPlaysTheBonusAndPaysOut()
+        {
+            EnsureEnergyToPlay();
+            int levelId = User.GetLevel();
+            long energy = User.energyData.curValue;
+            long coins = User.GetCoins();
+            List<GameEvents.EraseGameFinish> finished = new List<GameEvents.EraseGameFinish>();
+            // The board's one move meets the goal with four of its five moves left.
+            GameObject listener = PlayLevel("goal_with_moves_left", finished);
+            Send(GameEvents.EraseAction.Create(ZEraseActionType.DRAG, new ZCoordinate(2, 2), ZDirection.TOP));
+            Assert.True(PlayerLoopHost.RunUntil(() => GameWorld.TopDialogName() == "Game_Level_Complete_Dialog", 1500));
+
+            GameEvents.EraseGameFinish finish = Assert.Single(finished);
+            Assert.True(finish.success);
+            Assert.Equal(0, finish.runtime.moveLeft);
+            Assert.True(finish.runtime.bonusScore > 0);
+            int reward = ZTableManager.Instance.GetM3LevelByID(levelId).RewardBasicCoin + finish.runtime.bonusScore;
+            Assert.Equal(coins + reward, User.GetCoins());
+            Assert.Equal(levelId + 1, User.GetLevel());
+
+            // Coins and level go back through the game's own spend and level change before the
+            // player taps Continue to go home.
+            Send(GameEvents.UserCheckAndCostItem.Create(ZUserData.ItemType.COIN, reward, ok => { }, "test"));
+            Send(GameEvents.ChangeUserLevel.Create(levelId - User.GetLevel(), "test"));
+            Click(Top, "Continue");
+            Assert.True(PlayerLoopHost.RunUntil(() => GameWorld.TopDialogName() == "Main_Dialog" && Controller == null, 300));
+            Assert.Equal(coins, User.GetCoins());
+            Send(GameEvents.UserAddItem.Create(ZUserData.ItemType.ENERGY, (int)(energy - User.energyData.curValue), "test"));
+            Assert.Empty(_errors);
+            UnityEngine.Object.Destroy(listener);
+        }
+
+        [Fact]
+        public void ALevel3MoveFillsTheEnergyBarAndTheBoardComesToRest()
+        {
+            const int level = 3;
+            Assert.True(level >= Config.M3EnergyOpenLevel);
+            StartLevel("line_of_three", level);
+
+            // Three normal pieces score 30 towards the bar, short of m3_max_energy: no spade flies,
+            // and the board comes to rest.
+            Drag(2, 2, ZDirection.TOP);
+            Assert.Equal(30, Controller.eraseRuntime.energyScore);
+            Assert.Equal("30", GameDialog.energyValue.text);
+            Assert.Equal(19, Controller.eraseRuntime.moveLeft);
+            Quit();
+            Assert.Empty(_errors);
+        }
+
+        [Fact]
+        public void AChosenPreBoosterIsPutOnTheBoard()
+        {
+            const string preLine = "pre_line_erase";
+            ZM3UserData m3 = User.m3UserData;
+            m3.UnlockBooster(preLine);
+            m3.AddBoosterCount(preLine, 1);
+            EnsureEnergyToPlay();
+            long energy = User.energyData.curValue;
+            ZTableM3Level.Entry level = ZTableManager.Instance.GetM3LevelByID(User.GetLevel());
+
+            // As the pre-game dialog's Play sends it with the booster chosen, on the level's own
+            // board of random pieces.
+            Send(GameEvents.ErasePlayLevel.Create(level.Id, new[] { LoadMap("Levels/" + level.LevelFile) }, new[] { preLine }));
+            Assert.True(PlayerLoopHost.RunUntil(Stable, 300));
+
+            ZEraseMap map = Controller.eraseMap;
+            int lines = 0;
+            for (int x = 0; x < map.width; x++)
+            {
+                for (int y = 0; y < map.height; y++)
+                {
+                    ZEraseElement e = map.GetElement(new ZCoordinate(x, y));
+                    if (e != null && (e.name == ZElementName.LINE_H || e.name == ZElementName.LINE_V))
+                    {
+                        lines++;
+                    }
+                }
+            }
+            Assert.Equal(1, lines);
+
+            Quit();
+            Send(GameEvents.UserAddItem.Create(ZUserData.ItemType.ENERGY, (int)(energy - User.energyData.curValue), "test"));
             Assert.Empty(_errors);
         }
     }
