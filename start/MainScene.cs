@@ -10,23 +10,29 @@ public static class MainScene
     {
         PlayerLoopHost.LoadScene("Main", () =>
         {
-            GameObject canvas = new GameObject("Canvas", typeof(RectTransform), typeof(Canvas));
-            canvas.GetComponent<RectTransform>().sizeDelta = new Vector2(Screen.width, Screen.height);
-            GameObject manager = new GameObject("UIManager", typeof(RectTransform));
-            Stretch(manager, canvas);
-            manager.SetActive(false);
-            ZUIManager ui = manager.AddComponent<ZUIManager>();
-            ui.maskLayer = new GameObject("MaskLayer", typeof(RectTransform));
-            Stretch(ui.maskLayer, manager);
-            ui.transMaskLayer = new GameObject("TransMaskLayer", typeof(RectTransform));
-            Stretch(ui.transMaskLayer, manager);
-            manager.SetActive(true);
-
+            UIRoot();
             new GameObject("FennoDorRuntime").AddComponent<FennoDorRuntime>();
         });
     }
 
-    static void Stretch(GameObject child, GameObject parent)
+    /// The UI root: a screen-sized Canvas, the UI manager under it with its two mask layers.
+    public static GameObject UIRoot()
+    {
+        GameObject canvas = new GameObject("Canvas", typeof(RectTransform), typeof(Canvas));
+        canvas.GetComponent<RectTransform>().sizeDelta = new Vector2(Screen.width, Screen.height);
+        GameObject manager = new GameObject("UIManager", typeof(RectTransform));
+        Stretch(manager, canvas);
+        manager.SetActive(false);
+        ZUIManager ui = manager.AddComponent<ZUIManager>();
+        ui.maskLayer = new GameObject("MaskLayer", typeof(RectTransform));
+        Stretch(ui.maskLayer, manager);
+        ui.transMaskLayer = new GameObject("TransMaskLayer", typeof(RectTransform));
+        Stretch(ui.transMaskLayer, manager);
+        manager.SetActive(true);
+        return canvas;
+    }
+
+    public static void Stretch(GameObject child, GameObject parent)
     {
         RectTransform rect = child.GetComponent<RectTransform>();
         rect.SetParent(parent.transform, false);

@@ -1,5 +1,6 @@
-// The host's part: loads the "Main" scene (one GameObject with FennoDorRuntime), runs the engine
-// stand-in's player loop for a number of frames, then prints the scene as the editor's hierarchy shows it.
+// The host's part: loads the "Main" scene (one GameObject with FennoDorRuntime), or the level editor's
+// "Editor" scene when an argument names it, runs the engine stand-in's player loop for a number of
+// frames, then prints the scene as the editor's hierarchy shows it.
 using System;
 using System.Threading;
 using UnityEngine;
@@ -11,6 +12,7 @@ public static class Program
     {
         int frames = 600;
         bool hasServer = false;
+        string scene = "Main";
         foreach (string arg in args)
         {
             if (arg.StartsWith("http://") || arg.StartsWith("https://"))
@@ -18,13 +20,24 @@ public static class Program
                 PlayerPrefs.SetString("main_url", arg);
                 hasServer = true;
             }
-            else
+            else if (char.IsDigit(arg[0]))
             {
                 frames = int.Parse(arg);
             }
+            else
+            {
+                scene = arg;
+            }
         }
 
-        MainScene.Load();
+        if (scene == "Editor")
+        {
+            EditorScene.Load();
+        }
+        else
+        {
+            MainScene.Load();
+        }
         // Frames never sleep, while the server's replies arrive on their own threads: with a server,
         // each frame leaves a millisecond for them, so a login's few round trips fit in the frames.
         for (int i = 0; i < frames; i++)
