@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.IO.Compression;
 using System.Net.Http;
 using System.Text;
 using GameEvents;
@@ -181,88 +180,6 @@ namespace Game.Tests
             }
         }
 
-        /// The house's bundle shipped with the game (StreamingAssets/ota, as ResourceTests ships
-        /// its bundles): its rooms and furniture, registered as a first start registers them. A
-        /// room the device has no bundle for shows as not downloaded in the room list.
-        sealed class ShippedHouse : IDisposable
-        {
-            readonly ZResourceManagerEx _rm = SingletonNew<ZResourceManagerEx>.Instance;
-            readonly ZResourceRecord _record;
-            readonly ZResourceRecord _updateRecord;
-            readonly Dictionary<string, byte[]> _files = new Dictionary<string, byte[]>();
-            readonly string _bundle;
-            readonly string _createdFolder;
-
-            public ShippedHouse(int houseId)
-            {
-                _bundle = "house_" + houseId;
-                if (!Directory.Exists(_rm.ReadOnlyPath))
-                {
-                    _createdFolder = Directory.Exists(Application.streamingAssetsPath) ? _rm.ReadOnlyPath : Application.streamingAssetsPath;
-                }
-                _record = _rm.ResourceRecord;
-                _updateRecord = _rm.UpdateResourceRecord;
-                Directory.CreateDirectory(_rm.ReadOnlyPath);
-                Keep(Path.Combine(_rm.ReadOnlyPath, "list"));
-                Keep(Path.Combine(_rm.ReadOnlyPath, _bundle));
-                Keep(Path.Combine(_rm.ReadWritePath, "resource"));
-                Keep(Path.Combine(_rm.ReadWritePath, "resource.bak"));
-                File.Delete(Path.Combine(_rm.ReadWritePath, "resource"));
-
-                string resources = Path.Combine(AppContext.BaseDirectory, "Resources");
-                List<string> assets = new List<string>();
-                byte[] zip;
-                using (MemoryStream m = new MemoryStream())
-                {
-                    using (ZipArchive archive = new ZipArchive(m, ZipArchiveMode.Create, true))
-                    {
-                        foreach (string file in Directory.GetFiles(Path.Combine(resources, "Rooms", _bundle), "*.prefab", SearchOption.AllDirectories))
-                        {
-                            string name = ("assets/resources/" + Path.GetRelativePath(resources, file).Replace('\\', '/')).ToLower();
-                            assets.Add("{\"Name\":\"" + name + "\"}");
-                            using (Stream entry = archive.CreateEntry(name).Open())
-                            {
-                                byte[] bytes = File.ReadAllBytes(file);
-                                entry.Write(bytes, 0, bytes.Length);
-                            }
-                        }
-                    }
-                    zip = m.ToArray();
-                }
-                File.WriteAllBytes(Path.Combine(_rm.ReadOnlyPath, _bundle), zip);
-                File.WriteAllText(Path.Combine(_rm.ReadOnlyPath, "list"), "{\"Version\":1,\"AssetBundles\":[{\"Name\":\"" + _bundle
-                    + "\",\"Hash\":\"00112233445566778899aabbccddeeff\",\"Length\":" + zip.Length + ",\"Assets\":[" + string.Join(",", assets) + "]}]}");
-
-                _rm.ResourceRecord = new ZResourceRecord();
-                _rm.UpdateResourceRecord = new ZResourceRecord();
-                _rm.SetReadWritePath(_rm.ReadWritePath);
-                bool done = false;
-                _rm.InitCheckResources(() => done = true);
-                Assert.True(done);
-            }
-
-            void Keep(string path)
-            {
-                _files[path] = File.Exists(path) ? File.ReadAllBytes(path) : null;
-            }
-
-            public void Dispose()
-            {
-                _rm.UnloadAsset(new ZAssetBundleName(_bundle), true);
-                _rm.ResourceRecord = _record;
-                _rm.UpdateResourceRecord = _updateRecord;
-                foreach (KeyValuePair<string, byte[]> f in _files)
-                {
-                    if (f.Value == null) File.Delete(f.Key);
-                    else File.WriteAllBytes(f.Key, f.Value);
-                }
-                if (_createdFolder != null && Directory.GetFiles(_createdFolder, "*", SearchOption.AllDirectories).Length == 0)
-                {
-                    Directory.Delete(_createdFolder, true);
-                }
-            }
-        }
-
         /// The room list's panel showing the room (its items are made by the list view).
         static Transform RoomPanel(FennoDorDialogBase list, int roomId)
         {
@@ -282,9 +199,11 @@ namespace Game.Tests
         {
             Assert.True(list.transform.Find("Rooms/buttons/unlocked_button").gameObject.activeInHierarchy);
             Click(list, "Rooms/buttons");
-            Assert.True(PlayerLoopHost.RunUntil(() => GameWorld.TopDialogName() == "Main_Dialog"
-                && Main.GetComponentInChildren<ZRoomView>() != null && Main.GetComponentInChildren<ZRoomView>().RoomData.id == roomId, 600));
+            PlayerLoopHost.RunUntil(() => GameWorld.TopDialogName() == "Main_Dialog" && Main.GetComponentInChildren<ZRoomView>() != null && Main.GetComponentInChildren<ZRoomView>().RoomData.id == roomId, 600);
+            Assert.True(PlayerLoopHost.RunUntil(() => Main.GetComponentInChildren<ZRoomView>() != null && Main.GetComponentInChildren<ZRoomView>().RoomData.id == roomId, 600));
             PlayerLoopHost.RunFrames(30);
+            // Entering the home pops what it has in store (an offer, a reward).
+            PopDialogsToHome();
         }
 
         [Fact]
@@ -293,7 +212,6 @@ namespace Game.Tests
             ZHouseData house = Player.User.ownedHouses.currentHouse;
             int livingRoom = house.currentRoom.id;
             int bedroom = house.currentRoom.entry.NextRoom;
-            ShippedHouse shipped = new ShippedHouse(house.id);
             try
             {
                 // The bedroom has just been unlocked, and its dialog is shown (as a new-room story
@@ -331,7 +249,98 @@ namespace Game.Tests
             }
             finally
             {
-                shipped.Dispose();
+                RestoreProfile();
+            }
+        }
+
+        /// The room list opened on the room, whose enter button the home then shows it through.
+        static void EnterFromTheRoomList(int roomId)
+        {
+            Send(ZGH_EnterMainRoomChapterDialog.Create(roomId));
+            WaitForTop("Main_Room_Chapter_Dialog");
+            PlayerLoopHost.RunFrames(3);
+            EnterTheMiddleRoom(Top, roomId);
+        }
+
+        [Fact]
+        public void TheLastRoomOfTheFirstHouseOnceItsBeautyAndLevelAreReachedUnlocksTheNextHouseWhoseRoomTheListEnters()
+        {
+            ZHouseData house = Player.User.ownedHouses.currentHouse;
+            ZTableRoom.Entry bedroom = ZTableManager.Instance.GetRoomByID(house.currentRoom.entry.NextRoom);
+            ZTableRoom.Entry sunroom = ZTableManager.Instance.GetRoomByID(bedroom.NextRoom);
+            ZTableHouse.Entry nextHouse = FennoDorTableTools.FindHouseForRoom(sunroom.Id);
+            Assert.NotEqual(house.id, nextHouse.Id);
+            List<NewHouseUnlocked> unlocked = new List<NewHouseUnlocked>();
+            GameObject listener = new GameObject("home test listener");
+            listener.AddComponent<ZComponentBase>().GetEventComp().Listen<NewHouseUnlocked>(e => unlocked.Add(e));
+            Send(UserAddItem.Create(ZUserData.ItemType.COIN, 1000, "test"));
+            try
+            {
+                house.tryUnlockRoom();
+                EnterFromTheRoomList(bedroom.Id);
+                Decorate("fg_bed");
+                Decorate("fg_wardrobe");
+                WaitForTop("Main_Room_Photo_Dialog");
+                PlayerLoopHost.Step();
+                Click(Top, "Close");
+                WaitForTop("Main_Dialog");
+                Assert.True(house.currentRoom.beautyValue >= bedroom.BeautyNextRoom);
+                Assert.Empty(unlocked);
+
+                // A won level reaches the bedroom's level bar; going home unlocks the next house
+                // (and pops what the new level opens).
+                Send(ChangeUserLevel.Create(bedroom.LevelNextRoom - Player.User.GetLevel(), "test"));
+                Player.User.shownFeatureLevel = Player.User.GetLevel();
+                Send(GameToHome.Create(false, null, null));
+                PlayerLoopHost.RunFrames(30);
+                PopDialogsToHome();
+                NewHouseUnlocked e = Assert.Single(unlocked);
+                Assert.Equal(nextHouse.Id, e.houseData.id);
+                Assert.Equal(house.id, e.previousHouseData.id);
+                Assert.True(Player.User.ownedHouses.isRoomUnlocked(sunroom));
+
+                // Its room, shipped in the new house's bundle, is entered from the room list.
+                EnterFromTheRoomList(sunroom.Id);
+                Assert.Equal(nextHouse.Id, Player.User.ownedHouses.currentHouse.id);
+                Assert.NotNull(GroupView("fg_armchair"));
+                NoErrors();
+            }
+            finally
+            {
+                UnityEngine.Object.Destroy(listener);
+                RestoreProfile();
+            }
+        }
+
+        [Fact]
+        public void AGroupOfTheSpecialPriceTypeOpensItsOwnPanelWithItsDescriptionWhoseBuyOnlyTellsItIsLocked()
+        {
+            ZTableFurnitureGroup.Entry palm = ZTableManager.Instance.GetFurnitureGroup().entries.Find(g => g.PriceType == 2);
+            ZTableRoom.Entry room = ZTableManager.Instance.GetRoomByID(palm.RoomId);
+            List<string> tips = new List<string>();
+            GameObject listener = new GameObject("home test listener");
+            listener.AddComponent<ZComponentBase>().GetEventComp().Listen<PromptShowTip>(e => tips.Add(e.text));
+            try
+            {
+                Player.User.ownedHouses.tryUnlockHouse(FennoDorTableTools.FindHouseForRoom(room.Id).Id, room.Id);
+                EnterFromTheRoomList(room.Id);
+                ZFurnitureGroupView view = GroupView(palm.PositionParam);
+                view.transform.Find("icon_button").GetComponent<Button>().onClick.Invoke();
+                ZDecorationBuyPanel panel = Main.GetComponentInChildren<ZDecorationBuyPanel>();
+                Assert.Equal("Main_Decoration_Buy_Special_Dialog(Clone)", panel.name);
+                Assert.Equal(Singleton<ZLocalizationManager>.Instance.Translate(palm.PriceTypeDesc), panel.transform.Find("Panel/Desc").GetComponent<Text>().text);
+
+                Player.Click(panel, "Panel/Buy");
+                Assert.Equal(Singleton<ZLocalizationManager>.Instance.Translate("TID_CODE_FURNITURE_LOCKED"), Assert.Single(tips));
+                Assert.True(view.GetData().unlocked);
+                Player.Click(panel, "Panel/Cancel");
+                PlayerLoopHost.RunFrames(30);
+                Assert.False(panel.gameObject.activeSelf);
+                NoErrors();
+            }
+            finally
+            {
+                UnityEngine.Object.Destroy(listener);
                 RestoreProfile();
             }
         }

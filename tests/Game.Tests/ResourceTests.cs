@@ -80,8 +80,9 @@ namespace Game.Tests
             _rm.UpdateResourceRecord = new ZResourceRecord();
             _rm.SetReadWritePath(_rm.ReadWritePath);
 
+            // A checker of its own: the game's own one ends with the session's OTA check.
             bool checkedDone = false;
-            _rm.InitCheckResources(() => checkedDone = true);
+            new ZResourceChecker(_rm).InitCheckResources(() => checkedDone = true);
             Assert.True(checkedDone);
         }
 
