@@ -4,8 +4,9 @@ public static class ZOTAConfig
 
     public static void ApplyOTAVersion(int otaVer)
     {
-        // Rebuilds OTAServer from root and platform; 67 gives ".../ota/67/android".
-        OTAServer = OTAServerUrlRoot + "/" + otaVer.ToString() + "/" + OTAServerUrlPlatform;
+        // Rebuilds OTAServer from root and platform; 67 gives ".../ota/67/android". A root set in
+        // PlayerPrefs "ota_url" is read first, as MainServerList reads "main_url".
+        OTAServer = UnityEngine.PlayerPrefs.GetString("ota_url", OTAServerUrlRoot) + "/" + otaVer.ToString() + "/" + OTAServerUrlPlatform;
     }
 
     public static readonly bool useOTA = true;

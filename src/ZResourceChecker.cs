@@ -539,14 +539,14 @@ public class ZResourceChecker
 
     private void OnDownloadSuccess(object sender, ZDownloadEventArgs e)
     {
-        // Any success clears a pending retry countdown.
-        m_ZRetryListDelta = -1;
         Debug.Log("ZResourceManager Checker Download list Success");
         ZResourceChecker userData = e.UserData as ZResourceChecker;
         if (userData == null || userData != this)
         {
             return;
         }
+        // Only the list's own success clears a pending retry countdown; another download's does not.
+        m_ZRetryListDelta = -1;
 
         // The list is parsed only after list.bak has replaced list.
         if (TryRecoverReadWriteList())

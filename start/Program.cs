@@ -16,6 +16,7 @@ public static class Program
             if (arg.StartsWith("http://") || arg.StartsWith("https://"))
             {
                 PlayerPrefs.SetString("main_url", arg);
+                PlayerPrefs.SetString("ota_url", arg + "/ota");
                 hasServer = true;
             }
             else

@@ -1,12 +1,17 @@
 // Stand-in for the game's server, written for this project; not the real server. It answers
 // FennoDorNetwork's calls from what it stores in memory: accounts and their saved data, mails,
-// pictures, BI records, IAP users and verified transactions.
+// pictures, BI records, IAP users and verified transactions; and it serves an OTA version.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Security.Cryptography;
 using System.Text;
+using System.Text.Encodings.Web;
+using System.Text.Json;
 using System.Text.Json.Nodes;
 using System.Threading;
 using System.Threading.Tasks;
@@ -27,6 +32,7 @@ namespace GameServer
     ///   /v1/bi {any record}
     ///   /v1/iap/register {project, user_id, deploy_platform, device_id};  /v1/iap/verify_consumable and
     ///   /v1/iap/verify_subscription {transaction | transactionId, ...} -> {result: ok|failed, message, transaction, is_done}
+    ///   GET /ota/<version>/android/<list or bundle>: the OTA version the config names (below)
     public class Server
     {
         class Account
@@ -72,7 +78,7 @@ namespace GameServer
         readonly HashSet<string> _verifiedTransactions = new HashSet<string>();
         readonly JsonObject _config = new JsonObject
         {
-            ["ota_version_android"] = "66",
+            ["ota_version_android"] = OtaVersion,
             ["min_native_version_android"] = "11",
         };
         int _nextUid = 10001;
@@ -186,6 +192,11 @@ namespace GameServer
 
         void Handle(HttpListenerContext context)
         {
+            if (context.Request.Url.AbsolutePath.StartsWith("/ota/"))
+            {
+                ServeOta(context);
+                return;
+            }
             int status = 200;
             JsonObject answer;
             try
@@ -578,6 +589,88 @@ namespace GameServer
                 }
             }
             return -1;
+        }
+
+        // ---- OTA ----
+
+        /// One version above the one the game ships (its list's Version).
+        const string OtaVersion = "67";
+        Dictionary<string, byte[]> _otaFiles;
+
+        void ServeOta(HttpListenerContext context)
+        {
+            byte[] file = null;
+            string prefix = "/ota/" + OtaVersion + "/android/";
+            string path = context.Request.Url.AbsolutePath;
+            lock (_lock)
+            {
+                if (path.StartsWith(prefix))
+                {
+                    _otaFiles = _otaFiles ?? MakeOta();
+                    _otaFiles.TryGetValue(path.Substring(prefix.Length), out file);
+                }
+            }
+            try
+            {
+                context.Response.StatusCode = file == null ? 404 : 200;
+                if (file != null)
+                {
+                    context.Response.ContentLength64 = file.Length;
+                    context.Response.OutputStream.Write(file, 0, file.Length);
+                }
+                context.Response.Close();
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        /// The OTA version made from the one the game ships beside this program: the shipped list's
+        /// bundles as they are, the table bundle holding the string table with one changed row,
+        /// and the music bundle (the game ships none), in the game's list and bundle formats.
+        static Dictionary<string, byte[]> MakeOta()
+        {
+            string dir = AppContext.BaseDirectory;
+            JsonObject list = JsonNode.Parse(File.ReadAllText(Path.Combine(dir, "StreamingAssets", "ota", "list"))).AsObject();
+            JsonArray strings = JsonNode.Parse(File.ReadAllText(Path.Combine(dir, "Resources", "Tables", "0", "string_0.json"))).AsArray();
+            foreach (JsonNode row in strings)
+            {
+                if (row["id"].ToString() == "TID_HOUSE_1_DESC")
+                {
+                    row["en"] = "A small cottage by the sea, freshly painted for the summer.";
+                }
+            }
+            JsonSerializerOptions relaxed = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
+            Dictionary<string, byte[]> files = new Dictionary<string, byte[]>();
+            AddBundle(files, list, "table", "assets/resources/tables/0/string_0.json", Encoding.UTF8.GetBytes(strings.ToJsonString(relaxed)));
+            AddBundle(files, list, "music", "assets/resources/music/music_house_bg_1.mp3", new byte[0]);
+            list["Version"] = int.Parse(OtaVersion);
+            files["list"] = Encoding.UTF8.GetBytes(list.ToJsonString());
+            return files;
+        }
+
+        /// A bundle is a zip of its assets under their asset paths; the list names it with its
+        /// length, a hash of its bytes and its assets.
+        static void AddBundle(Dictionary<string, byte[]> files, JsonObject list, string name, string asset, byte[] content)
+        {
+            byte[] zip;
+            using (MemoryStream m = new MemoryStream())
+            {
+                using (ZipArchive archive = new ZipArchive(m, ZipArchiveMode.Create, true))
+                using (Stream s = archive.CreateEntry(asset).Open())
+                {
+                    s.Write(content, 0, content.Length);
+                }
+                zip = m.ToArray();
+            }
+            files[name] = zip;
+            list["AssetBundles"].AsArray().Add(new JsonObject
+            {
+                ["Name"] = name,
+                ["Hash"] = Convert.ToHexString(MD5.HashData(zip)).ToLowerInvariant(),
+                ["Length"] = zip.Length,
+                ["Assets"] = new JsonArray(new JsonObject { ["Name"] = asset }),
+            });
         }
 
         // ---- iap ----

@@ -33,6 +33,11 @@ namespace Game.Tests
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
             PlayerPrefs.SetString("main_url", "http://127.0.0.1:" + port);
+            // The OTA root setting points there too. The device last heard of OTA version 67 (a
+            // login keeps what the server names), so the boot's offline check keeps asking for that
+            // version's list, as after a cut-off download, until a server serves it.
+            PlayerPrefs.SetString("ota_url", "http://127.0.0.1:" + port + "/ota");
+            PlayerPrefs.SetInt("CURRENT_OTA_VERSION", 67);
             Application.LogCallback onLog = Player.CollectErrors(bootErrors);
             MainScene.Load();
             booted = PlayerLoopHost.RunUntil(() => TopDialogName() == "Main_Dialog", 3000);

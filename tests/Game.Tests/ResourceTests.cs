@@ -5,6 +5,7 @@ using System.IO.Compression;
 using System.Text;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Player;
 using Object = UnityEngine.Object;
 
 namespace Game.Tests
@@ -212,6 +213,44 @@ namespace Game.Tests
 
             File.WriteAllBytes(ShippedPath(BundleB), b);
             Assert.Equal("bye from bundle b", LoadAsync<TextAsset>(FarewellPath, false).text);
+        }
+
+        [Fact]
+        public void AServerNamingANewerOtaVersionHasItsTableAndBundleDownloadedAndTheTablesNewRowShows()
+        {
+            GameServer.Server server = new GameServer.Server();
+            string url = server.Start();
+            string mainUrl = PlayerPrefs.GetString("main_url");
+            string otaUrl = PlayerPrefs.GetString("ota_url");
+            List<string> errors = new List<string>();
+            Application.LogCallback onLog = CollectErrors(errors);
+            Assert.Equal(66u, _rm.ResourceRecord.Version);
+            try
+            {
+                // The OTA root setting points at the server, whose login names version 67; the
+                // check the boot began takes that version's list from there, then its bundles.
+                PlayerPrefs.SetString("ota_url", url + "/ota");
+                Assert.Equal(ZLoginLogic.LoginState.LOGIN_SUCCESS, LogIn(url));
+                string desc = "A small cottage by the sea, freshly painted for the summer.";
+                Assert.True(WaitFor(() => Singleton<ZLocalizationManager>.Instance.Translate("TID_HOUSE_1_DESC") == desc
+                    && _rm.CheckAssetState("Music/music_house_bg_1") >= ZResourceStatus.BundleUnuse));
+                Assert.Equal(67u, _rm.ResourceRecord.Version);
+
+                // The room list shows the house's new description.
+                Click(Home, "UI/Home");
+                Assert.True(TopIs("Main_Room_Chapter_Dialog"));
+                PlayerLoopHost.RunFrames(3);
+                Assert.Equal(desc, Top.transform.Find("Description").GetComponent<UnityEngine.UI.Text>().text);
+                PopDialogsToHome();
+                Assert.Empty(errors);
+            }
+            finally
+            {
+                Application.logMessageReceived -= onLog;
+                server.Stop();
+                PlayerPrefs.SetString("ota_url", otaUrl);
+                LogIn(mainUrl);
+            }
         }
 
         [Fact]
