@@ -73,17 +73,17 @@ namespace Game.Tests
             return null;
         }
 
-        /// Tap the group, buy it, and pick its first style, as UserDataTests does for one group.
+        /// Tap the group, its Buy, its first style and Confirm, as a player does.
         static void Decorate(string groupName)
         {
             ZFurnitureGroupView view = GroupView(groupName);
             Assert.True(view.GetData().unlocked, groupName + " is not for sale");
             view.transform.Find("icon_button").GetComponent<Button>().onClick.Invoke();
-            Main.GetComponentInChildren<ZDecorationBuyPanel>().onBuy();
+            Player.Click(Main.GetComponentInChildren<ZDecorationBuyPanel>(), "Panel/Buy");
             ZDecorationSelectPanel select = null;
             Assert.True(PlayerLoopHost.RunUntil(() => (select = Main.GetComponentInChildren<ZDecorationSelectPanel>()) != null, 100));
             select.furnitureGroup.transform.Find("1").GetComponent<Button>().onClick.Invoke();
-            select.onConfirm();
+            Player.Click(select, "Panel/Confirm");
             PlayerLoopHost.RunFrames(60);
             Assert.True(view.GetData().decorated && !view.GetData().selectShowIdInvalid);
         }
