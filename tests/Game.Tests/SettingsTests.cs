@@ -85,6 +85,7 @@ namespace Game.Tests
         [Fact]
         public void ChoosingFrenchInTheLanguageDialogShowsTheHomeScreenInFrench()
         {
+            Send(UserAddItem.Create(ZUserData.ItemType.ENERGY, Config.MaxEnergy, "test"));
             FennoDorDialogBase settings = OpenSettings();
             try
             {
@@ -106,6 +107,8 @@ namespace Game.Tests
                 Assert.Equal("FR", PlayerPrefs.GetString("settings.lang"));
                 Assert.Equal("Paramètres", TextAt(Home, "UI/Bottom/Menu/Settings/Label"));
                 Assert.Equal("Jouer", TextAt(Home, "UI/Play/Label"));
+                PlayerLoopHost.Step();
+                Assert.Equal("Énergie pleine", TextAt(Home, "UI/Energy/Time"));
 
                 // Back to English the same way.
                 Click(settings, "Language");
