@@ -80,6 +80,11 @@ namespace Game.Tests
             Assert.True(view.GetData().unlocked, groupName + " is not for sale");
             view.transform.Find("icon_button").GetComponent<Button>().onClick.Invoke();
             Player.Click(Main.GetComponentInChildren<ZDecorationBuyPanel>(), "Panel/Buy");
+            PickTheFirstStyle(view);
+        }
+
+        static void PickTheFirstStyle(ZFurnitureGroupView view)
+        {
             ZDecorationSelectPanel select = null;
             Assert.True(PlayerLoopHost.RunUntil(() => (select = Main.GetComponentInChildren<ZDecorationSelectPanel>()) != null, 100));
             select.furnitureGroup.transform.Find("1").GetComponent<Button>().onClick.Invoke();
@@ -341,6 +346,100 @@ namespace Game.Tests
             finally
             {
                 UnityEngine.Object.Destroy(listener);
+                RestoreProfile();
+            }
+        }
+
+        [Fact]
+        public void BuyingTheGroupAShareRowNamesOpensItsShareWhoseShareHandsThePictureOn()
+        {
+            ZTableShare.Entry share = ZTableManager.Instance.GetShareByID("get_group_furniture_1");
+            ZTableFurnitureGroup.Entry group = ZTableManager.Instance.GetFurnitureGroupByID(share.Param);
+            string picture = Path.Combine(Application.persistentDataPath, "share.jpg");
+            File.Delete(picture);
+            List<string> shared = new List<string>();
+            GameObject listener = new GameObject("home test listener");
+            listener.AddComponent<ZComponentBase>().GetEventComp().Listen<ZGB_SendShareSendBi>(e => shared.Add(e.shareEntryId));
+            Send(ChangeUserLevel.Create(Math.Max(0, share.UnlockLevel - Player.User.GetLevel()), "test"));
+            Send(UserAddItem.Create(ZUserData.ItemType.COIN, 1000, "test"));
+            try
+            {
+                Player.User.ownedHouses.currentHouse.tryUnlockRoom();
+                EnterFromTheRoomList(group.RoomId);
+                GroupView(group.PositionParam).transform.Find("icon_button").GetComponent<Button>().onClick.Invoke();
+                Player.Click(Main.GetComponentInChildren<ZDecorationBuyPanel>(), "Panel/Buy");
+
+                WaitForTop("Main_Share_Dialog");
+                string title = Singleton<ZLocalizationManager>.Instance.Translate(group.Title);
+                Assert.Equal(Singleton<ZLocalizationManager>.Instance.Translate(share.Desc, title), ((ZMainShareDialog)Top).txtMessage.text);
+                Player.Click(Top, "Share");
+                Assert.Equal(new[] { share.Id }, shared);
+                Assert.True(File.Exists(picture));
+                NoErrors();
+            }
+            finally
+            {
+                UnityEngine.Object.Destroy(listener);
+                PopDialogsToHome();
+                RestoreProfile();
+            }
+        }
+
+        [Fact]
+        public void DecoratingTheSunroomTellsItsStoryWhoseItemGivesThePalmForNothing()
+        {
+            ZTableStory.Entry story = ZTableManager.Instance.GetStoryByID("story_3");
+            ZTableRoom.Entry room = ZTableManager.Instance.GetRoomByID(Convert.ToInt32(story.TriggerPara));
+            ZTableItem.Entry item = ZTableManager.Instance.GetItemByID(Convert.ToInt32(story.GetNextEventParamByIndex(0)));
+            ZTableFurnitureGroup.Entry palm = ZTableManager.Instance.GetFurnitureGroupByID(Convert.ToInt32(item.TypeParam));
+            // The world's player has every story passed; this one has not heard the Sunroom's yet.
+            JSONObject profile = JSONObject.Create(_profileBefore);
+            JSONObject passed = profile["_passedStories"];
+            JSONObject unheard = JSONObject.obj;
+            for (int i = 0; i < passed.Count; i++)
+            {
+                if (passed.keys[i] != story.Id) unheard.AddField(passed.keys[i], passed[i]);
+            }
+            profile.SetField("_passedStories", unheard);
+            Player.User.Load(profile);
+            Send(UserAddItem.Create(ZUserData.ItemType.COIN, 1000, "test"));
+            try
+            {
+                Player.User.ownedHouses.tryUnlockHouse(FennoDorTableTools.FindHouseForRoom(room.Id).Id, room.Id);
+                EnterFromTheRoomList(room.Id);
+                ZFurnitureGroupView view = GroupView(palm.PositionParam);
+                Assert.True(view.GetData().unlocked);
+
+                // The armchair's first style brings the room to the story's beauty.
+                Decorate("fg_armchair");
+                long coins = Player.User.GetCoins();
+                long gems = Player.User.GetGems();
+                for (int i = 0; story.GetDialogByIndex(i) > 0; i++)
+                {
+                    string line = Singleton<ZLocalizationManager>.Instance.Translate(ZTableManager.Instance.GetStoryContentByID(story.GetDialogByIndex(i)).Content);
+                    Assert.True(PlayerLoopHost.RunUntil(() => Top is ZStoryDialogBase && ((ZStoryDialogBase)Top).txtContent.text == line, 300), "top: " + GameWorld.TopDialogName());
+                    Player.Click(Top, "");
+                }
+                WaitForTop("Main_Story_Item_Dialog");
+                Assert.True(Player.User.IsStoryPassed(story.Id));
+                Assert.True(view.GetData().decorated);
+                Player.Click(Top, "Claim");
+                WaitForTop("Main_Dialog");
+
+                // The palm, now owned, takes its style as a bought group does, and nothing is paid.
+                view.transform.Find("icon_button").GetComponent<Button>().onClick.Invoke();
+                PickTheFirstStyle(view);
+                Assert.Equal(coins, Player.User.GetCoins());
+                Assert.Equal(gems, Player.User.GetGems());
+                // It was the room's last group.
+                WaitForTop("Main_Room_Photo_Dialog");
+                PlayerLoopHost.Step();
+                Click(Top, "Close");
+                WaitForTop("Main_Dialog");
+                NoErrors();
+            }
+            finally
+            {
                 RestoreProfile();
             }
         }

@@ -57,6 +57,10 @@ namespace Game.Tests
             Send(ErasePlayLevel.Create(1, new[] { LoadMap("RetentionTests/won_in_one_move") }, new string[0]));
             Assert.True(PlayerLoopHost.RunUntil(() => Controller != null && Controller.isWaitingForInput, 300));
             Send(EraseAction.Create(TaldaVel.ZEraseActionType.DRAG, new TaldaVel.ZCoordinate(2, 2), TaldaVel.ZDirection.TOP));
+            // The win leaves no move, so the close-call share comes over the win first.
+            Assert.True(TopIs("Main_Share_Dialog"), "top: " + GameWorld.TopDialogName());
+            Assert.Equal(ZLocalizationManager.Instance.Translate("TID_SHARE_FEW_STEPS_DESC", 0), ((ZMainShareDialog)Top).txtMessage.text);
+            Click(Top, "Close");
             Assert.True(TopIs("Game_Level_Complete_Dialog"));
             (Top as TaldaVel.ZM3GameLevelCompleteDialog).OnContinue();
 
