@@ -78,9 +78,15 @@ namespace Game.Tests
         {
             ZFurnitureGroupView view = GroupView(groupName);
             Assert.True(view.GetData().unlocked, groupName + " is not for sale");
+            Buy(view);
+            PickTheFirstStyle(view);
+        }
+
+        /// Tap the group and its Buy.
+        static void Buy(ZFurnitureGroupView view)
+        {
             view.transform.Find("icon_button").GetComponent<Button>().onClick.Invoke();
             Player.Click(Main.GetComponentInChildren<ZDecorationBuyPanel>(), "Panel/Buy");
-            PickTheFirstStyle(view);
         }
 
         static void PickTheFirstStyle(ZFurnitureGroupView view)
@@ -366,8 +372,7 @@ namespace Game.Tests
             {
                 Player.User.ownedHouses.currentHouse.tryUnlockRoom();
                 EnterFromTheRoomList(group.RoomId);
-                GroupView(group.PositionParam).transform.Find("icon_button").GetComponent<Button>().onClick.Invoke();
-                Player.Click(Main.GetComponentInChildren<ZDecorationBuyPanel>(), "Panel/Buy");
+                Buy(GroupView(group.PositionParam));
 
                 WaitForTop("Main_Share_Dialog");
                 string title = Singleton<ZLocalizationManager>.Instance.Translate(group.Title);
