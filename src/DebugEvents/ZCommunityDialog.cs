@@ -35,10 +35,10 @@ namespace DebugEvents
             }
 
             /// <summary>
-            /// Listeners are added in Start, which runs once, so after the dialog is disabled and
-            /// enabled again the close button has no listener.
+            /// Listeners are added in Start, which runs once, so they are removed only when the
+            /// dialog is destroyed.
             /// </summary>
-            void OnDisable()
+            void OnDestroy()
             {
                 btnClose.onClick.RemoveAllListeners();
             }

@@ -18,8 +18,8 @@ namespace DebugEvents
             {
                 textDesc.ZSetLocalizeText(key);
                 this.type = type;
-                // Each Init call adds another listener, so calling Init twice without an OnDisable
-                // in between fires the callback twice per click.
+                // Each Init call adds another listener, so calling Init twice fires the callback
+                // twice per click.
                 btnGo.onClick.AddListener(() =>
                 {
                     if (clickCallBack != null)
@@ -27,7 +27,7 @@ namespace DebugEvents
                 });
             }
 
-            void OnDisable()
+            void OnDestroy()
             {
                 btnGo.onClick.RemoveAllListeners();
             }
