@@ -60,6 +60,9 @@ namespace ElsaDex.Ad {
                 string unit         = string.Empty;
                 json.GetField(ref unit, "unit");
                 AdUnit              = unit;
+                string partner      = string.Empty;
+                json.GetField(ref partner, "partner");
+                Partner             = partner;
                 bool isInit         = false;
                 json.GetField(ref isInit, "is_init_floor");
                 IsInitFloor         = isInit;
