@@ -240,7 +240,10 @@ namespace ElsaDex.Ad
 			
 			Singleton<ZAd>.Instance.CacheLimitation.RecordAdRequest(GetPartner());
 			
-			return inst.Cache();
+			bool bRequested = inst.Cache();
+			if (!bRequested)
+				m_bIsCaching = false;
+			return bRequested;
 		}
 
 		/// <summary>
