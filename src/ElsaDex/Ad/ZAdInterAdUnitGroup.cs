@@ -56,15 +56,15 @@ namespace ElsaDex.Ad
                 Debug.LogError("ZAdInterAdUnitGroup::Add, Can not add duplicate ad unit instance to one group");
                 return false;
             }
-            // Units without an initial floor are always refused, and so is any unit once the group
-            // is full. Capacity 0 accepts nothing.
-            if (!pAdUnit.IsInitFloor() || m_iCapacity <= m_adUnits.Count)
+            // Units without an initial floor are refused once the group is full. Units with an
+            // initial floor are always accepted.
+            if (!pAdUnit.IsInitFloor() && m_iCapacity <= m_adUnits.Count)
             {
                 Debug.LogError("ZAdInterAdUnitGroup::Add, Can not add more ad unit into this group due to the capacity is full");
                 return false;
             }
             m_adUnits.Add(pAdUnit);
-            // Only takes effect if Capacity was lowered to below the count. The capacity then
+            // Takes effect when a unit with an initial floor goes past Capacity. The capacity then
             // grows to match the count.
             if(pAdUnit.IsInitFloor() && m_iCapacity < m_adUnits.Count)
             {
