@@ -81,14 +81,26 @@ namespace ElsaDex.Ad
         }
 
         /// <summary>
-        /// Any playable change, even to false or for another placement, reports a load success.
+        /// Only this instance's placement counts: playable reports a load success, not playable a
+        /// load failure.
         /// </summary>
         private void Vungle_AdPlayableEvent(string placement, bool playable)
         {
             Debug.Log(string.Format("ZAdInterRVInstanceVungle, ad {0} is playable: {1}", placement, playable));
             m_PlayableAds[placement] = playable;
 
-            ImplAdLoadSucceed();
+            if (placement != GetAdUnitId())
+            {
+                return;
+            }
+            if (playable)
+            {
+                ImplAdLoadSucceed();
+            }
+            else
+            {
+                ImplAdLoadFailed(string.Format("ad {0} is not playable", placement));
+            }
         }
 
         private void Vungle_onInitializeEvent()
