@@ -389,8 +389,8 @@ public class FennoDorRuntime : FennoDorRuntimeBase<FennoDorRuntime>
                       
         }, 10);
 
-        // The task stays pending until OnGdprAgreed calls Done. An empty country code also leaves
-        // it pending, which blocks loading.
+        // The task stays pending until OnGdprAgreed calls Done. An empty country code finishes
+        // it at once.
         InitTask.AddTask((InitTask initTask) =>
             {
                 if (PlayerPrefs.HasKey(KEY_GDPR_AGREED) || Application.isEditor)
@@ -402,6 +402,7 @@ public class FennoDorRuntime : FennoDorRuntimeBase<FennoDorRuntime>
                 string country = ZPlatformUtils.Instance.GetCountryCode();
                 if (string.IsNullOrEmpty(country))
                 {
+                    initTask.Done();
                     return;
                 }
                 
