@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Net;
+using System.Net.Sockets;
 using System.Runtime.CompilerServices;
 
 #pragma warning disable 1591
@@ -134,12 +135,30 @@ namespace FenveVan
         public override int Compare(IPEndPoint x, IPEndPoint y)
         {
             // Orders by the numeric address first, then by port when addresses match.
-            int result = x.Address.Address.CompareTo(y.Address.Address);
+            int result = CompareAddress(x.Address, y.Address);
             if (result == 0)
             {
                 return x.Port.CompareTo(y.Port);
             }
             return result;
+        }
+
+        private static int CompareAddress(IPAddress a, IPAddress b)
+        {
+            if (a.AddressFamily != b.AddressFamily)
+                return ((int)a.AddressFamily).CompareTo((int)b.AddressFamily);
+            if (a.AddressFamily == AddressFamily.InterNetwork)
+                return a.Address.CompareTo(b.Address);
+            byte[] ab = a.GetAddressBytes();
+            byte[] bb = b.GetAddressBytes();
+            for (int i = 0; i < ab.Length && i < bb.Length; i++)
+            {
+                if (ab[i] != bb[i])
+                    return ab[i].CompareTo(bb[i]);
+            }
+            if (ab.Length != bb.Length)
+                return ab.Length.CompareTo(bb.Length);
+            return a.AddressFamily == AddressFamily.InterNetworkV6 ? a.ScopeId.CompareTo(b.ScopeId) : 0;
         }
 
         public override bool Equals(IPEndPoint x, IPEndPoint y)
