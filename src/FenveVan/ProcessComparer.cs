@@ -33,7 +33,7 @@ namespace FenveVan
 
         public override int GetHashCode(Process x)
         {
-            return x.GetHashCode();
+            return x.Id.GetHashCode();
         }
     }
 }
