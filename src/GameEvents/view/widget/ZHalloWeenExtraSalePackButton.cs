@@ -81,6 +81,7 @@ namespace GameEvents.view.widget
             }
 
             gameObject.SetActive(false);
+            CancelInvoke(nameof(ShowAfterInterval));
             if (!ZFestivalHelper.FestivalActive)
             {
                 return;
@@ -114,7 +115,7 @@ namespace GameEvents.view.widget
             float interval = GetInterval();
 
             // A negative interval means the show time has already passed, so the button appears
-            // now; otherwise a coroutine waits out the interval.
+            // now; otherwise ShowAfterInterval is invoked after the interval.
             if (interval < 0)
             {
                 gameObject.SetActive(true);
@@ -126,7 +127,8 @@ namespace GameEvents.view.widget
             }
             else
             {
-                StartCoroutine(registerSchedule(interval));
+                // Invoke still fires while this object is inactive, unlike a coroutine.
+                Invoke(nameof(ShowAfterInterval), interval);
             }
         }
 
@@ -152,6 +154,14 @@ namespace GameEvents.view.widget
             DateTime nowTime = ZTimeUtils.GetLocalStableDateTime();
 
             return Math.Min(result, (float)(end_time - nowTime).TotalSeconds);
+        }
+
+        private void ShowAfterInterval()
+        {
+            gameObject.SetActive(true);
+            Icon.overrideSprite = Singleton<ZResourceManager>.Instance.CreateSync<Sprite>("Festival/halloween_2018/Icon/icon_festival_package_2");
+
+            GameUtils.ScheduleTimedCallback(gameObject, 1, CheckButton);
         }
 
         private bool CheckButton()
