@@ -718,15 +718,17 @@ public static class GameUtils
             if (comp != null)
             {
                 var img = comp.GetComponent<Image>();
-                if (img != null && www.texture != null)
+                var tex = img != null ? www.texture : null;
+                if (tex != null)
                 {
-                    var sp = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0.5f, 0.5f));
+                    var sp = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
                     if (withCache)
                         _wwwSpriteMap[url] = sp;
                     img.overrideSprite = sp;
                 }
             }
         }
+        www.Dispose();
     }
 
     public static void SetRenderLayerAndOrder(this GameObject go, string layer, int order)
@@ -771,7 +773,7 @@ public static class GameUtils
     {
         // Removing the stamp first cancels any download still pending for this Image, even when
         // the new url is empty and nothing else is loaded.
-        _imageMap.Remove(img);
+        if (!ReferenceEquals(img, null)) _imageMap.Remove(img);
         if (string.IsNullOrEmpty(url))
         {
             return;
@@ -1069,7 +1071,7 @@ public static class GameUtils
 
     public static T TryParseEnum<T>(string k, T defaultEnum, bool ignoreCase = false)
     {
-        if (Enum.IsDefined(typeof(T), k))
+        if (Enum.IsDefined(typeof(T), k) || (ignoreCase && Array.Exists(Enum.GetNames(typeof(T)), n => string.Equals(n, k, StringComparison.OrdinalIgnoreCase))))
         {
             return ParseEnum<T>(k, ignoreCase);
         }
@@ -1357,7 +1359,7 @@ public static class GameUtils
     public static bool NearlyVectorZero(this Vector3 vec)
     {
         float epsilon = GameUtils.kFloatApproximateEpsilon;
-        return vec.x < epsilon && vec.y < epsilon && vec.z < epsilon;
+        return Mathf.Abs(vec.x) < epsilon && Mathf.Abs(vec.y) < epsilon && Mathf.Abs(vec.z) < epsilon;
     }
 
     public static int CountChar(string str, char ch)
