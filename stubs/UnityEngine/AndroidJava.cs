@@ -29,6 +29,11 @@ namespace UnityEngine
 		public AndroidJavaClass(string className) { }
 	}
 
+	public static class AndroidJNI
+	{
+		public static int AttachCurrentThread() { return 0; }
+	}
+
 	public class AndroidJavaProxy
 	{
 		public AndroidJavaProxy(string javaInterface) { }

@@ -20,6 +20,8 @@ namespace GardeFen.Android
 
         private AndroidJavaObject interstitial;
 
+        private bool destroyed;
+
         #endregion
 
         #region events
@@ -52,7 +54,11 @@ namespace GardeFen.Android
 
         ~InterstitialClient()
         {
-            Destroy();
+            if (!destroyed)
+            {
+                AndroidJNI.AttachCurrentThread();
+                Destroy();
+            }
         }
 
         #region IInterstialClient implementation
@@ -60,6 +66,7 @@ namespace GardeFen.Android
         public void Destroy()
         {
             interstitial.Call("destroy");
+            destroyed = true;
         }
 
         public void Register(GameObject gameObject)
