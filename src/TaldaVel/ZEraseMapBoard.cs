@@ -172,13 +172,13 @@ namespace TaldaVel
             {
                 Singleton<ZEventManager>.Instance.Send(GameEvents.PlaySound.Create("m_multiple_page"));
             });
-            sequence.Append(_content.transform.DOMove((Vector2)localPos, duration));
+            sequence.Append(_content.transform.DOLocalMove((Vector2)localPos, duration));
             sequence.AppendInterval(0.2f);
             sequence.AppendCallback(() => 
             {
                 Singleton<ZEventManager>.Instance.Send(GameEvents.PlaySound.Create("m_multiple_page"));
             });
-            sequence.Append(_content.transform.DOMove((Vector2)_contentBasePos, duration));
+            sequence.Append(_content.transform.DOLocalMove((Vector2)_contentBasePos, duration));
             sequence.AppendCallback(() =>
             {
                 _isMoving = false;
