@@ -42,7 +42,7 @@ public class ZEraseSpliceElementLayer : MonoBehaviour {
     {
         if (!co.IsInBox(_width, _height)) return;
 
-        _layerRecord.Set(co.x, co.y, true);
+        UpdateCoordinate(co, true);
     }
 
     public void UpdateCoordinate(ZCoordinate co, bool hasElement)
