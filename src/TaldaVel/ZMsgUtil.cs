@@ -285,7 +285,7 @@ namespace TaldaVel
             HashSet<ZCoordinate> has3by3JamCos = null;
             if (squareJamMsg != null){
                 // has3by3JamCos stays null when EraseSquare returned no messages; it is passed on
-                // as null and also fed to AddRange below in that case.
+                // as null and the AddRange below is skipped in that case.
                 has3by3JamCos = new HashSet<ZCoordinate>(coorIn3by3, ZCoordinate.zero);
             }
             //道具-铲子
@@ -294,7 +294,7 @@ namespace TaldaVel
             if (spadeTarList.Count >= 1)
             {
                 centerCo = spadeTarList[0].co;
-                bundle.spadeTarget.AddRange(has3by3JamCos); //保存铲子影响过的cell的坐标,这些cell不会产生jam
+                if (has3by3JamCos != null) bundle.spadeTarget.AddRange(has3by3JamCos); //保存铲子影响过的cell的坐标,这些cell不会产生jam
             }
             // spadeTarget only lives for the current tick; it is cleared at the start of the next
             // timeline tick.
