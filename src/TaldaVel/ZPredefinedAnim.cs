@@ -173,10 +173,8 @@ namespace TaldaVel {
 
 		public IEraseAnim SwapEffect(ZEraseElement e, bool horizontal) {
 			Vector3 worldEnd = _mapBoard.Coordinate2WordPos(e.coordinate);
-			FxWithDuration("fx_cuowu", e.coordinate, 0.6f, 0, null, fxObject => {
-				if (!horizontal) {
-					fxObject.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 90));
-				}
+			FxWithDuration("fx_cuowu", e.coordinate, 0.6f, 0, fxObject => {
+				fxObject.transform.localRotation = horizontal ? Quaternion.identity : Quaternion.Euler(new Vector3(0, 0, 90));
 				fxObject.transform.position = (e.view.transform.position + worldEnd) * 0.5f;
 			});
 			return null;
@@ -912,14 +910,14 @@ namespace TaldaVel {
 			string fxRocketName = ZEraseDefine.GetRocketFxByColor(color);
 
 			seq.AppendCallback(() => {
-				FxWithDuration(fxRocketName, begin + ZDirection.TOP, timeUp + removeDelay, 0, fxObj => {
+				FxWithDuration(fxRocketName, begin + ZDirection.TOP, delay + timeUp + removeDelay, 0, fxObj => {
 					fxObj.transform.localRotation = Quaternion.Euler(0, 0, 90);
 					fxObj.transform.DOLocalMove(upEnd.ToMapPosition(), timeUp).SetDelay(delay);
 				});
 				if (upEnd.y < _mapBoard.currentMapGrid.height) {
 					FxWithDuration("fx_dj_daodan_b", upEnd, 1.0f, timeUp);
 				}
-				FxWithDuration(fxRocketName, begin + ZDirection.BOTTOM, timeDown + removeDelay, 0, fxObj => {
+				FxWithDuration(fxRocketName, begin + ZDirection.BOTTOM, delay + timeDown + removeDelay, 0, fxObj => {
 					fxObj.transform.localRotation = Quaternion.Euler(0, 0, -90);
 					fxObj.transform.DOLocalMove(downEnd.ToMapPosition(), timeDown).SetDelay(delay);
 				});
