@@ -1353,7 +1353,8 @@ namespace TaldaVelEditor
                             {
                                 for (int j = 0; j < 2; j++)
                                 {
-                                    wormHoles[i, j] = new ZCoordinate(-1, -1);
+                                    if (wormHoles[i, j] == co)
+                                        wormHoles[i, j] = new ZCoordinate(-1, -1);
                                     _mapController.RemoveWormHole(co);
                                 }
                             }
