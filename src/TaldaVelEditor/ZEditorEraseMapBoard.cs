@@ -252,6 +252,7 @@ public class ZEditorEraseMapBoard : ZEraseMapBoard
         tx.text = txt;
 
         Canvas cs = go.GetComponent<Canvas>();
+        cs.renderMode = RenderMode.WorldSpace;
         cs.sortingLayerName = "UponGameUI"; //确保丝带在掉珠子上方显示
 
         return go.transform;
