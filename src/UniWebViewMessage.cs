@@ -50,7 +50,7 @@ public struct UniWebViewMessage {
 
             string content = string.Empty;
             for (int i = 1; i < messages.Length; i++) {
-                content += messages [i];
+                content += (i > 1 ? "://" : "") + messages [i];
             }
 
             // Only the text between the first and second '?' is read as arguments.
