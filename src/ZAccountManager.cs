@@ -91,7 +91,14 @@ public class ZAccountManager : Singleton<ZAccountManager>
             localUserData.SetUserName(ZUserDataUtils.GetRandomName());
         }
 
-        DealMergeCheckResult(mergeResult);
+        if (isSwitching)
+        {
+            GetEventComp().Send(GameEvents.UserProfileChosen.Create());
+        }
+        else
+        {
+            DealMergeCheckResult(mergeResult);
+        }
     }
 
     private void DealMergeCheckResult(ZUserVersionMap.RecordMergeResult mergeResult)
