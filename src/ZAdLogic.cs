@@ -1512,6 +1512,7 @@ public class ZAdLogic : ZLogicBase
 		if (!this._needSetSwitchRoomCdStartTime) {
 			return;
 		}
+		this._needSetSwitchRoomCdStartTime = false;
 		_switchRoomCdStartTime = ZTimeUtils.GetLocalStableDateTime();
 		PlayerPrefs.SetString(KEY_SWITCH_ROOM_CD_START_TIME, _switchRoomCdStartTime.Value.ToBinary().ToString());
 	}
