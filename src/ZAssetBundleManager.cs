@@ -212,6 +212,11 @@ public class ZAssetBundleManager : Singleton<ZAssetBundleManager>
         {
             var desc = localDescs[i];
             var assetName = desc.bundle;
+            if (_loadedAssets.ContainsKey(assetName))
+            {
+                doneCount++;
+                continue;
+            }
 
             var streamAsset = new ZStreamAsset(assetName);
             Debug.LogFormat("OTA >> begin load local asset[{0}], name: {1}", i, assetName);
@@ -305,11 +310,14 @@ public class ZAssetBundleManager : Singleton<ZAssetBundleManager>
             yield break;
         }
         var asset = GetOrCreateChapterAsset(bundleName);
-        // A load already running is not started again; the result is read straight away, so the
-        // callback may get null while that other load is still going on.
+        // A load already running is not started again; the result is read once that load ends.
         if (!asset.IsLoading())
         {
             yield return asset.Load();
+        }
+        while (asset.IsLoading())
+        {
+            yield return null;
         }
         if (asset.IsReady()) callback(bundleName, asset);
         else callback(bundleName, null);
