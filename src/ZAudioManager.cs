@@ -447,22 +447,22 @@ public class ZAudioManager : Singleton<ZAudioManager>
                     });
                 }
 
-                temp = null;
-                replace = new Queue<AudioSource>();
-                if (playingAudios.TryGetValue(kvp.Key, out temp))
+                Queue<AudioSource> playingTemp;
+                var playingReplace = new Queue<AudioSource>();
+                if (playingAudios.TryGetValue(kvp.Key, out playingTemp))
                 {
                     LoadAudio(kvp.Key, (audioClip) =>
                     {
                         if (audioClip != null)
                         {
-                            while (temp.Count > 0)
+                            while (playingTemp.Count > 0)
                             {
-                                var audio = temp.Dequeue();
+                                var audio = playingTemp.Dequeue();
                                 audio.clip = audioClip;
-                                replace.Enqueue(audio);
+                                playingReplace.Enqueue(audio);
                             }
 
-                            playingAudios[kvp.Key] = replace;
+                            playingAudios[kvp.Key] = playingReplace;
                         }
                     });
                 }
@@ -1056,6 +1056,10 @@ public class ZAudioManager : Singleton<ZAudioManager>
             }
 
             audioSource = GetPlayingAudio(audioId);
+            if (audioSource == null)
+            {
+                return null;
+            }
         }
         else
         {
@@ -1103,7 +1107,7 @@ public class ZAudioManager : Singleton<ZAudioManager>
     AudioSource GetPlayingAudio(int audioId)
     {
         Queue<AudioSource> queue = null;
-        if (!playingAudios.TryGetValue(audioId, out queue))
+        if (!playingAudios.TryGetValue(audioId, out queue) || queue.Count <= 0)
         {
             return null;
         }
