@@ -77,9 +77,9 @@ public class ZCommonPromptLayer : ZComponentBase
 		});
 		evtComp.Listen<GameEvents.CloseTip>(evt =>
 		{
-			// Killing without completing skips the remaining callbacks, including the IntroResume
+			// Completing the running tip runs its remaining callbacks, including the IntroResume
 			// step.
-			DOTween.Kill("ShowTip", false);
+			DOTween.Kill("ShowTip", true);
 			tipGo.SetActive(false);
 		});
 		evtComp.Listen<GameEvents.FlyUserResourceAnim>(evt =>
