@@ -133,8 +133,8 @@ public class ZDecorationPanelBase : ZComponentBase
         }
 
         _isClosing = true;
-        // With no disappear clip, _isClosing stays true, the panel stays active and the callback
-        // never runs.
+        // With no disappear clip, the panel is deactivated at once and the callback runs
+        // immediately.
         if (disappearAnimation != null)
         {
             PlayAnimation(disappearAnimation.name, delegate
@@ -152,6 +152,16 @@ public class ZDecorationPanelBase : ZComponentBase
                      }
                  }
              });
+        }
+        else
+        {
+            _isClosing = false;
+            gameObject.SetActive(false);
+
+            if (callback != null)
+            {
+                callback();
+            }
         }
     }
 }
