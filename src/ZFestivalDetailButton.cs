@@ -66,7 +66,8 @@ public class ZFestivalDetailButton : ZComponentBase
             gameObject.SetActive(!Singleton<FennoDorRuntime>.Instance.HasLoggedIn && festivalEntry != null && !(Singleton<FennoDorRuntime>.Instance.UserData.GetLevel() < festivalEntry.Level));
 
 
-            imageIcon.overrideSprite = Singleton<ZResourceManager>.Instance.CreateSync<Sprite>(festivalEntry.FestivalIcon);
+            if (festivalEntry != null)
+                imageIcon.overrideSprite = Singleton<ZResourceManager>.Instance.CreateSync<Sprite>(festivalEntry.FestivalIcon);
 
             if (_loopCallback != null)
             {
@@ -74,8 +75,11 @@ public class ZFestivalDetailButton : ZComponentBase
             }
 
             // Stops the old looped callback first so repeated Init calls leave one 0.5 s ticker.
-            _loopCallback = GameUtils.ScheduleTimedCallback(gameObject, 0.5f, UpdateCountdown);
-            UpdateCountdown();
+            if (festivalEntry != null)
+            {
+                _loopCallback = GameUtils.ScheduleTimedCallback(gameObject, 0.5f, UpdateCountdown);
+                UpdateCountdown();
+            }
         }
         else
         {
