@@ -91,7 +91,7 @@ public class ZFestivalNoticeButton : ZComponentBase
                 return;
             }
 
-            gameObject.SetActive(true);
+            gameObject.SetActive(!(Singleton<FennoDorRuntime>.Instance.UserData.GetLevel() < festivalEntry.Level));
 
             imageIcon.overrideSprite = Singleton<ZResourceManager>.Instance.CreateSync<Sprite>(festivalEntry.PreNoticeIcon);
 
