@@ -19,7 +19,7 @@ public static class ZHttpClient
     static IEnumerator Post(string url, string jsonData, Action<long, string> callback)
     {
         var request = new UnityWebRequest(url, "POST");
-        byte[] postBytes = System.Text.Encoding.Default.GetBytes(jsonData);
+        byte[] postBytes = System.Text.Encoding.UTF8.GetBytes(jsonData);
         request.uploadHandler = new UploadHandlerRaw(postBytes);
         request.downloadHandler = new DownloadHandlerBuffer();
         request.SetRequestHeader("Content-Type", "application/json");
