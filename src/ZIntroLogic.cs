@@ -585,13 +585,17 @@ public class ZIntroLogic : ZLogicBase
         {
             Singleton<ZIntroManager>.Instance.FinishGroup(gp);            
         }
-        _intros.Remove(gp);
+        bool wasLoaded = _intros.Remove(gp);
         if (_introObjs.ContainsKey(gp))
         {
             Object.Destroy(_introObjs[gp]);
             _introObjs.Remove(gp);
         }        
         
+        if (!wasLoaded)
+        {
+            return;
+        }
         if (Singleton<ZIntroManager>.Instance.IsGroupNormalGroup(gp))
         {
             normalGroupCount--;
