@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using SuperScrollView;
 using UnityEngine;
 using UnityEngine.UI;
@@ -182,8 +183,8 @@ public class ZMainDailyQuestDialog : FennoDorDialogBase
             try
             {
                 // The label text is read back as the previous value; text that does not parse as
-                // an int is logged and rethrown.
-                lastDailyActivity = Convert.ToInt32(txtDailyActivity.text);
+                // an int counts as 0.
+                int.TryParse(txtDailyActivity.text, NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out lastDailyActivity);
             }
             catch (Exception err)
             {
