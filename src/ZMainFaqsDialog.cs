@@ -16,14 +16,14 @@ public class ZMainFaqsDialog : FennoDorDialogBase
 		// Converts the UI rect's share of the canvas into screen pixels for the native view.
 		var uiWidth = (rectWebView.rect.width * 1.0) / rtParentCanvas.rect.width * screenWidth;
 		var uiHeight = (rectWebView.rect.height * 1.0) / rtParentCanvas.rect.height * screenHeight;
-		// Doubled because the vertical shift moves one inset up and the other down by the same
+		// The vertical shift moves one inset up and the other down by the same
 		// amount.
-		var offsetY = (int)((rectWebView.localPosition.y / rtParentCanvas.rect.height) * screenHeight * 2);
+		var offsetY = (int)((rectWebView.localPosition.y / rtParentCanvas.rect.height) * screenHeight);
 		var offsetLeft = (int)((screenWidth - uiWidth) / 2);
 		var offsetBottom = (int)((screenHeight - uiHeight) / 2);
 		webView = rectWebView.GetComponent<UniWebView>();
 		// Insets are top, left, bottom, right; the offset moves the view while keeping its height.
-		webView.insets = new UniWebViewEdgeInsets(offsetBottom + offsetY, offsetLeft, offsetBottom - offsetY, offsetLeft);
+		webView.insets = new UniWebViewEdgeInsets(offsetBottom - offsetY, offsetLeft, offsetBottom + offsetY, offsetLeft);
 		webView.zoomEnable = true;
 		webView.SetShowSpinnerWhenLoading(false);
 		webView.SetUseWideViewPort(true);
