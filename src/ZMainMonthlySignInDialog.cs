@@ -56,8 +56,8 @@ public class ZMainMonthlySignInDialog : FennoDorDialogBase
 	{
 		this.normalItemTemplate.SetVisible(this.normalItemTemplate.gameObject, false);
 		this.emptyItemTemplate.SetVisible(this.emptyItemTemplate.gameObject, false);
-		this.todayItemTemplate.SetVisible(this.emptyItemTemplate.gameObject, false);
-		this.passedItemTemplate.SetVisible(this.emptyItemTemplate.gameObject, false);
+		this.todayItemTemplate.SetVisible(this.todayItemTemplate.gameObject, false);
+		this.passedItemTemplate.SetVisible(this.passedItemTemplate.gameObject, false);
 
 		ZMonthlySignInData monthlyData = Singleton<FennoDorRuntime>.Instance.userData.monthlySignInData;
 		DateTime refreshTimeUTC = ZTimeUtils.GetNormalRefreshTime();
