@@ -14,6 +14,8 @@ public class ZMainRoomPhotoDialog : FennoDorDialogBase
     private bool m_isSavingPhoto;
     private int m_photoIndex;
     private bool m_canOperate;
+    private Texture2D m_photoTexture;
+    private Sprite m_photoSprite;
 
     /// <summary>
     /// After a gallery save the copy is deleted, and m_filePath moves to the next index so the next
@@ -74,6 +76,7 @@ public class ZMainRoomPhotoDialog : FennoDorDialogBase
             () =>
             {
                 deleteFile(m_filePath);
+                releasePhoto();
             });
         this.GetEventComp().Send(GameEvents.ZGTP_CloseRoomPhotoDialog.Create());
     }
@@ -113,12 +116,33 @@ public class ZMainRoomPhotoDialog : FennoDorDialogBase
 
         byte[] bytes = File.ReadAllBytes(theFilePath);
         // LoadImage resizes the 2x2 placeholder to the decoded image size.
+        releasePhoto();
         Texture2D tempTexture = new Texture2D(2, 2);
+        m_photoTexture = tempTexture;
         tempTexture.LoadImage(bytes);
         Sprite temp = Sprite.Create(tempTexture, new Rect(0, 0, tempTexture.width, tempTexture.height), new Vector2(0.5f, 0.5f), 100);
+        m_photoSprite = temp;
         if (temp != null)
         {
             roomPhoto.overrideSprite = temp;
+        }
+    }
+
+    private void releasePhoto()
+    {
+        if (m_photoSprite != null)
+        {
+            if (roomPhoto.overrideSprite == m_photoSprite)
+            {
+                roomPhoto.overrideSprite = null;
+            }
+            Destroy(m_photoSprite);
+            m_photoSprite = null;
+        }
+        if (m_photoTexture != null)
+        {
+            Destroy(m_photoTexture);
+            m_photoTexture = null;
         }
     }
 
