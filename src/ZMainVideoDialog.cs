@@ -80,13 +80,14 @@ public class ZMainVideoDialog : FennoDorDialogBase
     public void onWatch()
     {
         // Runs after the dialog is popped. On the no-network and unavailable paths the add-steps
-        // and add-time callback is never called.
+        // and add-time callback is told false.
         Singleton<ZUIManager>.Instance.PopDialog(this, delegate()
         {
             var eventComp = GetEventComp();
             if (!networkReachable)
             {
                 eventComp.Send(GameEvents.PromptShowTip.Create(Singleton<ZLocalizationManager>.Instance.Translate("TID_UI_NET_ERROR")));
+                notifyNotWatched();
                 return;
             }
 			eventComp.Send(ZGA_CheckRvAvailability.Create(m_rvType, delegate(bool available) {
@@ -94,9 +95,25 @@ public class ZMainVideoDialog : FennoDorDialogBase
 				{
 					GetEventComp().Send(ZGA_ShowRv.Create(m_rvType, GetExtra()));
 				}
+				else
+				{
+					notifyNotWatched();
+				}
 			}));
         });
 
+    }
+
+    private void notifyNotWatched()
+    {
+        if (m_rvType == ZAdLogic.RvType.addSteps || m_rvType == ZAdLogic.RvType.addTime)
+        {
+            var cb = m_extra as System.Action<bool, int>;
+            if (cb != null)
+            {
+                cb(false, 0);
+            }
+        }
     }
 
     public override void OnClose()
