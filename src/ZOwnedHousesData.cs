@@ -602,11 +602,12 @@ public class ZOwnedHousesData : IJsonUserData
     #region Private Methods
     /// <summary>
     /// Reuses an unlocked house with this id, so calling again adds only the room. The new-house
-    /// event is sent even when the house already existed.
+    /// event is sent only when the house was newly added.
     /// </summary>
     public void addHouse(ZTableHouse.Entry entry, int unlockRoomId, bool notify = false)
     {
         var houseData = getUnlockedHouse(entry);
+        var isNewHouse = houseData == null;
         if (houseData == null)
         {
             //没有解锁过的，则解锁
@@ -622,7 +623,10 @@ public class ZOwnedHousesData : IJsonUserData
         {
             m_houseIndex = 0;
         }
-        notifyNewHouseUnlocked();
+        if (isNewHouse)
+        {
+            notifyNewHouseUnlocked();
+        }
         notifyDataChange();
     }
 
