@@ -65,7 +65,7 @@ public class ZParallax : MonoBehaviour
     void Awake()
     {
         // Scales swipes by (129 / screen dpi) squared, e.g. 258 dpi gives (129/258)^2 = 0.25.
-        factor = dpi / Screen.dpi;
+        factor = Screen.dpi > 0 ? dpi / Screen.dpi : 1.0f;
         factor *= factor;
         for (int i = 0; i < layers.Length; ++i)
         {
