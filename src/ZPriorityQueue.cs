@@ -102,8 +102,8 @@ public class ZPriorityQueue<T>
 
 	public void remake(){
 		lock(m_data){
-			List<T> data = m_data;
-			m_data = new List<T>();
+			List<T> data = new List<T>(m_data);
+			m_data.Clear();
 			foreach(T t in data){
 				push(t);
 			}
