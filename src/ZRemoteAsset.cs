@@ -60,6 +60,7 @@ public class ZRemoteAsset : IAssetLoader {
 	/// </summary>
 	public IEnumerator Load()
 	{
+		bool started = false;
 		if (state == ZAssetLoader.DownloadState.INIT || state == ZAssetLoader.DownloadState.ERROR)
 		{
             if(hash.isValid)
@@ -76,6 +77,7 @@ public class ZRemoteAsset : IAssetLoader {
                 www = new WWW(url);
             }
             state = ZAssetLoader.DownloadState.LOADING;
+            started = true;
 			yield return www;
 		}
 
@@ -90,7 +92,7 @@ public class ZRemoteAsset : IAssetLoader {
                 state = ZAssetLoader.DownloadState.ERROR;
             }
         }
-        else
+        else if (started)
         {
             // Reached when the coroutine resumes before the request has finished, which is counted
             // as a failure.
@@ -153,7 +155,7 @@ public class ZRemoteAsset : IAssetLoader {
     {
         if (www != null)
         {
-            if (www.isDone)
+            if (www.isDone && String.IsNullOrEmpty(www.error) && www.assetBundle != null)
             {
                 www.assetBundle.Unload(unloadAllLoadedObjects);
             }
