@@ -5,7 +5,7 @@ using UnityEngine;
 /// <summary>
 /// Downloads bundles through a task pool. Entries from AddResourceUpdate wait in
 /// m_UpdateWaitingInfo until UpdateResources is called. Bundles asked for one by one through
-/// StartUpdateAssetBundle move to m_StartUpdateInfo, which is drained only before that point.
+/// StartUpdateAssetBundle move to m_StartUpdateInfo, which is drained before and after that point.
 /// </summary>
 public class ZResourceUpdater
 {
@@ -80,6 +80,8 @@ public class ZResourceUpdater
         if (isReset)
         {
             m_CheckResourcesComplete = false;
+            m_UpdateAllowed = false;
+            m_UpdateComplete = false;
             m_UpdateWaitingInfo.Clear();
         }
         else
@@ -96,8 +98,8 @@ public class ZResourceUpdater
     /// </summary>
     public void UpdateResources()
     {
-        // Must follow CheckResourceComplete(). From here on, Update drains only
-        // m_UpdateWaitingInfo.
+        // Must follow CheckResourceComplete(). From here on, Update drains
+        // m_UpdateWaitingInfo as well as m_StartUpdateInfo.
         if (!m_CheckResourcesComplete)
         {
             throw new Exception("You must check resources complete first.");
@@ -261,7 +263,11 @@ public class ZResourceUpdater
             {
                 if (m_UpdateAllowed)
                 {
-                    // At most one entry is dispatched per call.
+                    // At most one entry per list is dispatched per call.
+                    if (m_StartUpdateInfo.Count > 0 && m_TaskPool.FreeAgentCount > 0)
+                    {
+                        CheckCanUpdateInfo(m_StartUpdateInfo);
+                    }
                     if (m_UpdateWaitingInfo.Count > 0 && m_TaskPool.FreeAgentCount > 0)
                     {
                         CheckCanUpdateInfo(m_UpdateWaitingInfo);
