@@ -22,9 +22,9 @@ public class ZRoomChapterLogic : ZLogicBase
             ZResourceStatus roomState = GetRoomBundleState(entry);
             ZResourceStatus houseState = GetHouseBundleState(entry);
             Debug.Log("ZRoomChapterLogic DownloadRoom ZResourceStatus:" + Enum.GetName(typeof(ZResourceStatus), roomState) + " roomId:" + entry.Id);
-            // If the house bundle is absent or the room bundle is still downloading, the house
-            // state is reported instead, so a room counts as ready only when both parts are.
-            if ((houseState == ZResourceStatus.None) || (roomState == ZResourceStatus.Downloading))
+            // If the house bundle is absent, or still downloading while the room bundle is not
+            // absent, the house state is reported instead, so a room counts as ready only when both parts are.
+            if ((houseState == ZResourceStatus.None) || ((houseState == ZResourceStatus.Downloading) && (roomState != ZResourceStatus.None)))
             {
                 roomState = houseState;
             }
