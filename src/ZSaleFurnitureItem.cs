@@ -10,6 +10,7 @@ public class ZSaleFurnitureItem : ZComponentBase
 	public Text txtFur;
 	public Image imgFur;
 	public GameObject goDownload;
+	private string requestedIconPath;
 
 	public void Init(ZTableItem.Entry item, int num)
 	{
@@ -51,6 +52,7 @@ public class ZSaleFurnitureItem : ZComponentBase
 	{
 		// Cleared first so a recycled item never shows the previous icon while the new one loads.
 		img.overrideSprite = null;
+		requestedIconPath = iconPath;
 		ZResourceStatus status = ZResourceManagerEx.Instance.CheckAssetState(iconPath);
 		if (status == ZResourceStatus.Downloading || status == ZResourceStatus.Initial)
 		{
@@ -64,7 +66,7 @@ public class ZSaleFurnitureItem : ZComponentBase
 		{
 			Singleton<ZResourceManager>.Instance.CreateAsync<Sprite>(iconPath, false, delegate (Sprite sprite) {
 				// The callback can arrive after this item or the image is destroyed.
-				if (this == null || img == null)
+				if (this == null || img == null || requestedIconPath != iconPath)
 				{
 					return;
 				}
