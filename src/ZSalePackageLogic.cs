@@ -249,7 +249,9 @@ public class ZSalePackageLogic : ZLogicBase
                     //Do the fly and can remove all
                     comp.Send(FlyUserResourceAnim.Create(
                         currencyEntry.Id,
-                        _dlg.commonItem.GetBuyButtonWorldPos(),
+                        _dlg != null
+                            ? (Vector3)_dlg.commonItem.GetBuyButtonWorldPos()
+                            : (Vector3)ZUserDataUtils.GetAddItemPosOffset(0),
                         entry.CurrencyNum,
                         () =>
                         {
