@@ -359,11 +359,14 @@ public class ZSocialLogic : ZSocialLogicBase
 			// parsed, for example "12" gives 12.
 			Func<JSONObject, string, int> getInt = delegate(JSONObject json, string key) {
 				int v = -1;
-				if (json.GetField(key).IsString) {
+				JSONObject field = json.GetField(key);
+				if (field != null && field.IsString) {
 					string vs = string.Empty;
 					json.GetField(ref vs, key);
-					v = int.Parse(vs);
-				} else if (json.GetField(key).IsNumber) {
+					if (!int.TryParse(vs, out v)) {
+						v = -1;
+					}
+				} else if (field != null && field.IsNumber) {
 					json.GetField(ref v, key);
 				}
 				return v;
