@@ -346,8 +346,6 @@ public class ZStoryLogic : ZLogicBase
                     }
                 }
             }
-            choiceList.AddRange(recordNeededList);
-
             StoryDebug("Story trigger 8: " + evt.furnitureEntry.Id);
 
             ZTableFurnitureGroup.Entry group = FennoDorTableTools.FindGroupForFurniture(evt.furnitureEntry.Id);
