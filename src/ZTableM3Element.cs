@@ -212,7 +212,7 @@ public class ZTableM3Element : ZTableInterface
             {
                 // The parse ignores case, so "abc" and "ABC" give the same member. A numeric
                 // string is also accepted, even one with no matching member.
-                _Id = (TaldaVel.ZElementName)Enum.Parse(typeof(TaldaVel.ZElementName), obj.GetField(KEY_ID).str, true);
+                _Id = (TaldaVel.ZElementName)Enum.Parse(typeof(TaldaVel.ZElementName), obj.GetField(KEY_ID) != null ? obj.GetField(KEY_ID).str : string.Empty, true);
             }
             catch (ArgumentException e)
             {
@@ -232,7 +232,7 @@ public class ZTableM3Element : ZTableInterface
             {
                 // Unknown, empty or missing group text is logged and becomes ZElementGroup.NULL,
                 // so the row still loads.
-                _Group = (TaldaVel.ZElementGroup)Enum.Parse(typeof(TaldaVel.ZElementGroup), obj.GetField(KEY_GROUP).str, true);
+                _Group = (TaldaVel.ZElementGroup)Enum.Parse(typeof(TaldaVel.ZElementGroup), obj.GetField(KEY_GROUP) != null ? obj.GetField(KEY_GROUP).str : string.Empty, true);
             }
             catch (ArgumentException e)
             {
@@ -247,7 +247,7 @@ public class ZTableM3Element : ZTableInterface
             {
                 // Unknown, empty or missing layer text is logged and becomes ZElementLayer.NULL,
                 // so the row still loads.
-                _Layer = (TaldaVel.ZElementLayer)Enum.Parse(typeof(TaldaVel.ZElementLayer), obj.GetField(KEY_LAYER).str, true);
+                _Layer = (TaldaVel.ZElementLayer)Enum.Parse(typeof(TaldaVel.ZElementLayer), obj.GetField(KEY_LAYER) != null ? obj.GetField(KEY_LAYER).str : string.Empty, true);
             }
             catch (ArgumentException e)
             {
