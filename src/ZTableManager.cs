@@ -262,11 +262,13 @@ public class ZTableManager
 			// Progress is loaded tables over all registered tables; with 36 tables, the ninth load
 			// reports 0.25.
 			task.SetProgress((float)loadCount / tableCount);
-			// Done is reached only when every table has loaded. If any table is skipped, loadCount
-			// stays below tableCount and this method never calls Done.
+			// Done is reached here only when every table has loaded.
 			if(loadCount == tableCount)
 				task.Done();
 		}
+		// If any table was skipped, loadCount stays below tableCount, so Done is called here.
+		if (loadCount < tableCount)
+			task.Done();
 	}
 
 	/// <summary>
@@ -280,6 +282,11 @@ public class ZTableManager
 			// example "Tables/room_0".
 			string tablepath = filepath + "/" + p.Key + "_0";
 			TextAsset table = Singleton<ZResourceManager>.Instance.CreateSync<TextAsset>(tablepath);
+			if (table == null)
+			{
+				Debug.LogError("Table not found: " + tablepath);
+				continue;
+			}
 
 			p.Value.LoadTable(table.text);
 		}
