@@ -56,12 +56,12 @@ public class ZUIManager : Singleton<ZUIManager>
         // SetSiblingIndex calls have an object to act on.
         if (maskLayer == null)
         {
-            maskLayer = new GameObject();
+            maskLayer = new GameObject("maskLayer", typeof(RectTransform));
             maskLayer.transform.SetParent(transform);
         }
         if (transMaskLayer == null)
         {
-            transMaskLayer = new GameObject();
+            transMaskLayer = new GameObject("transMaskLayer", typeof(RectTransform));
             transMaskLayer.transform.SetParent(transform);
         }
         
@@ -384,6 +384,10 @@ public class ZUIManager : Singleton<ZUIManager>
         lastTimePushDialogName = prefabName;
         Debug.Log($"Push: {prefabName}");
         FennoDorDialogBase dialog = LoadDialog(prefabName);
+        if (dialog == null)
+        {
+            return null;
+        }
         FennoDorDialogBase prevDialog = GetTop();
         if (prevDialog != null)
         {
@@ -422,10 +426,14 @@ public class ZUIManager : Singleton<ZUIManager>
     /// </summary>
     public FennoDorDialogBase InsertDialogBelow(FennoDorDialogBase below, String prefabName)
     {
-        //移除below此时的index
-        _dialogs.RemoveAt(FindDialogIndex(below));
         Debug.Log($"Insert: {prefabName}");
         FennoDorDialogBase dialog = LoadDialog(prefabName);
+        if (dialog == null)
+        {
+            return null;
+        }
+        //移除below此时的index
+        _dialogs.RemoveAt(FindDialogIndex(below));
         FennoDorDialogBase prevDialog = GetTop();
         if (prevDialog != null)
         {
