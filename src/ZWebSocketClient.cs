@@ -27,16 +27,19 @@ public class ZWebSocketClient {
     public void Connect(string address, string host = "") {
         Close();
         string url = String.Format("ws://{0}", address);
-        client = new WebSocket(url);
+        WebSocket ws = new WebSocket(url);
+        client = ws;
         client.Host = host;
         // websocket-sharp raises these events from its own threads, so the callbacks should not
         // touch Unity objects directly.
-        client.OnOpen += (sender, e) => _connectCallback();
-        client.OnMessage += (sender, message) => _receiveCallback(message.RawData);
+        // Events from a socket that has since been replaced or closed are ignored; such a socket is
+        // closed as soon as it opens.
+        client.OnOpen += (sender, e) => { if (client == ws) _connectCallback(); else ws.CloseAsync(); };
+        client.OnMessage += (sender, message) => { if (client == ws) _receiveCallback(message.RawData); };
         // The client is cleared before reporting, so IsConnected is already false inside the
         // disconnect callback.
-        client.OnClose += (sender, e) => { Close();_disconnectCallback(e);};
-        client.OnError += (sender, e) => _errorCallback(e);
+        client.OnClose += (sender, e) => { if (client == ws) { Close();_disconnectCallback(e);} };
+        client.OnError += (sender, e) => { if (client == ws) _errorCallback(e); };
         client.ConnectAsync();
     }
 
