@@ -118,9 +118,11 @@ public class ZSocialTest : MonoBehaviour
 		yield return www;
 
 		// The sprite is built from the download even if it failed, with the pivot at the centre.
-		nodeHead.GetComponent<Image> ().sprite = Sprite.Create (www.texture,
-			new Rect (0, 0, www.texture.width, www.texture.height),
+		Texture2D tex = www.texture;
+		nodeHead.GetComponent<Image> ().sprite = Sprite.Create (tex,
+			new Rect (0, 0, tex.width, tex.height),
 			new Vector2 (0.5f, 0.5f));
+		www.Dispose ();
 	}
 
 
