@@ -264,7 +264,7 @@ public class ZTableM3Goal : ZTableInterface
                 // The match ignores case, so "Foo" and "foo" give the same target. Only
                 // ArgumentException is handled; an unknown or empty name falls back to NULL and
                 // the exception is logged.
-                _Id = (TaldaVel.ZLvTarget)Enum.Parse(typeof(TaldaVel.ZLvTarget), obj.GetField(KEY_ID).str, true);
+                _Id = (TaldaVel.ZLvTarget)Enum.Parse(typeof(TaldaVel.ZLvTarget), obj.GetField(KEY_ID) != null ? obj.GetField(KEY_ID).str : string.Empty, true);
             }
             catch (ArgumentException e)
             {
