@@ -181,7 +181,7 @@ public class ZTablePopDialog : ZTableInterface
             {
                 // Condition names are matched without regard to case; an unknown name is logged
                 // and becomes NULL.
-                _Condition = (ZPopDialogLogic.PopCondition)Enum.Parse(typeof(ZPopDialogLogic.PopCondition), obj.GetField(ZTablePopDialog.KEY_CONDITION).str, true);
+                _Condition = (ZPopDialogLogic.PopCondition)Enum.Parse(typeof(ZPopDialogLogic.PopCondition), obj.GetField(ZTablePopDialog.KEY_CONDITION) != null ? obj.GetField(ZTablePopDialog.KEY_CONDITION).str : string.Empty, true);
             }
             catch (ArgumentException e)
             {
@@ -196,7 +196,7 @@ public class ZTablePopDialog : ZTableInterface
             try
             {
                 // Event names follow the same rule, with NULL as the fallback.
-                _Event = (ZPopDialogLogic.PopEvent)Enum.Parse(typeof(ZPopDialogLogic.PopEvent), obj.GetField(ZTablePopDialog.KEY_EVENT).str, true);
+                _Event = (ZPopDialogLogic.PopEvent)Enum.Parse(typeof(ZPopDialogLogic.PopEvent), obj.GetField(ZTablePopDialog.KEY_EVENT) != null ? obj.GetField(ZTablePopDialog.KEY_EVENT).str : string.Empty, true);
             }
             catch (ArgumentException e)
             {
