@@ -90,6 +90,22 @@ namespace Game.Tests
             PlayerLoopHost.RunFrames(30);
             Assert.Equal(new[] { "False 0" }, answers);
             Assert.Null(Singleton<ZUIManager>.Instance.FindDialogByName("Main_Video_Dailog"));
+
+            // Offline, Watch tells the waiting game no as well.
+            answers.Clear();
+            offer = OfferVideo(callback);
+            NetworkReachability reachability = Application.internetReachability;
+            Application.internetReachability = NetworkReachability.NotReachable;
+            try
+            {
+                offer.onWatch();
+                PlayerLoopHost.RunFrames(30);
+            }
+            finally
+            {
+                Application.internetReachability = reachability;
+            }
+            Assert.Equal(new[] { "False 0" }, answers);
         }
 
         static ZMainVideoDialog OfferVideo(Action<bool, int> callback)

@@ -55,5 +55,21 @@ namespace Game.Tests
                 ZTableManager.Instance.ReloadTables("Tables", 0);
             }
         }
+
+        [Fact]
+        public void StartupLoadFinishesWhenATableIsMissing()
+        {
+            // The test tables hold only the house table; the others are skipped.
+            InitTask task = new InitTask();
+            try
+            {
+                ZTableManager.Instance.AddLoadTableTasks("TestTables", 3, task);
+                Assert.Equal(InitTask.State.Done, task.state);
+            }
+            finally
+            {
+                ZTableManager.Instance.ReloadTables("Tables", 0);
+            }
+        }
     }
 }
