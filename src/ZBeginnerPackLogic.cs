@@ -24,8 +24,8 @@ public class ZBeginnerPackLogic : ZLogicBase
 			ZPopDialogLogic.PopEvent eventType = evt.eventType;
 			if (eventType == ZPopDialogLogic.PopEvent.beginner_pack)
 			{
-				int num = ZTimeUtils.TimeToDateInt(DateTime.Now);
-				if (num == this._lastShowDialogDate)
+				int today = ZTimeUtils.TimeToDateInt(DateTime.Now);
+				if (today == this._lastShowDialogDate)
 				{
 					return;
 				}
@@ -41,16 +41,16 @@ public class ZBeginnerPackLogic : ZLogicBase
 				// Energy only blocks the offer on a retry; other conditions skip this check.
 				if (evt.condition == ZPopDialogLogic.PopCondition.m3_retry_no_energy)
 				{
-					long num2 = userData.energyData.curValue;
-					if (num2 > 0L)
+					long energy = userData.energyData.curValue;
+					if (energy > 0L)
 					{
 						return;
 					}
 				}
 				// The date is saved before the dialog is pushed, so even if no dialog comes back
 				// the offer is not tried again that day.
-				this._lastShowDialogDate = num;
-				PlayerPrefs.SetInt(ZBeginnerPackLogic.SHOWN_KEY, num);
+				this._lastShowDialogDate = today;
+				PlayerPrefs.SetInt(ZBeginnerPackLogic.SHOWN_KEY, today);
 				evt.trigger(this.ShowDialog());
 			}
 		});

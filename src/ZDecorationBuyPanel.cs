@@ -107,18 +107,18 @@ public class ZDecorationBuyPanel : ZDecorationPanelBase
 
 	protected void InitPositionBuy(ZFurnitureGroupView view)
 	{
-		RectTransform component = movable.GetComponent<RectTransform>();
-		RectTransform component2 = GetComponent<RectTransform>();
+		RectTransform popup = movable.GetComponent<RectTransform>();
+		RectTransform panel = GetComponent<RectTransform>();
 		// All rects are expressed in this panel's space so the item, popup and screen bounds can
 		// be compared directly.
-		Rect relativeBoundRect = GameUtils.GetRelativeBoundRect(component2, component);
-		Rect boundRect = view.GetBoundRect(component2);
-		Rect relativeBoundRect2 = GameUtils.GetRelativeBoundRect(component2, component2);
+		Rect relativeBoundRect = GameUtils.GetRelativeBoundRect(panel, popup);
+		Rect boundRect = view.GetBoundRect(panel);
+		Rect panelRect = GameUtils.GetRelativeBoundRect(panel, panel);
 		Vector2 center = boundRect.center;
-		float num = relativeBoundRect.height * 2f;
-		float num2 = relativeBoundRect.width * 2f / 3f + 10f;
-		float num3 = 40f;
-		float num4 = 40f;
+		float minBottomRoom = relativeBoundRect.height * 2f;
+		float minSideRoom = relativeBoundRect.width * 2f / 3f + 10f;
+		float horizontalGap = 40f;
+		float verticalGap = 40f;
 		topTriangle.gameObject.SetActive(false);
 		bottomTriangle.gameObject.SetActive(false);
 		leftTriangle.gameObject.SetActive(false);
@@ -126,25 +126,25 @@ public class ZDecorationBuyPanel : ZDecorationPanelBase
 		// Sides are tried in order bottom, left, right, top; the first edge the item is too close
 		// to wins. E.g. with a 100-high popup, an item centre under 200 above the bottom edge puts
 		// the popup above it.
-		if (center.y - relativeBoundRect2.yMin < num)
+		if (center.y - panelRect.yMin < minBottomRoom)
 		{
 			bottomTriangle.SetActive(true);
-			component.localPosition = new Vector3(center.x, boundRect.yMax + relativeBoundRect.height / 2f + num4, 0f);
+			popup.localPosition = new Vector3(center.x, boundRect.yMax + relativeBoundRect.height / 2f + verticalGap, 0f);
 		}
-		else if (center.x - relativeBoundRect2.xMin < num2)
+		else if (center.x - panelRect.xMin < minSideRoom)
 		{
 			leftTriangle.SetActive(true);
-			component.localPosition = new Vector3(boundRect.xMax + relativeBoundRect.width / 2f + num3, center.y, 0f);
+			popup.localPosition = new Vector3(boundRect.xMax + relativeBoundRect.width / 2f + horizontalGap, center.y, 0f);
 		}
-		else if (relativeBoundRect2.xMax - center.x < num2)
+		else if (panelRect.xMax - center.x < minSideRoom)
 		{
 			rightTriangle.SetActive(true);
-			component.localPosition = new Vector3(boundRect.xMin - relativeBoundRect.width / 2f - num3, center.y, 0f);
+			popup.localPosition = new Vector3(boundRect.xMin - relativeBoundRect.width / 2f - horizontalGap, center.y, 0f);
 		}
 		else
 		{
 			topTriangle.gameObject.SetActive(true);
-			component.localPosition = new Vector3(boundRect.x + boundRect.width / 2f, boundRect.yMin - relativeBoundRect.height / 2f - num4, 0f);
+			popup.localPosition = new Vector3(boundRect.x + boundRect.width / 2f, boundRect.yMin - relativeBoundRect.height / 2f - verticalGap, 0f);
 		}
 	}
 }

@@ -140,16 +140,16 @@ public class ZDecorationSelectPanel : ZDecorationPanelBase
 				continue;
 			}
 			FurnitureNode furnitureNode = new FurnitureNode();
-			Transform transform2 = transform.Find("normal_bg");
-			furnitureNode.normal = ((!(transform2 == null)) ? transform2.gameObject : null);
-			Transform transform3 = transform.Find("higher_bg");
-			furnitureNode.higher = ((!(transform3 == null)) ? transform3.gameObject : null);
-			Transform transform4 = transform.Find("choose_bg");
-			furnitureNode.choice = ((!(transform4 == null)) ? transform4.gameObject : null);
-			Transform transform5 = transform.Find("icon");
-			furnitureNode.icon = ((!(transform5 == null)) ? transform5.gameObject : null);
-			Transform transform6 = transform.Find("owned");
-			furnitureNode.owned = ((!(transform6 == null)) ? transform6.GetComponent<UnityEngine.UI.Text>() : null);
+			Transform normalBg = transform.Find("normal_bg");
+			furnitureNode.normal = ((!(normalBg == null)) ? normalBg.gameObject : null);
+			Transform higherBg = transform.Find("higher_bg");
+			furnitureNode.higher = ((!(higherBg == null)) ? higherBg.gameObject : null);
+			Transform chooseBg = transform.Find("choose_bg");
+			furnitureNode.choice = ((!(chooseBg == null)) ? chooseBg.gameObject : null);
+			Transform icon = transform.Find("icon");
+			furnitureNode.icon = ((!(icon == null)) ? icon.gameObject : null);
+			Transform owned = transform.Find("owned");
+			furnitureNode.owned = ((!(owned == null)) ? owned.GetComponent<UnityEngine.UI.Text>() : null);
 			furnitureNode.selectShowId = availableSelectShowIds[i];
 			// The lambda captures this node, so each button reports its own select-show id.
 			transform.GetComponent<Button>().onClick.AddListener(delegate
@@ -157,13 +157,13 @@ public class ZDecorationSelectPanel : ZDecorationPanelBase
 				onClick(furnitureNode.selectShowId);
 			});
 			_furnitureNodes[i] = furnitureNode;
-			Transform transform7 = transform.Find("preview");
-			furnitureNode.preview = ((!(transform7 == null)) ? transform7.gameObject : null);
-			GameObject gameObject = transform.Find("coin and gem").gameObject;
-			furnitureNode.coinIcon = gameObject.transform.Find("coin").gameObject;
-			furnitureNode.gemIcon = gameObject.transform.Find("gem").gameObject;
-			furnitureNode.ticketIcon = gameObject.transform.Find("ticket").gameObject;
-			furnitureNode.price = gameObject.transform.Find("num").GetComponent<UnityEngine.UI.Text>();
+			Transform preview = transform.Find("preview");
+			furnitureNode.preview = ((!(preview == null)) ? preview.gameObject : null);
+			GameObject priceNode = transform.Find("coin and gem").gameObject;
+			furnitureNode.coinIcon = priceNode.transform.Find("coin").gameObject;
+			furnitureNode.gemIcon = priceNode.transform.Find("gem").gameObject;
+			furnitureNode.ticketIcon = priceNode.transform.Find("ticket").gameObject;
+			furnitureNode.price = priceNode.transform.Find("num").GetComponent<UnityEngine.UI.Text>();
 			furnitureNode.beautyValue = transform.transform.Find("beauty/Text").GetComponent<UnityEngine.UI.Text>();
 			furnitureNode.image = transform.Find("Image").gameObject;
 			furnitureNode.imageSpecial = transform.Find("Image_special").gameObject;
@@ -227,11 +227,11 @@ public class ZDecorationSelectPanel : ZDecorationPanelBase
 			ZTableFurniture.Entry decoratedFurnitureEntry = _view.GetData().getDecoratedFurnitureEntry(_currentSelectShowId);
 			if (decoratedFurnitureEntry != null)
 			{
-				bool flag = _view.GetData().hasOwnedSelectShowId(_currentSelectShowId);
+				bool isOwned = _view.GetData().hasOwnedSelectShowId(_currentSelectShowId);
 				// Price type 2 can be confirmed only once owned; otherwise the locked tip is
 				// shown.
 				int showPriceTypeByIndex = _view.GetData().entry.GetShowPriceTypeByIndex(_currentSelectShowId - 1);
-				if (!flag && showPriceTypeByIndex == 2)
+				if (!isOwned && showPriceTypeByIndex == 2)
 				{
 					Singleton<ZEventManager>.Instance.Send(GameEvents.PromptShowTip.Create(Singleton<ZLocalizationManager>.Instance.Translate("TID_CODE_FURNITURE_LOCKED")));
 				}
@@ -270,15 +270,15 @@ public class ZDecorationSelectPanel : ZDecorationPanelBase
 			}
 			furnitureNode.icon.SetActive(true);
 			SetIcon(furnitureNode, decoratedFurnitureEntry);
-			bool flag = _view.GetData().hasOwnedSelectShowId(furnitureNode.selectShowId);
+			bool isOwned = _view.GetData().hasOwnedSelectShowId(furnitureNode.selectShowId);
 			ZTableFurnitureGroup.Entry entry = _view.GetData().entry;
 			int showPriceTypeByIndex = entry.GetShowPriceTypeByIndex(furnitureNode.selectShowId - 1);
 			int showPriceNumByIndex = entry.GetShowPriceNumByIndex(furnitureNode.selectShowId - 1);
 			// A coin or gem price of 0 is shown as owned, the same as an actually owned variant.
-			bool flag2 = (showPriceTypeByIndex == 0 || showPriceTypeByIndex == 1) && showPriceNumByIndex == 0;
-			furnitureNode.image.SetActive(showPriceTypeByIndex == 0 || showPriceTypeByIndex == 1 || (showPriceTypeByIndex == 2 && flag));
-			furnitureNode.imageSpecial.SetActive(showPriceTypeByIndex == 2 && !flag);
-			if (flag || flag2)
+			bool isFree = (showPriceTypeByIndex == 0 || showPriceTypeByIndex == 1) && showPriceNumByIndex == 0;
+			furnitureNode.image.SetActive(showPriceTypeByIndex == 0 || showPriceTypeByIndex == 1 || (showPriceTypeByIndex == 2 && isOwned));
+			furnitureNode.imageSpecial.SetActive(showPriceTypeByIndex == 2 && !isOwned);
+			if (isOwned || isFree)
 			{
 				furnitureNode.coinIcon.SetActive(false);
 				furnitureNode.gemIcon.SetActive(false);
@@ -410,15 +410,15 @@ public class ZDecorationSelectPanel : ZDecorationPanelBase
 					return;
 				}
 			}
-			bool flag = _view.GetData().hasOwnedSelectShowId(_currentSelectShowId);
+			bool isOwned = _view.GetData().hasOwnedSelectShowId(_currentSelectShowId);
 			int showPriceTypeByIndex = _view.GetData().entry.GetShowPriceTypeByIndex(_currentSelectShowId - 1);
-			coinIcon.SetActive(!flag && showPriceTypeByIndex == 0);
-			gemIcon.SetActive(!flag && showPriceTypeByIndex == 1);
-			ticketIcon.SetActive(!flag && showPriceTypeByIndex == 3);
-			price.gameObject.SetActive(!flag && (showPriceTypeByIndex == 0 || showPriceTypeByIndex == 1 || showPriceTypeByIndex == 3));
+			coinIcon.SetActive(!isOwned && showPriceTypeByIndex == 0);
+			gemIcon.SetActive(!isOwned && showPriceTypeByIndex == 1);
+			ticketIcon.SetActive(!isOwned && showPriceTypeByIndex == 3);
+			price.gameObject.SetActive(!isOwned && (showPriceTypeByIndex == 0 || showPriceTypeByIndex == 1 || showPriceTypeByIndex == 3));
 			price.text = _view.GetData().entry.GetShowPriceNumByIndex(_currentSelectShowId - 1).ToString();
-			priceBackgroundGo.SetActive(!flag && (showPriceTypeByIndex == 0 || showPriceTypeByIndex == 1 || showPriceTypeByIndex == 3));
-			if (flag)
+			priceBackgroundGo.SetActive(!isOwned && (showPriceTypeByIndex == 0 || showPriceTypeByIndex == 1 || showPriceTypeByIndex == 3));
+			if (isOwned)
 			{
 				buttonYesImage.overrideSprite = ownedButtonImage.sprite;
 			}

@@ -13,24 +13,24 @@ public static class ZEnergyTimeFormatUtils
 			{
 				unlimitedEnergyRemainingTime = TimeSpan.Zero;
 			}
-			int num = (int)unlimitedEnergyRemainingTime.TotalMinutes;
-			int num2 = num / 60;
-			int num3 = num % 60;
+			int totalMinutes = (int)unlimitedEnergyRemainingTime.TotalMinutes;
+			int hours = totalMinutes / 60;
+			int minutes = totalMinutes % 60;
 			// Above 99 hours the hours field widens to three digits.
-			if (num2 > 99)
+			if (hours > 99)
 			{
-				text.text = $"{num2:000} : {num3:00}";
+				text.text = $"{hours:000} : {minutes:00}";
 				return;
 			}
-			int num4 = (int)unlimitedEnergyRemainingTime.TotalSeconds;
+			int totalSeconds = (int)unlimitedEnergyRemainingTime.TotalSeconds;
 			// Under a minute the seconds show instead of 00 : 00, e.g. 45s shows "00 : 45".
-			if (num4 < 60)
+			if (totalSeconds < 60)
 			{
-				text.text = $"00 : {num4:00}";
+				text.text = $"00 : {totalSeconds:00}";
 			}
 			else
 			{
-				text.text = $"{num2:00} : {num3:00}";
+				text.text = $"{hours:00} : {minutes:00}";
 			}
 		}
 	}
@@ -38,9 +38,9 @@ public static class ZEnergyTimeFormatUtils
 	public static void UpdateHeartCdTime(Text text)
 	{
 		// Seconds left is start plus recovery cooldown minus now; e.g. 125 shows "02 : 05".
-		long num = Singleton<FennoDorRuntime>.Instance.userData.energyData.cdStart + ZTableManager.Instance.GetGameConfigByID(1).PerEnergyRecoverCd - ZTimeUtils.GetLocalStableTime();
-		long num2 = num / 60;
-		long num3 = num % 60;
-		text.text = $"{num2:00} : {num3:00}";
+		long secondsLeft = Singleton<FennoDorRuntime>.Instance.userData.energyData.cdStart + ZTableManager.Instance.GetGameConfigByID(1).PerEnergyRecoverCd - ZTimeUtils.GetLocalStableTime();
+		long minutes = secondsLeft / 60;
+		long seconds = secondsLeft % 60;
+		text.text = $"{minutes:00} : {seconds:00}";
 	}
 }

@@ -100,10 +100,7 @@ public class ZMainDialogUiElement : ZComponentBase
 		{
 			get
 			{
-				Vector3 originalLocalPosition = m_originalLocalPosition;
-				float x = originalLocalPosition.x;
-				Vector3 originalLocalPosition2 = m_originalLocalPosition;
-				return new Vector3(x, originalLocalPosition2.y + POSITION_DELTA, m_originalLocalPosition.z);
+				return new Vector3(m_originalLocalPosition.x, m_originalLocalPosition.y + POSITION_DELTA, m_originalLocalPosition.z);
 			}
 		}
 
@@ -122,10 +119,7 @@ public class ZMainDialogUiElement : ZComponentBase
 		{
 			get
 			{
-				Vector3 originalLocalPosition = m_originalLocalPosition;
-				float x = originalLocalPosition.x;
-				Vector3 originalLocalPosition2 = m_originalLocalPosition;
-				return new Vector3(x, originalLocalPosition2.y - POSITION_DELTA, m_originalLocalPosition.z);
+				return new Vector3(m_originalLocalPosition.x, m_originalLocalPosition.y - POSITION_DELTA, m_originalLocalPosition.z);
 			}
 		}
 
@@ -144,10 +138,7 @@ public class ZMainDialogUiElement : ZComponentBase
 		{
 			get
 			{
-				Vector3 originalLocalPosition = m_originalLocalPosition;
-				float x = originalLocalPosition.x;
-				Vector3 originalLocalPosition2 = m_originalLocalPosition;
-				return new Vector3(x - POSITION_DELTA, originalLocalPosition2.y, m_originalLocalPosition.z);
+				return new Vector3(m_originalLocalPosition.x - POSITION_DELTA, m_originalLocalPosition.y, m_originalLocalPosition.z);
 			}
 		}
 
@@ -166,10 +157,7 @@ public class ZMainDialogUiElement : ZComponentBase
 		{
 			get
 			{
-				Vector3 originalLocalPosition = m_originalLocalPosition;
-				float x = originalLocalPosition.x;
-				Vector3 originalLocalPosition2 = m_originalLocalPosition;
-				return new Vector3(x + POSITION_DELTA, originalLocalPosition2.y, m_originalLocalPosition.z);
+				return new Vector3(m_originalLocalPosition.x + POSITION_DELTA, m_originalLocalPosition.y, m_originalLocalPosition.z);
 			}
 		}
 

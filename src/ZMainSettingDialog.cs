@@ -198,13 +198,13 @@ public class ZMainSettingDialog : FennoDorDialogBase
 		int width = Screen.width;
 		int height = Screen.height;
 		string systemLanguage = ZPlatformUtils.Instance.GetSystemLanguage();
-		string email = Singleton<ZLocalizationManager>.Instance.Translate("TID_CODE_EMAIL_TITLE", new object[]
+		string title = Singleton<ZLocalizationManager>.Instance.Translate("TID_CODE_EMAIL_TITLE", new object[]
 		{
 			bundleVersion
 		});
-		string str = Singleton<ZLocalizationManager>.Instance.Translate("TID_CODE_EMAIL_BODY");
+		string body = Singleton<ZLocalizationManager>.Instance.Translate("TID_CODE_EMAIL_BODY");
 		// The argument order must match the placeholders in the localized body template.
-		string str2 = Singleton<ZLocalizationManager>.Instance.Translate("TID_CODE_EMAIL_BODY1", new object[]
+		string bodyDetails = Singleton<ZLocalizationManager>.Instance.Translate("TID_CODE_EMAIL_BODY1", new object[]
 		{
 			bundleVersion,
 			11,
@@ -218,7 +218,7 @@ public class ZMainSettingDialog : FennoDorDialogBase
 			height,
 			systemLanguage
 		});
-		ZPlatformUtils.Instance.SendEmail(email, str + "\n" + str2, FennoDorConfig.SupportEmail);
+		ZPlatformUtils.Instance.SendEmail(title, body + "\n" + bodyDetails, FennoDorConfig.SupportEmail);
 		// Records contact-us as the reason the app is about to leave the foreground.
 		ZAdLogic.SetLeavingApplicationReason(ZAdLogic.LEAVING_APPLICATION_REASON.PAUSE_FOR_CONTACTUS);
 	}
