@@ -15,14 +15,13 @@ namespace ElsaDex.Ad
         }
 
         /// <summary>
-        /// Pause is forwarded only to m_rvInstMgr, a field this class declares separately from the
-        /// base managers.
+        /// Pause is forwarded to the instance manager that Init created in the base class.
         /// </summary>
         public void OnApplicationPause(bool paused)
         {
-            if (m_rvInstMgr != null)
+            if (InterInstanceManager != null)
             {
-                m_rvInstMgr.OnApplicationPause(paused);
+                InterInstanceManager.OnApplicationPause(paused);
             }
         }
 
