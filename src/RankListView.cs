@@ -81,8 +81,8 @@ public class RankListView : MonoBehaviour
 			}
 			else
 			{
-				this.loopListView.SetListItemCount (rankDataList.Count, true);
 				this._rankDataList = rankDataList;
+				this.loopListView.SetListItemCount (rankDataList.Count, true);
 			}
 
 			this.Check (Vector2.zero);
