@@ -38,7 +38,7 @@ namespace TaldaVel
         private List<ZCoordinate> _collectionGenPositions;
         /// <summary>
         /// Counts how many jam bags may still drop. It goes down by one per jam bag rolled, and at
-        /// zero the jam bag weights are cleared from every creator.
+        /// zero the jam bag weights are cleared from every creator, the magic box's included.
         /// </summary>
         private int _jamBagCountLimit = 1;
         private ZElementName[] _elementNames;
@@ -198,6 +198,7 @@ namespace TaldaVel
             if (_jamBagCountLimit == 0)
             {
                 ClearJamBagWeights();
+                _magicBoxCreator.ClearElementWeight(_elementNames);
             }
 
             ZElementName random = _magicBoxCreator.RollName();
@@ -271,10 +272,6 @@ namespace TaldaVel
                                 _weights[i] = weight;
                             }
                         }
-
-                        // Any non-jelly entry resets this to false, so _hasJelly stays true only
-                        // if a jelly entry comes after every other element.
-                        _hasJelly = false;
                     }
                 }
             }

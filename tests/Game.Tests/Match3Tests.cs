@@ -286,6 +286,33 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AJellyEntryListedFirstStillGivesTheCreatorJelly()
+        {
+            ZEraseMapData map = LoadMap("Match3Tests/line_of_three");
+            map.creators[0].elements.Insert(0, new ZEraseMapData.KeyValue("JELLY_L1", 100));
+            ZEraseElementCreator creator = new ZEraseElementCreator(map, null);
+            Assert.True(creator.HasJelly());
+            Assert.Equal(ZElementName.JELLY_L1, creator.RollJelly(new ZCoordinate(0, 4)));
+        }
+
+        [Fact]
+        public void GiftBoxesDropNoMoreJamBagsThanTheLevelsLimit()
+        {
+            ZEraseMapData map = LoadMap("Match3Tests/line_of_three");
+            map.jamBagCountLimit = 1;
+            map.magicBoxCreator = new ZEraseMapData.CreatorData();
+            map.magicBoxCreator.elements.Add(new ZEraseMapData.KeyValue("JAM_BAG1", 10));
+            map.magicBoxCreator.elements.Add(new ZEraseMapData.KeyValue("NORMAL_A", 10));
+            ZEraseElementCreator creator = new ZEraseElementCreator(map, null);
+            int jamBags = 0;
+            for (int i = 0; i < 50; i++)
+            {
+                if (creator.GiftBoxDrop() == ZElementName.JAM_BAG1) jamBags++;
+            }
+            Assert.True(jamBags <= 1, jamBags + " jam bags");
+        }
+
+        [Fact]
         public void AChosenPreBoosterIsPutOnTheBoard()
         {
             const string preLine = "pre_line_erase";
