@@ -202,15 +202,16 @@ namespace TaldaVelEditor
                                 }
                                 else
                                 {
-                                    datas[index + l] = ZElementName.EMPTY.ToString();
+                                    datas[index + l] = ZElementName.NULL.ToString();
                                 }
                             }
                         }
                         else
                         {
-                            // A cell with no ZEraseCell is marked NULL in all three shapes, which
-                            // differs from EMPTY used for a present cell with no element.
-                            datas[index] = datas[index + 1] = datas[index + 2] = ZElementName.NULL.ToString();
+                            // A cell with no ZEraseCell is marked EMPTY in all three shapes, which
+                            // LoadLayers and the game read as no cell, unlike NULL used for a
+                            // present cell with no element.
+                            datas[index] = datas[index + 1] = datas[index + 2] = ZElementName.EMPTY.ToString();
                         }
                     }
                 }

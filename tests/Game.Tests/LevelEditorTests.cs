@@ -60,6 +60,15 @@ namespace Game.Tests
 
             // The shipped file is in the shape the editor saves, so saving it again changes nothing.
             Assert.Equal(file, JsonUtility.ToJson(_editor.Save(), true));
+
+            // A hole (EMPTY, as the game reads it) mid-board is saved as a hole again.
+            map = new ZEraseMapData();
+            JsonUtility.FromJsonOverwrite(file, map);
+            map.layers[0].elements[27] = ZElementName.EMPTY.ToString();
+            string holed = JsonUtility.ToJson(map, true);
+            _editor.Load(map);
+            PlayerLoopHost.Step();
+            Assert.Equal(holed, JsonUtility.ToJson(_editor.Save(), true));
             Assert.Empty(_errors);
         }
     }
