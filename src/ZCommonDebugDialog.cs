@@ -325,8 +325,9 @@ public class ZCommonDebugDialog : ZComponentBase
 
 		AddButton ("金币钻石清0", () => {
 			long currentCoin = Singleton<FennoDorRuntime>.Instance.userData.GetCoins ();
+			long currentGem = Singleton<FennoDorRuntime>.Instance.userData.GetGems ();
 			Singleton<FennoDorRuntime>.Instance.userData.ModifyCoins (-currentCoin);
-			Singleton<FennoDorRuntime>.Instance.userData.ModifyGems (-currentCoin);
+			Singleton<FennoDorRuntime>.Instance.userData.ModifyGems (-currentGem);
 		});
 
 		AddButton ("清空三消道具", () => {

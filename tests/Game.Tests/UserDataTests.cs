@@ -181,6 +181,34 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheDebugPanelsZeroButtonEmptiesBothCoinsAndGems()
+        {
+            using Faults faults = new Faults();
+            long coins = User.GetCoins();
+            long gems = User.GetGems();
+            // More gems than coins, so each must go by its own count.
+            Send(GameEvents.UserAddItem.Create(ZUserData.ItemType.GEM, (int)coins + 100, "test"));
+            ZCommonDebugDialog.Load();
+            ZCommonDebugDialog panel = UnityEngine.Object.FindObjectOfType<ZCommonDebugDialog>();
+            try
+            {
+                foreach (Button button in panel.GetComponentsInChildren<Button>(true))
+                {
+                    if (button.GetComponentInChildren<Text>(true).text == "金币钻石清0") button.onClick.Invoke();
+                }
+                Assert.Equal(0, User.GetCoins());
+                Assert.Equal(0, User.GetGems());
+            }
+            finally
+            {
+                UnityEngine.Object.Destroy(panel.gameObject);
+                Send(GameEvents.UserAddItem.Create(ZUserData.ItemType.COIN, (int)(coins - User.GetCoins()), "test"));
+                Send(GameEvents.UserAddItem.Create(ZUserData.ItemType.GEM, (int)(gems - User.GetGems()), "test"));
+                PlayerLoopHost.RunFrames(2);
+            }
+        }
+
+        [Fact]
         public void UnlimitedEnergyShowsOnTheEnergyWidgetUntilItRunsOut()
         {
             using Faults faults = new Faults();
