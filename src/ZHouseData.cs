@@ -249,11 +249,11 @@ public class ZHouseData : IJsonUserData
 
         try
         {
-            // An empty house gets one room while loading, without a data-change notification.
+            // An empty house gets its first room while loading, without a data-change notification.
             if(0 == m_rooms.Count)
             {
                 m_roomIndex = INVALID_ROOM_INDEX;
-                addRoom(false);
+                addRoom(false, entry.GetRoomByIndex(0));
             }
 
             // Correct any inadvertent or stupid error!
