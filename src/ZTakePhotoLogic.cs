@@ -23,16 +23,15 @@ public class ZTakePhotoLogic : ZLogicBase {
         ec.Listen<SDKManagerEvents.SaveImageToGalleryDone>(
             (e) =>
             {
-                // The SDK callback may arrive off the Unity main thread, so the tip and the field
-                // reset are marshalled back to it before touching UI or state.
+                // The SDK callback may arrive off the Unity main thread, so the tip is marshalled
+                // back to it before touching UI.
                 Singleton<ZMainThreadRunner>.Instance.CallInMainThread(() =>
                 {
                     if (e.successful)
                     {
+                        // The dialog reference stays until the dialog closes, so a second save
+                        // from the same dialog still finds its file path.
                         ec.Send(GameEvents.PromptShowTip.Create(Singleton<ZLocalizationManager>.Instance.Translate("TID_CODE_SUCCESSFUL_SAVED")));
-                        // The dialog reference is dropped only on success, so after a failed save
-                        // it still holds the file path for another attempt.
-                        m_photoDialog = null;
                     }
                     else
                     {
@@ -44,8 +43,8 @@ public class ZTakePhotoLogic : ZLogicBase {
         ec.Listen<SDKManagerEvents.SucceedInGrantingPermissionToGallery>(
             (e) =>
             {
-                // Reads m_photoDialog.filePath, so this needs a dialog still open; after a
-                // successful save or a close the field is null.
+                // Reads m_photoDialog.filePath, so this needs a dialog still open; after a close
+                // the field is null.
                 ZPlatformUtils.Instance.SaveImageToGallery ("MyHome", m_photoDialog.filePath);
             });
 

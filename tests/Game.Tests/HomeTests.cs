@@ -100,6 +100,43 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AProfileWhoseHouseHoldsNoRoomLoadsWithTheHousesFirstRoom()
+        {
+            JSONObject profile = JSONObject.Create(_profileBefore);
+            profile["_ownedHouses"]["houses"][0].SetField("rooms", JSONObject.arr);
+            try
+            {
+                Player.User.Load(profile);
+                ZHouseData house = Player.User.ownedHouses.currentHouse;
+                Assert.Equal(house.entry.GetRoomByIndex(0), house.currentRoom.id);
+                NoErrors();
+            }
+            finally
+            {
+                RestoreProfile();
+            }
+        }
+
+        [Fact]
+        public void ASecondSaveFromTheSameRoomPhotoReachesTheGallery()
+        {
+            Send(ZGTP_ShowMainRoomPhotoDialog.Create());
+            WaitForTop("Main_Room_Photo_Dialog");
+            PlayerLoopHost.Step();
+            for (int i = 0; i < 2; i++)
+            {
+                // What the device answers: the gallery may be written, then the image is saved.
+                Click(Top, "Save");
+                Singleton<ZSDKManager>.Instance.ElsaDex_SucceedInGrantingPermissionToGallery();
+                Singleton<ZSDKManager>.Instance.ElsaDex_SucceedInSavingImageToGallery();
+                PlayerLoopHost.Step();
+            }
+            Click(Top, "Close");
+            WaitForTop("Main_Dialog");
+            NoErrors();
+        }
+
+        [Fact]
         public void SettingsOpenFromTheMenuAndTheirSwitchesTurnSoundAndMusicOffAndOn()
         {
             FennoDorSettings settings = Singleton<FennoDorSettings>.Instance;
