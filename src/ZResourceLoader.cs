@@ -142,8 +142,8 @@ public class ZResourceLoader
             if (loadAssetCallbacks.LoadAssetFailureCallback != null)
             {
                 loadAssetCallbacks.LoadAssetFailureCallback(assetName, status, errorMessage, userData);
-                return;
             }
+            return;
         }
 
         ZLoadAssetTask task = null;
@@ -228,8 +228,8 @@ public class ZResourceLoader
             if (loadAssetCallbacks.LoadAssetFailureCallback != null)
             {
                 loadAssetCallbacks.LoadAssetFailureCallback(resourceName.Name, ZLoadResourceStatus.NotReady, errorMessage, userData);
-                return;
             }
+            return;
         }
         ZLoadBundleTask task = new ZLoadBundleTask(resourceInfo, priority, loadAssetCallbacks, userData);
         m_TaskBundlePool.AddTask(task);
