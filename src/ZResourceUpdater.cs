@@ -415,9 +415,14 @@ public class ZResourceUpdater
                         ResourceUpdateChange(task, errMsg);
                     }
                     // The entry goes back to whichever list is being drained now and is retried
-                    // after m_RetryTime. Each error adds one to RetryCount.
+                    // after m_RetryTime. Each error adds one to RetryCount; past m_RetryCount
+                    // retries the entry is dropped, so the update can still complete.
                     m_UpdatingCount--;
                     userData.RetryCount += 1;
+                    if (userData.RetryCount > m_RetryCount)
+                    {
+                        break;
+                    }
                     userData.RetryTime = System.DateTime.Now;
                     Debug.Log("ZResourceManager Updater error url:" + userData.DownloadUri + " retry Wait StartTime:" + userData.RetryTime.Value.ToString("yyyy-MM-dd HH:mm:ss:ff"));
                     if (m_UpdateAllowed)

@@ -254,6 +254,34 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ABundleThatKeepsFailingIsGivenUpAndTheUpdateStillCompletes()
+        {
+            float retryTime = _rm.RetryTime;
+            _rm.RetryTime = 0;
+            ZResourceUpdater updater = new ZResourceUpdater(_rm);
+            _rm.RetryTime = retryTime;
+            GameObject helper = new GameObject();
+            updater.AddUpdaterAgentHelper(helper.AddComponent<ZUpdateAgentHelper>());
+            int failures = 0;
+            bool complete = false;
+            updater.ResourceUpdateChange += (task, error) => { if (error != null) failures++; };
+            updater.ResourceUpdateAllComplete += () => complete = true;
+            updater.AddResourceUpdate(new ZAssetBundleName("restest_missing"), 10, new Hash128(), 0);
+            updater.CheckResourceComplete();
+            updater.UpdateResources();
+            try
+            {
+                Assert.True(WaitFor(() => { updater.Update(Time.deltaTime, Time.unscaledDeltaTime); return complete; }));
+                Assert.Equal(4, failures);
+            }
+            finally
+            {
+                updater.Shutdown();
+                Object.Destroy(helper);
+            }
+        }
+
+        [Fact]
         public void DownloadLandsAtItsPathOrReportsFailure()
         {
             if (Object.FindObjectOfType<ZDownloadComponent>() == null)
