@@ -171,13 +171,9 @@ namespace ElsaDex.Ad
 		/// An ad unit id already present in any of the three sets is ignored.
 		/// </summary>
 		public void AddReadyToLoadInstance(ZAdUnitItem bannerAdUnitItem) {
-			ZAdBannerInstance instance = ZAdBannerInstance.Create(bannerAdUnitItem, this);
-			if (instance == null) {
-				return;
-			}
 			bool isExist = false;
 			Action<ZAdBannerInstance> checkAnInstance = (anInstance) => {
-				if (instance.GetAdUnitId() == anInstance.GetAdUnitId()) {
+				if (bannerAdUnitItem.AdUnit == anInstance.GetAdUnitId()) {
 					isExist = true;
 				}
 			};
@@ -188,7 +184,12 @@ namespace ElsaDex.Ad
 			}
 			m_loadedInstances.ForEach(checkAnInstance);
 
+			// The banner view is created only for a new id, so no view is made and left behind.
 			if (!isExist) {
+				ZAdBannerInstance instance = ZAdBannerInstance.Create(bannerAdUnitItem, this);
+				if (instance == null) {
+					return;
+				}
 				InsertReadyToLoadInstance(instance);
 			}
 		}
